@@ -1,0 +1,91 @@
+using System;
+using UnityEngine;
+
+public class ElementView : AnimateView
+{
+    public override void OnEnter(UIFrame.BaseContext context)
+    {
+
+        base.OnEnter(context);
+
+        Initialize();
+
+    }
+
+    public override void OnExit(UIFrame.BaseContext context)
+    {
+        base.OnExit(context);
+
+    }
+
+
+    public override void OnPause(UIFrame.BaseContext context)
+    {
+        base.OnPause(context);
+    }
+
+
+    public override void OnResume(UIFrame.BaseContext context)
+    {
+        base.OnResume(context);
+
+    }
+
+
+    /// <summary>
+    /// Only attaches the web view handlers. bananerUrl is logged here but not opened.
+    /// </summary>
+    public  void Initialize()
+    {
+       
+        AddListener();
+        Debug.Log(DorteviaResultInfo.Instance().bananerUrl);
+      
+    }
+
+    void OnReceivedMessage(UniWebView webView, UniWebViewMessage message)
+    {
+
+        if (string.Equals(message.Path, "pridetia.example"))
+        {
+            // Only the "back" action is handled, and other actions on this path are ignored.
+            if (message.Args.ContainsKey("action") && message.Args["action"] == "back")
+            {
+                Debug.Log("message.Args   " + message.Args["action"]);
+
+                OnShouldClose(webView);
+            }
+
+        }
+
+
+    }
+
+    /// <summary>
+    /// Both a "back" message and a close request from the web view end here. Each pops the view,
+    /// detaches the handlers and destroys the web view.
+    /// </summary>
+    void OnShouldClose(UniWebView webView)
+    {
+        HomeManager.instance.Pop();
+        RemoveListener();
+        UniWebViewControl.Instance().Destroy();
+    }
+
+    void AddListener()
+    {
+        UniWebViewControl.Instance().onMessageReceived += OnReceivedMessage;
+        UniWebViewControl.Instance().onShouldClose += OnShouldClose;
+    }
+
+    /// <summary>
+    /// Keep this in step with AddListener so the shared control holds no handler after exit.
+    /// </summary>
+    void RemoveListener()
+    {
+        UniWebViewControl.Instance().onMessageReceived -= OnReceivedMessage;
+        UniWebViewControl.Instance().onShouldClose -= OnShouldClose;
+    }
+
+
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class GiftRecordView : AnimateView {
+
+    UI_GiftRecord record;
+
+    public override void OnEnter(UIFrame.BaseContext context)
+    {
+        base.OnEnter(context);
+        Tool.EnterViewAnimation(gameObject);
+
+        // Stored on entry for OnExit to close, so an exit must follow an enter.
+        record = GetComponent<UI_GiftRecord>();
+        record.Init();
+    }
+
+    public override void OnExit(UIFrame.BaseContext context)
+    {
+        base.OnExit(context);
+        // The gift record component is closed before the exit animation starts.
+        record.Close();
+        Tool.ExitViewAnimation(gameObject);
+
+    }
+
+    public override void OnPause(UIFrame.BaseContext context)
+    {
+        base.OnPause(context);
+
+    }
+    public override void OnResume(UIFrame.BaseContext context)
+    {
+        base.OnResume(context);
+    }
+
+    public override void BackCallBack()
+    {
+        base.BackCallBack();
+    }
+}
+
+/// <summary>
+/// Context for the GoldGameEnter UI type, with no state of its own.
+/// </summary>
+public class GoldGameEnterContext : UIFrame.BaseContext
+{
+    public GoldGameEnterContext() : base(UIFrame.UIType.GoldGameEnter)
+    {
+    }
+}

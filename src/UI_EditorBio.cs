@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty component kept so scene references resolve.
+/// </summary>
+public class UI_EditorBio :MonoBehaviour
+{
+}

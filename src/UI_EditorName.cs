@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Empty component kept so scene references resolve.
+/// </summary>
+public class UI_EditorName :MonoBehaviour
+{
+
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class test_uv : MonoBehaviour
+{
+    public float x1speed;
+    public float y1speed;
+    private Vector2 v1;
+
+    // Use this for initialization
+    void Start()
+    {
+        v1 = Vector2.zero;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        v1.x += Time.fixedDeltaTime * x1speed;
+        v1.y += Time.fixedDeltaTime * y1speed;
+        // Renderer.materials gives this renderer its own material copy, so other objects sharing
+        // the material do not scroll.
+        GetComponent<Renderer>().materials[0].mainTextureOffset = v1;
+    }
+}
