@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using DorteviaLifeClient.Common;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -186,7 +185,7 @@ public class HomeManager : MonoBehaviour
 	public void Payfor()
 	{
 		Balances balances = new Balances();
-		balances.quantity = (long)(DorteviaResultInfo.Instance().config.pay.first);
+		balances.quantity = (int)(DorteviaResultInfo.Instance().config.pay.first);
 		balances.ios_product_id = string.Empty;
 		balances.cost = DorteviaResultInfo.Instance().config.pay.first/10;
 		balances.id = 0;

@@ -61,7 +61,7 @@ public class RankListView : AnimateView
             else if (message.Args.ContainsKey("action") && message.Args["action"] == "copy" && message.Args.ContainsKey("code"))
             {
                 Debug.Log("message.Args   " + message.Args["code"]);
-                Tool.CopyToClipboard(message.Args["code"]);
+                Tool.CopyToClipboard(message.Args["code"], () => { });
             }
         }
     }

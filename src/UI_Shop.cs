@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using UIFrame;
 using LitJson;
-using Common;
 using UnityEngine.SceneManagement;
 
 /// <summary>

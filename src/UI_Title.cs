@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Common;
 using UIFrame;
 using LitJson;
 

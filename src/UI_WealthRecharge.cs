@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using LitJson;
 using UnityEngine.UI;
 using SuperScrollView;
-using Common;
 
 /// <summary>
 /// Paged recharge history shown in a pull-to-load list.

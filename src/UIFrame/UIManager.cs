@@ -16,6 +16,7 @@ namespace UIFrame
         private Transform _canvas;
 		private GameObject go;
         private static GameObject tips;
+        public static UIManager Instance { get { return Singleton<UIManager>.Instance; } }
 
         private UIManager()
         {
