@@ -61,8 +61,23 @@ public static partial class MainScene
         room.AddComponent<RoomManager>();
         room.AddComponent<RoomView>();
         Put<BroadcasterView>(room, UIType.BroadCasterRoomView);
+
+        Lobby(home, room);
+        Shop(home, room);
+        RoomJobs(home, room);
+        Bets(home, room);
+        Group(home, room);
+        LuckyAndSlot(home, room);
         room.SetActive(false);
     }
+
+    // What each part of the app needs beside the above, one file each (MainScene.*.cs).
+    static partial void Lobby(GameObject home, GameObject room);
+    static partial void Shop(GameObject home, GameObject room);
+    static partial void RoomJobs(GameObject home, GameObject room);
+    static partial void Bets(GameObject home, GameObject room);
+    static partial void Group(GameObject home, GameObject room);
+    static partial void LuckyAndSlot(GameObject home, GameObject room);
 
     /// <summary>A component on a scene path under a root (the objects on the way are made).</summary>
     static T Put<T>(GameObject root, string path) where T : Component
