@@ -20,14 +20,17 @@ public class AppHost : IDisposable
 
     /// <summary>
     /// Starts the server stand-in on free ports of 127.0.0.1, sets the app's server setting to it,
-    /// keeps the token as the login scene would have, and loads MainScene.
+    /// keeps the token as the login scene would have, and loads MainScene. A test may first set what the
+    /// server holds when the app starts (serverState).
     /// </summary>
-    public AppHost(string dataPath = null)
+    public AppHost(string dataPath = null, Action<GameServer> serverState = null)
     {
         Host.Reset();
         Host.DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "GameHost-" + Guid.NewGuid().ToString("N"));
         Server = new GameServer();
         Server.Start();
+        if (serverState != null)
+            serverState(Server);
         HttpConfig.host = "127.0.0.1";
         HttpConfig.httpPort = Server.HttpPort;
         HttpConfig.roomPort = Server.RoomPort;
@@ -65,8 +68,16 @@ public class AppHost : IDisposable
                 if (c.Length < 3) throw new ArgumentException("call PATH COMPONENT METHOD [ARG]");
                 output = Call(Find(c[0]), c[1], c[2], c.Length > 3 ? c[3] : null);
                 break;
+            case "drag":
+                string[] d = Split(rest, 3);
+                Drag(Find(d[0]), new Vector2(float.Parse(d[1], CultureInfo.InvariantCulture), float.Parse(d[2], CultureInfo.InvariantCulture)));
+                break;
             case "key":
-                Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest.Trim()));
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), rest.Trim());
+                // A shown web page takes the back key, as UniWebView does on the phone: it asks to close.
+                UniWebView page = UnityEngine.Object.FindObjectOfType<UniWebView>();
+                if (key == KeyCode.Escape && page != null && page.Shown) UniWebView.HostClose();
+                else Host.PressKey(key);
                 break;
             case "wait":
                 int frames = (int)Math.Ceiling(float.Parse(rest, CultureInfo.InvariantCulture) / Host.FrameTime);
@@ -112,6 +123,9 @@ public class AppHost : IDisposable
             Transform t = go.transform, next = null;
             for (int k = 0; k < t.childCount && next == null; k++)
                 if (t.GetChild(k).name == parts[i]) next = t.GetChild(k);
+            // "#k": the child at index k, for the rows made from one prefab, which share a name.
+            int index;
+            if (next == null && parts[i].StartsWith("#") && int.TryParse(parts[i].Substring(1), out index) && index >= 0 && index < t.childCount) next = t.GetChild(index);
             go = next == null ? null : next.gameObject;
         }
         return go ?? throw new ArgumentException("not found: " + path);
@@ -124,11 +138,20 @@ public class AppHost : IDisposable
         return parts;
     }
 
+    // A finger drag by (dx, dy) pixels: the object's begin-drag, drag and end-drag handlers in turn, as the event system calls them.
+    static void Drag(GameObject go, Vector2 delta)
+    {
+        PointerEventData e = new PointerEventData(null) { delta = delta };
+        foreach (IBeginDragHandler h in go.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(e);
+        foreach (IDragHandler h in go.GetComponents<IDragHandler>()) h.OnDrag(e);
+        foreach (IEndDragHandler h in go.GetComponents<IEndDragHandler>()) h.OnEndDrag(e);
+    }
+
     // What a scene's inspector wiring or the native app's UnitySendMessage would call.
     static string Call(GameObject go, string component, string method, string arg)
     {
         Component target = go.GetComponents<Component>().FirstOrDefault(k => k.GetType().Name == component) ?? throw new ArgumentException("no " + component + " on " + go.name);
-        MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+        MethodInfo m = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
             .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1)) ?? throw new ArgumentException("no " + component + "." + method);
         object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
         object result = m.Invoke(target, args);

@@ -51,7 +51,7 @@ public static partial class MainScene
         Put<GiftRecordView>(home, UIType.GiftRecordView);
         Put<GameRecordView>(home, UIType.GameRecordView);
         Put<PayRecordView>(home, UIType.PayRecordView);
-        Put<AnimateView>(home, UIType.LvExplainView);
+        Put<AboutView>(home, UIType.LvExplainView);
         Put<AboutView>(home, UIType.AboutView);
         Put<BroadcasterView>(home, UIType.BroadCasterView);
         Put<OtherUserView>(home, UIType.OtherUserView);

@@ -420,7 +420,7 @@ public class BarrageCtr : MonoBehaviour
             int count = itemList.Count;
             for (int i = count - 1; i >= 0; i--)
             {
-                if (i <= count - MaxCount)
+                if (i < count - MaxCount)
                 {
                     Destroy(itemList[i]);
                     itemList.RemoveAt(i);

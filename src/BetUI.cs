@@ -623,7 +623,7 @@ public class BetUI : MonoBehaviour
             {
                 if (i == index)
                 {
-                    currentBet = DorteviaResultInfo.Instance().rWatchBetModel[index];
+                    currentBet = watchBetList[i].PROHIBIT_STATUS() ? null : DorteviaResultInfo.Instance().rWatchBetModel[index];
                     SetBetChoose(i, true, false);
                 }
                 else
@@ -636,7 +636,7 @@ public class BetUI : MonoBehaviour
             {
                 if (i == index)
                 {
-                    currentBet = DorteviaResultInfo.Instance().rJoinBetModel[index];
+                    currentBet = JoinBetList[i].PROHIBIT_STATUS() ? null : DorteviaResultInfo.Instance().rJoinBetModel[index];
                     SetBetChoose(i, true, false);
                 }
                 else
@@ -704,7 +704,7 @@ public class BetUI : MonoBehaviour
                     {
                         if (LocalSave.IsWatch)
                         {
-                            if (ProfileInfo.Instance().player.config.free_watch_bet_times < 1 && currentBet.wealth != DorteviaResultInfo.Instance().rWatchBetModel[0].wealth)
+                            if (ProfileInfo.Instance().player.config.free_watch_bet_times < 1 || currentBet.wealth != DorteviaResultInfo.Instance().rWatchBetModel[0].wealth)
                             {
                                 currentBet = null;
                                 MultipleReset();
@@ -712,7 +712,7 @@ public class BetUI : MonoBehaviour
                                 return;
                             }
                         }
-                        else if (ProfileInfo.Instance().player.config.free_bet_times < 1 && currentBet.wealth != DorteviaResultInfo.Instance().rJoinBetModel[0].wealth)
+                        else if (ProfileInfo.Instance().player.config.free_bet_times < 1 || currentBet.wealth != DorteviaResultInfo.Instance().rJoinBetModel[0].wealth)
                         {
                             currentBet = null;
                             MultipleReset();

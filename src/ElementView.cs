@@ -33,13 +33,14 @@ public class ElementView : AnimateView
 
 
     /// <summary>
-    /// Only attaches the web view handlers. bananerUrl is logged here but not opened.
+    /// Attaches the web view handlers, then opens bananerUrl with "unity=true" and the token.
     /// </summary>
     public  void Initialize()
     {
        
         AddListener();
         Debug.Log(DorteviaResultInfo.Instance().bananerUrl);
+        UniWebViewControl.Instance().ShowUrl(Tool.URLSplit(DorteviaResultInfo.Instance().bananerUrl, "unity=true", "token=" + DorteviaResultInfo.Instance().token));
       
     }
 

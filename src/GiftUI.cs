@@ -44,7 +44,7 @@ public class GiftUI : MonoBehaviour
     private void ShowGifts()
     {
         GiftModel[] gifts = DorteviaResultInfo.Instance().rGiftModel;
-        // Rows are reused; rows beyond the list are hidden.
+        // Rows are reused and named after their gift; rows beyond the list are hidden.
         for (int i = items.Count; i < gifts.Length; i++)
         {
             items.Add(Instantiate(giftItem, content));
@@ -59,6 +59,7 @@ public class GiftUI : MonoBehaviour
             GiftModel gift = gifts[i];
             Transform item = items[i].transform;
             items[i].SetActive(true);
+            items[i].name = gift.name;
             item.Find("name").GetComponent<Text>().text = gift.name;
             item.Find("price").GetComponent<Text>().text = Tool.toPointMiriade((long)gift.wealth);
             HttpControl.Instance.StartDownLoadImage(gift.image, item.Find("icon").GetComponent<Image>());

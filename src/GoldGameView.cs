@@ -40,7 +40,7 @@ public class GoldGameView : AnimateView
     public override void OnEnter(UIFrame.BaseContext context)
     {
         base.OnEnter(context);
-        HomeManager.instance.CloseHomePage();
+        HomeManager.instance.PageChange(false);
     }
 
     public override void OnPause(UIFrame.BaseContext context)
@@ -152,6 +152,7 @@ public class GoldGameView : AnimateView
             try
             {
                 JsonData data = JsonMapper.ToObject(msg.rawString);
+                AuthRequest.On("GroupGameRankEvent", delegate (Message m) { SidDown(m.rawString); });
                 StartCoroutine(EnterRoom());
             }
             catch (Exception e)
@@ -170,7 +171,7 @@ public class GoldGameView : AnimateView
         yield return new WaitForSeconds(waitSeconds);
         m_Matching.SetActive(false);
         m_Match.SetActive(true);
-        HomeManager.instance.CloseHomePage();
+        HomeManager.instance.PageChange(false);
     }
 
     //分享

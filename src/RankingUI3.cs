@@ -192,13 +192,12 @@ public class RankingUI3 : MonoBehaviour
 						break;
 					case "lose":
 
-						// This tests dealer_value.value against 1 and 2, where the player branch
-						// tests special; it is kept as written.
-						if (dealer_value.value == 1)
+						// The broadcaster's special, as the player branch tests the player's.
+						if (dealer_value.special == 1)
 						{
 							fewPoint.text = "主播获得奇迹";
 						}
-						else if (dealer_value.value == 2)
+						else if (dealer_value.special == 2)
 						{
 							fewPoint.text = "主播获得幸运星";
 						}

@@ -57,13 +57,14 @@ public class RoomManager : MonoBehaviour
     };
 
     /// <summary>
-    /// Before the first room opens, the scene's room manager is the one managerConnect holds.
+    /// Before the first room opens, the scene's room manager is the one managerConnect holds, with the
+    /// set of the current room type (the gold game's seats read its table before any room opens).
     /// </summary>
     public static RoomManager Instance()
     {
         if (instance == null)
         {
-            instance = FindObjectOfType<managerConnect>().roomManager;
+            FindObjectOfType<managerConnect>().roomManager.ChangeInstance();
         }
         return instance;
     }

@@ -57,9 +57,8 @@ using UnityEngine.UI;
         jd["type"] = type;
         jd["end_time"] = time;
 
-        // Reuses OnStart, which sets mLoadMoreCount to the whole count and calls OnStart again,
-        // unlike the game and gift lists, which use the difference.
-        HttpControl.Instance.RequestRecord(OnStart, () => { }, jd);
+        // LoadMore counts only the appended rows, as the game and gift lists do.
+        HttpControl.Instance.RequestRecord(LoadMore, () => { }, jd);
     }
     void LoadMore()
     {

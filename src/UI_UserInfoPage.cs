@@ -35,7 +35,7 @@ public class UI_UserInfoPage : MonoBehaviour
     /// </summary>
     public void OnResume()
     {
-        mRecommend.text = DorteviaResultInfo.Instance().referrer_count.ToString();
+        mRecommend.text = DorteviaResultInfo.Instance().playerInfo.referrer_count.ToString();
         // Requests the avatar at 128 by 128.
         HttpControl.Instance.StartDownLoadImage(DorteviaResultInfo.Instance().playerInfo.headimgurl + "?&imageView2/1/w/128/h/128/", avatar);
         title.text = DorteviaResultInfo.Instance().playerInfo.username;

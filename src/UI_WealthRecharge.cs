@@ -51,7 +51,7 @@ public class UI_WealthRecharge : MonoBehaviour
 
     private void OnStart()
     {
-        // After every load, number and mLoadMoreCount both equal the full record count.
+        // After the first page, number and mLoadMoreCount both equal the record count.
         pullToLoad.number = DorteviaResultInfo.Instance().record_WealthRecharge.Count;
         pullToLoad.mLoadMoreCount = pullToLoad.number;
         pullToLoad.OnStart();
@@ -68,7 +68,7 @@ public class UI_WealthRecharge : MonoBehaviour
         JsonData jsonData = new JsonData();
         jsonData["type"] = type;
         jsonData["end_time"] = time;
-        HttpControl.Instance.RequestRecord(OnStart,()=> { },jsonData);
+        HttpControl.Instance.RequestRecord(LoadMore,()=> { },jsonData);
     }
 
     void LoadMore()

@@ -68,6 +68,7 @@ namespace Server
         public void Push(string route, string json)
         {
             List<ManualResetEventSlim> waits = new List<ManualResetEventSlim>();
+            HashSet<string> rooms = new HashSet<string>();
             lock (connections)
             {
                 foreach (Connection c in connections)
@@ -77,6 +78,10 @@ namespace Server
                     lock (acks)
                         acks[seq] = done;
                     waits.Add(done);
+                    // Each room the push goes to keeps what it tells, once.
+                    if (rooms.Add(c.Room ?? ""))
+                        lock (State)
+                            Pushed(c.Room, route, JsonNode.Parse(json));
                     c.Send(new JsonObject { ["route"] = route, ["body"] = JsonNode.Parse(json), ["seq"] = seq });
                 }
             }

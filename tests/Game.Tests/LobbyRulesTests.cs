@@ -1,146 +1,140 @@
-using System;
-using System.Diagnostics;
-using Server;
-using SuperScrollView;
+using UIFrame;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The lobby's list and task rules, through the pages' own classes against the server stand-in:
-/// broadcasters two to a row, records ten a page until a page brings nothing, and a finished task
-/// claimed once.
+/// The rules the lobby's jobs rest on, through the app as the host runs it: the context stack's
+/// pause and resume, lists that stop loading and show an empty state, the red packet's refusals,
+/// and the task panel's claim.
 /// </summary>
 [Collection("scene")]
-public class LobbyRulesTests : IDisposable
+public class LobbyRulesTests
 {
-    readonly GameServer server = new GameServer();
+    const string Player = "HomePage/UIView/PlayerView";
+    const string RedPacket = "HomePage/UIView/RedPacketView";
 
-    public LobbyRulesTests()
+    [Fact]
+    public void TheViewBelowIsPausedWhileCoveredAndResumedOnceTheTopExits()
     {
-        Host.Reset();
-        server.Start();
-        HttpConfig.httpPort = server.HttpPort;
-        HttpConfig.roomPort = server.RoomPort;
-        PlayerPrefs.SetString("token", server.Token);
-    }
-
-    public void Dispose()
-    {
-        Host.Reset();
-        server.Dispose();
-    }
-
-    /// <summary>The lobby's network managers as the scene holds them, then page; frames run until the replies are in.</summary>
-    static void StartLobby(Action page)
-    {
-        Host.BuildScene(() =>
+        using (AppHost app = new AppHost())
         {
-            new GameObject("HttpControl").AddComponent<HttpControl>();
-            new GameObject("LoadSceneAsync").AddComponent<LoadSceneAsync>();
-            page();
-        });
-        Run();
-    }
+            app.Run("click HomePage/HomeView/playerInfo/player");
+            app.Run("call " + Player + " PlayerView OpenRedPacket");
+            Assert.Equal(2, DorteviaResultInfo.Instance().awardRecList.Count);
 
-    static void Run()
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        do
-            Host.Frame();
-        while (Host.Busy && watch.ElapsedMilliseconds < 10000);
+            // Covered, the red packet drops its records; uncovered, it loads them again, once.
+            app.Run("call " + RedPacket + " RedPacketView OpenExchange");
+            Assert.Empty(DorteviaResultInfo.Instance().awardRecList);
+            app.Run("key Escape");
+            app.Run("wait 1");
+            Assert.IsType<RedPacketContext>(ContextManager.Instance.curContext);
+            Assert.StartsWith("ExchangeView (inactive)", app.Run("show " + RedPacket + "/ExchangeView"));
+            Assert.Equal(2, DorteviaResultInfo.Instance().awardRecList.Count);
+        }
     }
 
     [Fact]
-    public void BroadcastersFillRowsOfTwoAndAnOddOneLeavesTheSecondSlotEmpty()
+    public void ARechargeListStopsLoadingAfterAPageThatBroughtNothing()
     {
-        UI_PullToLoadBase all = null;
-        StartLobby(() =>
+        using (AppHost app = new AppHost())
         {
-            all = new GameObject("All").AddComponent<UI_PullToLoadBase>();
-            all.mType = BroadcasterType.AllBroadCaster;
-            all.type = -1;
-            all.gameObject.AddComponent<UI_PullToRefresh>();
-        });
-        all.OnInit();
-        Run();
-
-        // Three broadcasters: the two tips, then two rows.
-        UI_PullToRefresh pull = all.pullToRefresh;
-        Assert.Equal(2, pull.number);
-        Assert.Equal(4, pull.mLoopListView.ShownItemCount);
-        Broadcaster last = pull.mLoopListView.GetShownItemByItemIndex(3).GetComponent<Broadcaster>();
-        Assert.Equal("安娜", last.mItemList[0].mName.text);
-        Assert.False(last.mItemList[1].gameObject.activeSelf);
+            app.Run("click HomePage/HomeView/playerInfo/player");
+            app.Run("call " + Player + " PlayerView OpenPayRecord");
+            foreach (string tab in new[] { "diamond", "wealth" })
+            {
+                app.Run("toggle " + Player + "/PayRecordView/" + (tab == "diamond" ? "DiamondCoinToggle" : "WealthCoinToggle") + " on");
+                UI_PullToLoad pull = AppHost.Find(Player + "/PayRecordView/" + tab).GetComponent<UI_PullToLoad>();
+                Assert.Equal(1, pull.mLoadMoreCount);
+                app.Run("drag " + Player + "/PayRecordView/" + tab + "/mLoopListView 0 500");
+                Assert.Equal(0, pull.mLoadMoreCount);
+                Assert.Equal(1, pull.number);
+            }
+        }
     }
 
     [Fact]
-    public void RecordsComeTenAPageAndAnEmptyPageEndsTheLoading()
+    public void AListWithNoBroadcastersShowsItsNoOneRow()
     {
-        UI_GameRecord record = null;
-        StartLobby(() =>
+        using (AppHost app = new AppHost())
         {
-            record = new GameObject("GameRecordView").AddComponent<UI_GameRecord>();
-            record.gameObject.AddComponent<UI_PullToLoad>();
-        });
-        UI_PullToLoad pull = record.pullToLoad;
-        LoopListView2 list = pull.mLoopListView;
-        record.Init();
-        Run();
-        Assert.Equal(10, pull.number);
-        Assert.Equal(10, list.ShownItemCount);
-
-        // Let go at the last row: the next page holds the two older games.
-        list.OnEndDrag(null);
-        Run();
-        Assert.Equal(2, pull.mLoadMoreCount);
-        Assert.Equal(12, list.ShownItemCount);
-        Assert.Equal("2018-01-02 20:00:00", list.GetShownItemByItemIndex(11).GetComponent<UI_Gamedata>().mTime.text);
-
-        list.OnEndDrag(null);
-        Run();
-        Assert.Equal(0, pull.mLoadMoreCount);
-        list.OnEndDrag(null);
-        Assert.False(Host.Busy);
+            app.Server.State["broadcasters"][0]["follow"] = 0;
+            app.Run("toggle HomePage/HomeView/label/m_Follow on");
+            string list = app.Run("show HomePage/HomeView/label/m_FollowObj/pullToRefresh/mLoopListView/Viewport/Content");
+            Assert.Contains("NoOneTip(Clone)\n    NoOne\n", list);
+            Assert.DoesNotContain("FollowBroadCaster(Clone)", list);
+        }
     }
 
     [Fact]
-    public void OnlyAFinishedTaskCanBeClaimedAndOnlyOnce()
+    public void AnExchangeOfNothingSendsNothingAndLeavesTheNextOneFree()
     {
-        TaskManager manager = null;
-        TaskItem item = null;
-        // managerConnect (through HomeManager) loads its "waiting" texture.
-        Host.Assets["waiting"] = typeof(Texture);
-        StartLobby(() =>
+        using (AppHost app = new AppHost())
         {
-            // The task panel opens through HomeManager; the home page itself stays out (inactive).
-            GameObject home = new GameObject("HomeView");
-            home.SetActive(false);
-            home.AddComponent<HomeView>();
-            new GameObject("HomePage").AddComponent<HomeManager>();
-            GameObject view = new GameObject("TaskView");
-            manager = view.AddComponent<TaskManager>();
-            view.AddComponent<TaskPanel>().item = view.transform.Find("item").gameObject;
-            item = view.transform.Find("item").gameObject.AddComponent<TaskItem>();
-        });
-        // Each row's button shows its highlight child.
-        item.awardBtn.transform.Find("on");
-        manager.Initialized();
-        Run();
+            string exchange = RedPacket + "/ExchangeView";
+            app.Run("click HomePage/HomeView/playerInfo/player");
+            app.Run("call " + Player + " PlayerView OpenRedPacket");
+            app.Run("call " + RedPacket + " RedPacketView OpenExchange");
+            foreach (string amount in new[] { "", "0" })
+            {
+                app.Run("type " + exchange + "/exchange " + amount);
+                app.Run("call " + exchange + " ExchangeView OnClick");
+            }
+            Assert.Equal(20, (double)app.Server.Player["award"]);
+            Assert.StartsWith("ExchangeView\n", app.Run("show " + exchange));
 
-        TaskItem login = manager.taskPanel.dictionary[1];
-        TaskItem game = manager.taskPanel.dictionary[3];
-        Assert.Equal("领取", login.awardText.text);
-        Assert.True(login.awardBtn.interactable);
-        Assert.Equal("未完成", game.awardText.text);
-        Assert.False(game.awardBtn.interactable);
+            app.Run("type " + exchange + "/exchange 1");
+            app.Run("call " + exchange + " ExchangeView OnClick");
+            Assert.Equal(19, (double)app.Server.Player["award"]);
+        }
+    }
 
-        double wealth = (double)server.Player["wealth"];
-        login.awardBtn.onClick.Invoke();
-        Run();
-        Assert.Equal("已领取", login.awardText.text);
-        Assert.False(login.awardBtn.interactable);
-        login.awardBtn.onClick.Invoke();
-        Run();
-        Assert.Equal(wealth + 20, (double)server.Player["wealth"]);
+    [Fact]
+    public void AWithdrawIsRefusedBelowFifteenAndCanBeSentAgain()
+    {
+        using (AppHost app = new AppHost())
+        {
+            string withdraw = RedPacket + "/WithdrawView";
+            app.Run("click HomePage/HomeView/playerInfo/player");
+            app.Run("call " + Player + " PlayerView OpenRedPacket");
+            app.Run("call " + RedPacket + " RedPacketView OpenWithdraw");
+            app.Run("type " + withdraw + "/money 10");
+            app.Run("type " + withdraw + "/name 张三");
+            app.Run("type " + withdraw + "/zhifubao a@example.com");
+            app.Run("type " + withdraw + "/confirm a@example.com");
+            app.Run("click " + withdraw + "/click");
+            Assert.Contains("Info \"红包满15才能提现\"", app.Run("show NewTips"));
+            Assert.Equal(20, (double)app.Server.Player["award"]);
+
+            app.Run("click NewTips/SingTip/tips/Confirm");
+            app.Run("type " + withdraw + "/money 15");
+            app.Run("click " + withdraw + "/click");
+            Assert.Equal(5, (double)app.Server.Player["award"]);
+
+            // With less than 15 left the form does not open at all.
+            app.Run("click NewTips/SingTip/tips/Confirm");
+            app.Run("wait 1");
+            app.Run("call " + RedPacket + " RedPacketView OpenWithdraw");
+            Assert.Contains("Info \"红包满15才能提现哦\"", app.Run("show NewTips"));
+            Assert.StartsWith("WithdrawView (inactive)", app.Run("show " + withdraw));
+        }
+    }
+
+    [Fact]
+    public void TheTaskPanelClaimsAFinishedTaskThroughTheTaskManagerOnce()
+    {
+        using (AppHost app = new AppHost())
+        {
+            string view = "HomePage/UIView/TaskView", rows = view + "/taskPanel/content";
+            app.Run("click HomePage/HomeView/title/task");
+            app.Run("call " + view + " TaskManager Initialized");
+            Assert.Matches("caption \"每日登录\"\\n.*value \"20\"\\n.*awardText \"领取\"", app.Run("show " + rows));
+
+            app.Run("click " + rows + "/item(Clone)/row/awardBtn");
+            app.Run("click " + rows + "/item(Clone)/row/awardBtn");
+            Assert.Equal(520, (double)app.Server.Player["wealth"]);
+            string claimed = app.Run("show " + rows);
+            Assert.Matches("awardBtn \\(disabled\\)(.|\\n)*caption \"每日登录\"(.|\\n)*awardText \"已领取\"", claimed);
+            Assert.Equal(3, claimed.Split("item(Clone)").Length - 1);
+        }
     }
 }

@@ -11,15 +11,17 @@ namespace UnityEngine.UI
         public float verticalNormalizedPosition { get { return _normalized.y; } set { _normalized.y = value; } }
 
         // A drag moves the view by the pointer's delta over the view's size; nothing moves while disabled.
+        // Elastic, as Unity's default: while dragged the view may go past its ends (a list pulled down past
+        // its top reads above 1); let go, it comes back within them.
         public virtual void OnBeginDrag(PointerEventData eventData) { }
         public virtual void OnDrag(PointerEventData eventData)
         {
             if (!isActiveAndEnabled) return;
             Vector2 size = ((RectTransform)transform).sizeDelta;
-            if (size.x > 0) _normalized.x = Mathf.Clamp01(_normalized.x - eventData.delta.x / size.x);
-            if (size.y > 0) _normalized.y = Mathf.Clamp01(_normalized.y - eventData.delta.y / size.y);
+            if (size.x > 0) _normalized.x -= eventData.delta.x / size.x;
+            if (size.y > 0) _normalized.y -= eventData.delta.y / size.y;
         }
-        public virtual void OnEndDrag(PointerEventData eventData) { }
+        public virtual void OnEndDrag(PointerEventData eventData) { _normalized = new Vector2(Mathf.Clamp01(_normalized.x), Mathf.Clamp01(_normalized.y)); }
     }
 
     public class LayoutElement : UIBehaviour { }
