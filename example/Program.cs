@@ -14,7 +14,8 @@ public static class Program
             {
                 try
                 {
-                    Console.Write(host.Run(line));
+                    string output = host.Run(line);
+                    Console.Write(output.Length == 0 || output.EndsWith("\n") ? output : output + "\n");
                     Console.WriteLine("ok");
                 }
                 catch (Exception e)

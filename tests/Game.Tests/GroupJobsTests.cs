@@ -17,13 +17,6 @@ public class GroupJobsTests
     const string Banner = "Room/Canvas_Main/UI_Live/groupStatusHint";
     const string Dealer = ",\"broadcaster_value\":{\"value\":10,\"busted\":0,\"special\":0,\"platform\":[10]}";
 
-    /// <summary>A status push ending seconds from now on the server's clock.</summary>
-    static string Status(string status, int seconds, string more = "")
-    {
-        long now = DateTimeOffset.Now.ToUnixTimeMilliseconds();
-        return "{\"status\":\"" + status + "\",\"status_time\":" + now + ",\"status_end_time\":" + (now + seconds * 1000) + more + "}";
-    }
-
     /// <summary>The round's end: 阿哲 won; the player (id 1) is out or not, with a prize of 5.</summary>
     static string End(int outed)
     {
@@ -48,9 +41,9 @@ public class GroupJobsTests
     static void PlayARound(AppHost app)
     {
         app.Run("call managerConnect managerConnect OpenRoom /live/1003,normalLive,1003");
-        app.Run("push GroupBetStartEvent " + Status("betting", 10));
+        app.Run(BetJobsTests.Status("GroupBetStartEvent", "betting", 10));
         app.Run("wait 10");
-        app.Run("push GroupGameStartEvent " + Status("player_turn", 30, Dealer));
+        app.Run(BetJobsTests.Status("GroupGameStartEvent", "player_turn", 30, Dealer));
         app.Run("wait 3");
     }
 
@@ -110,20 +103,20 @@ public class GroupJobsTests
             app.Run("call managerConnect managerConnect OpenRoom /live/1003,normalLive,1003");
             Assert.Contains(" UI[3]\n", app.Run("show " + Banner));
 
-            app.Run("push GroupBetStartEvent " + Status("betting", 10));
+            app.Run(BetJobsTests.Status("GroupBetStartEvent", "betting", 10));
             Assert.Contains(" UI[0]\n", app.Run("show " + Banner));
             // The automatic bet comes at a random second of the ten; its stake is the group bets' second (30).
             app.Run("wait 10");
             Assert.Equal(470, (double)app.Server.Player["wealth"]);
 
-            app.Run("push GroupGameStartEvent " + Status("player_turn", 30, Dealer));
+            app.Run(BetJobsTests.Status("GroupGameStartEvent", "player_turn", 30, Dealer));
             app.Run("wait 3");
             Assert.StartsWith(Banner.Split('/').Last() + " (inactive)", app.Run("show " + Banner));
             app.Run("call Room/GroupBottomPourCtrl GroupBottomPourCtrl RequestDraw");
             app.Run("wait 3");
             Assert.Equal(2, AppHost.Find("Room/Canvas_Main/GroupToy105/playerCardGroup").transform.childCount);
 
-            app.Run("push GroupPlayerFinishEvent " + Status("broadcaster_turn", 20));
+            app.Run(BetJobsTests.Status("GroupPlayerFinishEvent", "broadcaster_turn", 20));
             app.Run("push GroupGameEndEvent " + End(1));
             app.Run("wait 5");
             Assert.Contains("group_bg\n", app.Run("show Room/Canvas_Main/RankingUI3"));
@@ -189,10 +182,10 @@ public class GroupJobsTests
             app.Run("call managerConnect managerConnect OpenRoom /live/1003,normalLive,1003");
             Assert.Equal("timeText \"19s\"\n", app.Run("show Room/Canvas_Main/ShowHint/timeText"));
 
-            app.Run("push GroupBetStartEvent " + Status("betting", 10));
+            app.Run(BetJobsTests.Status("GroupBetStartEvent", "betting", 10));
             Assert.Contains("start_time \"10\"", app.Run("show " + Banner));
 
-            app.Run("push GroupGameStartEvent " + Status("player_turn", 30, Dealer));
+            app.Run(BetJobsTests.Status("GroupGameStartEvent", "player_turn", 30, Dealer));
             Assert.Equal(27, GameStepsCtrl.getGameStepsCtrl().playerTime);
         }
     }
@@ -242,14 +235,14 @@ public class GroupJobsTests
             PlayARound(app);
             Assert.StartsWith("GroupToy105\n", app.Run("show Room/Canvas_Main/GroupToy105"));
 
-            app.Run("push GroupBetStartEvent " + Status("betting", 10));
+            app.Run(BetJobsTests.Status("GroupBetStartEvent", "betting", 10));
             app.Run("wait 10");
-            app.Run("push GroupGameStartEvent " + Status("player_turn", 30, Dealer));
+            app.Run(BetJobsTests.Status("GroupGameStartEvent", "player_turn", 30, Dealer));
             Assert.StartsWith("GroupToy105 (inactive)", app.Run("show Room/Canvas_Main/GroupToy105"));
 
-            app.Run("push GroupBetStartEvent " + Status("betting", 10));
+            app.Run(BetJobsTests.Status("GroupBetStartEvent", "betting", 10));
             app.Run("push GroupBetEvent {\"player_bet\":30,\"player_value\":{\"value\":9,\"busted\":0,\"special\":0,\"platform\":[9]}}");
-            app.Run("push GroupGameStartEvent " + Status("player_turn", 30, Dealer));
+            app.Run(BetJobsTests.Status("GroupGameStartEvent", "player_turn", 30, Dealer));
             Assert.StartsWith("GroupToy105\n", app.Run("show Room/Canvas_Main/GroupToy105"));
         }
     }
@@ -260,12 +253,12 @@ public class GroupJobsTests
         using (AppHost app = new AppHost())
         {
             app.Run("call managerConnect managerConnect OpenRoom /live/1003,normalLive,1003");
-            app.Run("push GroupBetStartEvent " + Status("betting", 10));
+            app.Run(BetJobsTests.Status("GroupBetStartEvent", "betting", 10));
             app.Run("call Room/GroupBottomPourCtrl GroupBottomPourCtrl RequestDraw");
             Assert.Equal("tipText \"不在玩家回合\"\n", app.Run("show RoomTip/tipText"));
 
             app.Run("push GroupBetEvent {\"player_bet\":30,\"player_value\":{\"value\":24,\"busted\":1,\"special\":0,\"platform\":[10,9,5]}}");
-            app.Run("push GroupGameStartEvent " + Status("player_turn", 30, Dealer));
+            app.Run(BetJobsTests.Status("GroupGameStartEvent", "player_turn", 30, Dealer));
             app.Run("call Room/GroupBottomPourCtrl GroupBottomPourCtrl RequestDraw");
             Assert.Equal("tipText \"已经爆掉了\"\n", app.Run("show RoomTip/tipText"));
 
