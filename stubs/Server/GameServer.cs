@@ -41,20 +41,20 @@ namespace Server
         readonly Random random = new Random();
         DateTime lastRecord = DateTime.MinValue;
 
-        public GameServer(string dataFile = null)
+        public GameServer()
         {
-            State = (JsonObject)JsonNode.Parse(File.ReadAllText(dataFile ?? Path.Combine(AppContext.BaseDirectory, "ServerSeed.json")));
+            State = (JsonObject)JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ServerSeed.json")));
             State["orders"] = new JsonObject();
             State["danmu"] = new JsonArray();
         }
 
-        /// <summary>Starts both listeners; a port of 0 takes a free one (see HttpPort, RoomPort).</summary>
-        public void Start(int httpPort = 0, int roomPort = 0)
+        /// <summary>Starts both listeners, each on a free port (see HttpPort, RoomPort).</summary>
+        public void Start()
         {
-            tcp = new TcpListener(IPAddress.Loopback, roomPort);
+            tcp = new TcpListener(IPAddress.Loopback, 0);
             tcp.Start();
             RoomPort = ((IPEndPoint)tcp.LocalEndpoint).Port;
-            HttpPort = httpPort != 0 ? httpPort : FreePort();
+            HttpPort = FreePort();
             http = new HttpListener();
             http.Prefixes.Add("http://127.0.0.1:" + HttpPort + "/");
             http.Start();

@@ -21,7 +21,6 @@ namespace SuperScrollView
         int mItemTotalCount;
 
         public int ItemTotalCount { get { return mItemTotalCount; } }
-        public int ShownItemCount { get { return mItemList.Count; } }
         public ScrollRect ScrollRect { get { return GetComponent<ScrollRect>(); } }
 
         public void InitListView(int itemTotalCount, Func<LoopListView2, int, LoopListViewItem2> onGetItemByIndex)
@@ -50,7 +49,6 @@ namespace SuperScrollView
                 LoopListViewItem2 item = mOnGetItemByIndex(this, i);
                 if (item == null)
                     break;
-                item.ItemIndex = i;
                 item.transform.SetSiblingIndex(i);
                 mItemList.Add(item);
             }

@@ -5,7 +5,6 @@ namespace SuperScrollView
 {
     public class LoopListViewItem2 : MonoBehaviour
     {
-        public int ItemIndex { get; set; }
         public string ItemPrefabName { get; set; }
     }
 }

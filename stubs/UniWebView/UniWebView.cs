@@ -7,16 +7,11 @@ using UnityEngine;
 
 public enum UniWebViewTransitionEdge
 {
-    None = 0,
-    Top,
-    Left,
-    Bottom,
-    Right
+    None = 0
 }
 
 public struct UniWebViewMessage
 {
-    public string RawMessage { get; private set; }
     public string Scheme { get; private set; }
     public string Path { get; private set; }
     public Dictionary<string, string> Args { get; private set; }
@@ -24,7 +19,6 @@ public struct UniWebViewMessage
     /// <summary>Parses "scheme://path?key=value&amp;key=value", unescaping the values.</summary>
     public UniWebViewMessage(string rawMessage) : this()
     {
-        RawMessage = rawMessage;
         Args = new Dictionary<string, string>();
         int schemeEnd = rawMessage.IndexOf("://", StringComparison.Ordinal);
         if (schemeEnd < 0)

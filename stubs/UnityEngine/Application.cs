@@ -24,7 +24,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { Escape = 27, W = 119 }
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended, Canceled }
 
     public struct Touch
     {

@@ -33,10 +33,9 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] _materials;
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public Material material { get { return materials[0]; } set { materials[0] = value; } }
-        public Material[] materials { get { return _materials ?? (_materials = new[] { new Material { name = name } }); } set { _materials = value; } }
+        public Material material { get { return materials[0]; } }
+        public Material[] materials { get { return _materials ?? (_materials = new[] { new Material { name = name } }); } }
     }
 
     public class MeshRenderer : Renderer { }

@@ -51,7 +51,7 @@ namespace UnityEngine
 
     internal static class Coroutines
     {
-        internal class Invocation { public MonoBehaviour owner; public string method; public float due, rate; }
+        internal class Invocation { public MonoBehaviour owner; public string method; public float due; }
 
         internal static readonly List<Coroutine> running = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
@@ -127,7 +127,7 @@ namespace UnityEngine
             foreach (Invocation i in invokes.ToList())
             {
                 if (Time.time < i.due || !invokes.Contains(i)) continue;
-                if (i.rate < 0f) invokes.Remove(i); else i.due += Mathf.Max(i.rate, Host.FrameTime);
+                invokes.Remove(i);
                 System.Reflection.MethodInfo m = Host.FindMethod(i.owner.GetType(), i.method, null);
                 if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
                 else Host.Call(i.owner, m, null);

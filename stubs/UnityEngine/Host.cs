@@ -108,7 +108,6 @@ namespace UnityEngine
         static readonly List<Component> built = new List<Component>();
         static bool building, filling;
         static string sceneToLoad;
-        static AsyncOperation sceneOp;
 
         class Callbacks { public MethodInfo Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy; }
         static readonly Dictionary<Type, Callbacks> callbacks = new Dictionary<Type, Callbacks>();
@@ -395,10 +394,9 @@ namespace UnityEngine
         }
 
         // ---- scenes: the load takes effect at the end of the frame ----
-        internal static AsyncOperation LoadScene(string name)
+        internal static void LoadScene(string name)
         {
             sceneToLoad = name;
-            return sceneOp = new AsyncOperation();
         }
 
         static void LoadNow()
@@ -407,7 +405,6 @@ namespace UnityEngine
             sceneName = sceneToLoad;
             sceneToLoad = null;
             levelLoadTime = Time.time;
-            sceneOp.isDone = true;
         }
     }
 }

@@ -1,8 +1,5 @@
-// Stands in for Unity's engine: Component, Behaviour and MonoBehaviour (coroutines, Invoke, messages).
-using System;
+// Stands in for Unity's engine: Component, Behaviour and MonoBehaviour (coroutines, Invoke).
 using System.Collections;
-using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -15,17 +12,10 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public T[] GetComponentsInParent<T>() { return go.GetComponentsInParent<T>(); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -61,11 +51,7 @@ namespace UnityEngine
         public void StopAllCoroutines() { Coroutines.Stop(this, c => true); }
 
         // Invoke keeps running while the object is inactive, and ends with the object (Unity's rule).
-        public void Invoke(string methodName, float time) { Coroutines.invokes.Add(new Coroutines.Invocation { owner = this, method = methodName, due = Time.time + time, rate = -1f }); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { Coroutines.invokes.Add(new Coroutines.Invocation { owner = this, method = methodName, due = Time.time + time, rate = repeatRate }); }
-        public void CancelInvoke() { Coroutines.invokes.RemoveAll(i => i.owner == (object)this); }
+        public void Invoke(string methodName, float time) { Coroutines.invokes.Add(new Coroutines.Invocation { owner = this, method = methodName, due = Time.time + time }); }
         public void CancelInvoke(string methodName) { Coroutines.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-        public bool IsInvoking() { return Coroutines.invokes.Any(i => i.owner == (object)this); }
-        public bool IsInvoking(string methodName) { return Coroutines.invokes.Any(i => i.owner == (object)this && i.method == methodName); }
     }
 }

@@ -73,7 +73,6 @@ namespace UnityEngine
     {
         readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
         public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
         public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value)))); } }
         internal HttpContent Content() { return new FormUrlEncodedContent(fields); }
     }
@@ -97,8 +96,6 @@ namespace UnityEngine.Networking
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
         public long responseCode { get; private set; }
-        public string error { get; private set; }
-        public bool isDone { get; private set; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET") { downloadHandler = new DownloadHandlerBuffer() }; }
         public static UnityWebRequest Post(string uri, WWWForm formData)
@@ -114,7 +111,7 @@ namespace UnityEngine.Networking
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            UnityWebRequestAsyncOperation op = new UnityWebRequestAsyncOperation { webRequest = this };
+            UnityWebRequestAsyncOperation op = new UnityWebRequestAsyncOperation();
             HttpRequestMessage m = new HttpRequestMessage(new HttpMethod(method), url);
             if (uploadHandler != null)
             {
@@ -130,9 +127,7 @@ namespace UnityEngine.Networking
             Http.Send(m, r =>
             {
                 responseCode = r.code;
-                error = r.failed ? "Cannot connect to destination host" : r.code >= 400 ? "HTTP/1.1 " + r.code + " " + r.reason : null;
                 if (downloadHandler != null) downloadHandler.data = r.body;
-                isDone = true;
                 op.isDone = true;
             });
             return op;
@@ -141,10 +136,7 @@ namespace UnityEngine.Networking
         public void Dispose() { }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
+    public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
     public abstract class DownloadHandler
     {

@@ -10,6 +10,5 @@ namespace UnityEngine.SceneManagement
     {
         public static Scene GetActiveScene() { return new Scene { name = Host.sceneName }; }
         public static void LoadScene(string sceneName) { Host.LoadScene(sceneName); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Host.LoadScene(sceneName); }
     }
 }

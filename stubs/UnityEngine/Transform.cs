@@ -112,11 +112,6 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta { get; set; }
         public Vector2 offsetMax { get; set; }
-        public Vector2 anchoredPosition
-        {
-            get { return localPosition; }
-            set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
-        }
         public Rect rect { get { return new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y); } }
 
         internal override void CopyFrom(Transform t)

@@ -15,7 +15,6 @@ namespace cn.sharesdk.unity3d
 
     public enum ResponseState
     {
-        Begin = 0,
         Success = 1,
         Fail = 2,
         Cancel = 3,
@@ -23,9 +22,6 @@ namespace cn.sharesdk.unity3d
 
     public class ContentType
     {
-        public const int Auto = 0;
-        public const int Text = 1;
-        public const int Image = 2;
         public const int Webpage = 4;
     }
 

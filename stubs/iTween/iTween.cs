@@ -80,7 +80,7 @@ public class iTween : MonoBehaviour
         captured = true;
         if (type == "fade")
         {
-            float alpha = Number(args, "alpha", Number(args, "amount", 0f));
+            float alpha = Number(args, "alpha", 0f);
             endAlpha = GetComponentsInChildren<Graphic>().ToDictionary(g => g, g => alpha);
             return;
         }

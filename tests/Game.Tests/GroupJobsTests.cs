@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
-using cn.sharesdk.unity3d;
 using UnityEngine;
 using Xunit;
 
@@ -78,20 +76,8 @@ public class GroupJobsTests
             Assert.Contains("playerList[1]\n    head\n    mName \"阿哲\"\n    mPoint \"19\"", seats);
             Assert.Contains("playerList[3]\n    head\n    mName\n    mPoint\n    waiting\n", seats);
 
-            StringWriter log = new StringWriter();
-            TextWriter error = Console.Error;
-            ShareSDK.ClientInstalled = true;
-            Console.SetError(log);
-            try
-            {
-                app.Run("call HomePage/UIView/GoldGameEnter GoldGameView Share");
-            }
-            finally
-            {
-                Console.SetError(error);
-                ShareSDK.ClientInstalled = false;
-            }
-            Assert.Contains("ShareSDK share to WeChat: http://127.0.0.1:" + app.Server.HttpPort + "/page/group?invite=100001&uid=100001", log.ToString());
+            string log = ShopJobsTests.WithWeChat(app, "call HomePage/UIView/GoldGameEnter GoldGameView Share");
+            Assert.Contains("ShareSDK share to WeChat: http://127.0.0.1:" + app.Server.HttpPort + "/page/group?invite=100001&uid=100001", log);
         }
     }
 
@@ -141,6 +127,8 @@ public class GroupJobsTests
         {
             app.Run("wait 1.5");
             Assert.Equal("new", managerConnect.LiveRoomType);
+            Assert.EndsWith("/live/" + DorteviaResultInfo.Instance().room, AppHost.Find("managerConnect/sphereObject").GetComponent<UniversalMediaPlayer>().Path);
+            Assert.Contains("lucky_btn (disabled)", app.Run("show Room/Canvas_Main/UI_Live/lucky_entry"));
             Assert.Contains("showSlot (inactive)", app.Run("show Room/Canvas_Main/SlotUI"));
             app.Run("key Escape");
 

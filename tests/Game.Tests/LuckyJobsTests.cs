@@ -127,9 +127,7 @@ public class LuckyJobsTests
             app.Server.Player["lucky_lock"] = 1;
             app.Run("call " + Lucky + " LuckyGiftUI GetLuckyGift");
             Assert.Contains("lucky_rechange\n", app.Run("show " + Lucky));
-            cn.sharesdk.unity3d.ShareSDK.ClientInstalled = true;
-            try { app.Run("call " + Lucky + " LuckyGiftUI QuickPay"); }
-            finally { cn.sharesdk.unity3d.ShareSDK.ClientInstalled = false; }
+            ShopJobsTests.WithWeChat(app, "call " + Lucky + " LuckyGiftUI QuickPay");
             JsonObject order = (JsonObject)((JsonObject)app.Server.State["orders"]).Single().Value;
             Assert.Equal(60, (int)order["quantity"]);
             Assert.False((bool)order["paid"]);

@@ -23,4 +23,25 @@ public class NetTests
             Assert.Null(DorteviaResultInfo.Instance().token);
         }
     }
+
+    [Fact]
+    public void AReplyThatIsNotJsonCallsTheFailure()
+    {
+        using (AppHost app = new AppHost())
+        {
+            string route = HttpConfig.user_Record, called = null;
+            // This path answers 200 with an image.
+            HttpConfig.user_Record = "avatar/1.png";
+            try
+            {
+                HttpControl.Instance.GetUserRecord(() => called = "success", () => called = "failure");
+                app.Settle();
+            }
+            finally
+            {
+                HttpConfig.user_Record = route;
+            }
+            Assert.Equal("failure", called);
+        }
+    }
 }

@@ -165,12 +165,10 @@ public class RoomJobsTests
             Assert.Equal("dev-token", managerConnect.deviceToken);
             Assert.Equal("2.3.1", managerConnect.currVersion);
 
-            long now = DateTimeOffset.Now.ToUnixTimeMilliseconds();
-            app.Run("push BetStartEvent {\"status\":\"betting\",\"status_time\":" + now + ",\"status_end_time\":" + (now + 30000) + "}");
+            app.Run(BetJobsTests.Status("BetStartEvent", "betting", 30));
             app.Run("call Room/Canvas_Main/BetUI BetUI click_Bet 1");
             app.Run("call Room/Canvas_Main/BetUI BetUI click_queRen 0");
-            app.Run("push GameStartEvent {\"status\":\"player_turn\",\"status_time\":" + now + ",\"status_end_time\":" + (now + 60000)
-                + ",\"broadcaster_value\":{\"value\":10,\"busted\":0,\"special\":0,\"platform\":[10]}}");
+            app.Run(BetJobsTests.Status("GameStartEvent", "player_turn", 60, ",\"broadcaster_value\":" + BetJobsTests.Hand(10, 0, 10)));
             app.Run("wait 1.1");
             int first = Card.Instance.getPOIndex(0);
             // The card on the table is no longer offered; the fourth left is picked.
@@ -199,18 +197,6 @@ public class RoomJobsTests
             Assert.False(AppHost.Find("Room").activeSelf);
             Assert.False(Player().IsPlaying);
             Assert.Equal("http://live.example/9999", Player().Path);
-        }
-    }
-
-    [Fact]
-    public void ANewPlayerEntersTheMatchedRoomWithoutTheHearts()
-    {
-        using (AppHost app = new AppHost())
-        {
-            app.Run("call HttpControl HttpControl EnterBroadcasterRoomWithNewPlayer");
-            Assert.Equal("new", managerConnect.LiveRoomType);
-            Assert.EndsWith("/live/" + DorteviaResultInfo.Instance().room, Player().Path);
-            Assert.Contains("lucky_btn (disabled)", app.Run("show " + Live + "/lucky_entry"));
         }
     }
 
@@ -292,8 +278,6 @@ public class RoomJobsTests
             app.Run("call managerConnect managerConnect IOSPayCallBack false");
             Assert.Throws<ArgumentException>(() => AppHost.Find("Loading"));
             Assert.Equal(500, (double)app.Server.Player["wealth"]);
-            app.Run("call managerConnect managerConnect IOSPayCallBack false,支付已取消");
-            Assert.Contains("支付已取消", app.Run("show Tip"));
         }
     }
 }

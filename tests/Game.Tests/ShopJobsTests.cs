@@ -30,7 +30,7 @@ public class ShopJobsTests
     }
 
     /// <summary>Runs the lines with WeChat installed and returns what the app logged meanwhile.</summary>
-    static string WithWeChat(AppHost app, params string[] lines)
+    internal static string WithWeChat(AppHost app, params string[] lines)
     {
         StringWriter log = new StringWriter();
         TextWriter error = Console.Error;

@@ -12,7 +12,7 @@ namespace UnityEngine.UI
         public bool IsInteractable() { return interactable; }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
@@ -23,7 +23,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool> { }
         public ToggleEvent onValueChanged = new ToggleEvent();
@@ -58,11 +58,6 @@ namespace UnityEngine.UI
                 }
                 onValueChanged.Invoke(_isOn);
             }
-        }
-
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-            if (isActiveAndEnabled && IsInteractable()) isOn = !isOn;
         }
     }
 
@@ -123,8 +118,6 @@ namespace UnityEngine.UI
     {
         public class OptionData
         {
-            public OptionData() { }
-            public OptionData(string text) { this.text = text; }
             public string text { get; set; }
             public Sprite image { get; set; }
         }
