@@ -15,9 +15,14 @@ public static partial class MainScene
         ToggleGroup tabs = Put<ToggleGroup>(home, "HomeView/label");
         foreach (string tab in new[] { "m_All", "m_Vr", "m_Follow" })
             Put<Toggle>(home, "HomeView/label/" + tab).group = tabs;
-        Put<AutoCenter>(home, "HomeView/autoCenter");
-        // Each tab's list: which list it shows, the type it asks the server for, its scroll view (a
-        // screen high) and its row of two.
+        // The pager: three pages a screen wide (its view moves two screens), its scrollbar at 0, 0.5 or 1.
+        AutoCenter center = Put<AutoCenter>(home, "HomeView/autoCenter");
+        ScrollRect pager = Put<ScrollRect>(home, "HomeView/autoCenter");
+        ((RectTransform)pager.transform).sizeDelta = new Vector2(2160, 0);
+        pager.horizontalScrollbar = center.m_Scrollbar = Put<Scrollbar>(home, "HomeView/autoCenter/Scrollbar");
+        // Each tab's list, and the follow page's own: which list it shows, the type it asks the server
+        // for, its scroll view (a screen high) and its row of two. A tab's scroll view hands sideways
+        // drags to the pager, whose pages are follow, all and VR.
         UI_PullToLoadBase all = Put<UI_PullToLoadBase>(home, "HomeView/label/m_AllObj");
         all.type = -1;
         UI_PullToLoadBase vr = Put<UI_PullToLoadBase>(home, "HomeView/label/m_VrObj");
@@ -25,13 +30,29 @@ public static partial class MainScene
         UI_PullToLoadBase follow = Put<UI_PullToLoadBase>(home, "HomeView/label/m_FollowObj");
         follow.mType = BroadcasterType.FollowBroadCaster;
         follow.type = -2;
-        foreach (UI_PullToLoadBase list in new[] { all, vr, follow })
+        UI_PullToLoadBase followed = Put<UI_PullToLoadBase>(home, UIType.FollowView);
+        followed.mType = BroadcasterType.FollowBroadCaster;
+        followed.type = -2;
+        UI_PullToLoadBase[] pages = { follow, all, vr };
+        center.scrollRects = new ScrollRect[pages.Length];
+        foreach (UI_PullToLoadBase list in new[] { all, vr, follow, followed })
         {
             GameObject view = list.transform.Find("pullToRefresh/mLoopListView").gameObject;
-            ((RectTransform)view.AddComponent<ScrollRect>().transform).sizeDelta = new Vector2(1080, 1500);
+            ScrollRect scroll = view.AddComponent<ScrollRect>();
+            ((RectTransform)scroll.transform).sizeDelta = new Vector2(1080, 1500);
             string row = "pullToRefresh/mLoopListView/" + list.mType;
             list.transform.Find(row).gameObject.AddComponent<Broadcaster>().mItemList = new List<UI_Brdata> { Put<UI_Brdata>(list.gameObject, row + "/left"), Put<UI_Brdata>(list.gameObject, row + "/right") };
+            int page = System.Array.IndexOf(pages, list);
+            if (page < 0) continue;
+            center.scrollRects[page] = scroll;
+            DragEventSyn syn = view.AddComponent<DragEventSyn>();
+            syn.anotherScrollRect = pager;
+            syn.m_Scrollbar = center.m_Scrollbar;
+            syn.lists = pages;
         }
+        // A title-bar button opens the follow page; the match view's fight button starts a quick game.
+        Put<Button>(home, "HomeView/title/follow").onClick.AddListener(home.transform.Find("HomeView/title").GetComponent<UI_Title>().FollowCallBack);
+        Put<Button>(home, UIType.MatchGame.Path + "/bFight").onClick.AddListener(home.transform.Find(UIType.MatchGame.Path).GetComponent<MatchGameView>().QuickGame);
 
         // PlayerView reads its UI_Me on its first child, RedPacketView its UI_RedPacket on its second.
         Put<UI_Me>(home, UIType.PlayerView.Path + "/Me").transform.SetSiblingIndex(0);

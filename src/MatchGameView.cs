@@ -55,6 +55,18 @@ public class MatchGameView : AnimateView {
     }
 
     #region 方法
+    //快速游戏
+    public void QuickGame()
+    {
+        if (isClick)
+        {
+            return;
+        }
+        isClick = true;
+        LocalSave.setAcceptWatchStatus(false);
+        HttpControl.Instance.QuickMatch(QuickMatchSuc, InvokeClick);
+    }
+
     private void OpenQuickChose()
 	{
 		bFight.GetComponent<Button>().interactable = true;

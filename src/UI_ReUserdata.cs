@@ -66,7 +66,7 @@ public class UI_ReUserdata : MonoBehaviour {
 	}
 
 	void OpenUser(string id){
-
+		HomeManager.instance.OpenUserInfo(int.Parse(id));
 	}
 
 }

@@ -70,6 +70,14 @@ public class UI_Title : MonoBehaviour
         Singleton<ContextManager>.Instance.Push(new FansContext());
     }
 
+    /// <summary>
+    /// 关注
+    /// </summary>
+    public void FollowCallBack()
+    {
+        Singleton<ContextManager>.Instance.Push(new FollowViewContext());
+    }
+
     #region 活动
 
     public void OpenActivity()

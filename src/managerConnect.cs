@@ -215,7 +215,7 @@ public class managerConnect : MonoBehaviour
 		if(ProfileInfo.Instance().ios_pay_type=="0")
 		{
 			if (messages[0] == "true") {
-				FindObjectOfType<UI_Shop>().WXPayCallBack_ios(messages[1]);
+				HomeManager.instance.home.playerInfo.shop.WXPayCallBack_ios(messages[1]);
 			} else if(messages[0]=="false" && messages.Length > 1){
 				TipUtilty.ShowToast(messages[1]);
 			}
@@ -233,7 +233,7 @@ public class managerConnect : MonoBehaviour
 			WXErrCode result = (WXErrCode)int.Parse(messages[0]);
 			if(result == WXErrCode.WXSuccess)
 			{
-				FindObjectOfType<UI_Shop>().PayWXCallBack_ios();
+				HomeManager.instance.home.playerInfo.shop.PayWXCallBack_ios();
 			}
 			else if(result == WXErrCode.WXErrCodeCommon)
 			{

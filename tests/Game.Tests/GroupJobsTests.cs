@@ -59,6 +59,20 @@ public class GroupJobsTests
     }
 
     [Fact]
+    public void MatchView_FightPutsThePlayerIntoTheMatchedRoomPlaying()
+    {
+        using (AppHost app = new AppHost())
+        {
+            LocalSave.setAcceptWatchStatus(true);
+            app.Run("call HomePage/UIView/Bottom UI_Bottom MatchGameCallBack");
+            app.Run("click HomePage/UIView/Bottom/MatchGameView/bFight");
+
+            Assert.Matches("broadcasterNames\\[0\\] \"(琪琪|小美)\"", app.Run("show Room/Canvas_Main/UI_Live"));
+            Assert.Equal(TOY_TYPE.JOIN, DorteviaResultInfo.Instance().toy_type);
+        }
+    }
+
+    [Fact]
     public void GoldGame_MatchingSwapsThePanelsTheSeatsFillAndTheInviteCarriesTheUid()
     {
         using (AppHost app = new AppHost())

@@ -39,7 +39,10 @@ public class LobbyJobsTests
             string all = app.Run("show HomePage/HomeView/label/m_AllObj/pullToRefresh/mLoopListView/Viewport/Content");
             Assert.Matches("left(.|\\n)*mName \"琪琪\"(.|\\n)*right(.|\\n)*mName \"小美\"(.|\\n)*left(.|\\n)*mName \"安娜\"(.|\\n)*right \\(inactive\\)", all);
 
-            app.Run("toggle HomePage/HomeView/label/m_Vr on");
+            // A sideways swipe on the list turns to the next tab.
+            app.Run("drag HomePage/HomeView/label/m_AllObj/pullToRefresh/mLoopListView -1080 0");
+            app.Run("wait 1");
+            Assert.Contains("m_Vr [on]", app.Run("show HomePage/HomeView/label/m_Vr"));
             Assert.Contains("m_All [off]", app.Run("show HomePage/HomeView/label/m_All"));
             string vr = app.Run("show HomePage/HomeView/label/m_VrObj");
             Assert.Contains("mName \"琪琪\"", vr);
@@ -96,6 +99,12 @@ public class LobbyJobsTests
             Assert.StartsWith("FansView\n", app.Run("show HomePage/UIView/FansView"));
             app.Run("key Escape");
             Assert.StartsWith("FansView (inactive)", app.Run("show HomePage/UIView/FansView"));
+
+            app.Run("click HomePage/HomeView/title/follow");
+            Assert.Matches("^FollowView\n(.|\n)*mName \"琪琪\"", app.Run("show HomePage/UIView/FollowView"));
+            app.Run("key Escape");
+            Assert.StartsWith("FollowView (inactive)", app.Run("show HomePage/UIView/FollowView"));
+            Assert.IsType<HomeContext>(ContextManager.Instance.curContext);
 
             app.Run("click HomePage/HomeView/playerInfo/player");
             foreach (string page in new[] { "LvExplain", "About" })
@@ -203,7 +212,7 @@ public class LobbyJobsTests
     }
 
     [Fact]
-    public void RecommendedUsersListAndSharingSaysThereIsNoWeChat()
+    public void RecommendedUsersListARowOpensTheUserAndSharingCarriesTheLink()
     {
         using (AppHost app = new AppHost())
         {
@@ -213,6 +222,9 @@ public class LobbyJobsTests
             string list = app.Run("show " + view);
             Assert.Contains("mTotal \"2\"", list);
             Assert.Matches("mName \"阿哲\"(.|\\n)*mActive \"活跃\"(.|\\n)*mName \"木子\"(.|\\n)*mActive \"审核中\"(.|\\n)*mGame_count \"4/10\"", list);
+            app.Run("click " + view + "/content/#1/mButton");
+            Assert.Contains("mName \"木子\"", app.Run("show HomePage/UIView/OtherUserView"));
+            app.Run("key Escape");
 
             foreach (string to in new[] { "WechetFriend", "WechetCircle" })
             {
@@ -222,6 +234,8 @@ public class LobbyJobsTests
                 Assert.IsType<RecommendContext>(ContextManager.Instance.curContext);
                 app.Run("wait 2.1");
             }
+            string log = ShopJobsTests.WithWeChat(app, "call " + view + " RecommendUserView OpenShare", "click " + Player + "/ShareView/WechetFriend");
+            Assert.Contains("share to WeChat: http://127.0.0.1:" + app.Server.HttpPort + "/page/share", log);
         }
     }
 

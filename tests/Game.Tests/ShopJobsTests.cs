@@ -96,6 +96,10 @@ public class ShopJobsTests
             Assert.Equal(300, (int)order["quantity"]);
             Assert.Contains("StartActivity0(wx", log);
 
+            // The shop is closed when the payment's callback comes.
+            app.Run("key Escape");
+            app.Run("wait 1");
+            Assert.StartsWith("ShopPanel (inactive)", app.Run("show " + Shop));
             app.Run("call managerConnect managerConnect IOSWXPayCallBack 0");
             Assert.Contains("\"订单未支付\"", app.Run("show Tip"));
             app.Run("wait 3");
@@ -120,8 +124,8 @@ public class ShopJobsTests
             string page = "http://127.0.0.1:" + app.Server.HttpPort + "/page/";
             app.Run("click HomePage/HomeView/title/acitivity");
             Assert.Equal(page + "activity?unity=true&token=token-100001", app.Run("call " + WebView + " get_Url"));
-            app.Run("call " + WebView + " HostSend uniwebview://pridetia.example?action=share");
-            Assert.Contains("\"未安装微信\"", app.Run("show Tip"));
+            string shared = WithWeChat(app, "call " + WebView + " HostSend uniwebview://pridetia.example?action=share");
+            Assert.Contains("share to WeChat: " + page + "share", shared);
             Assert.Null(UniWebViewControl.Instance().webView);
             Assert.IsType<HomeContext>(ContextManager.Instance.curContext);
 
