@@ -42,9 +42,11 @@ public static partial class MainScene
 
         // The single (join/watch) and the group table, draws and flow; ChangeInstance picks one set.
         Put<Toy105UI>(room, "Canvas_Main/Toy105UI").playerPower = Reels(room, "Canvas_Main/Toy105UI/playerPower");
+        Digits(room, "Canvas_Main/Toy105UI/playerPower");
         Put<BottomPourCtrl>(room, "BottomPourCtrl");
         Put<GameStepsCtrl>(room, "GameStepsCtrl");
         Put<GroupToy105>(room, "Canvas_Main/GroupToy105").playerPower = Reels(room, "Canvas_Main/GroupToy105/playerPower");
+        Digits(room, "Canvas_Main/GroupToy105/playerPower");
         Put<GroupBottomPourCtrl>(room, "GroupBottomPourCtrl");
         Put<GroupGameStepsCtrl>(room, "GroupGameStepsCtrl");
         // A GM's card pick: thirteen card pictures, 2 to 14, in a dropdown showing the chosen one.

@@ -58,8 +58,8 @@ public class AuthRequest : MonoBehaviour
     }
 
     /// <summary>
-    /// 注册推送: the server's pushes on route go to action (one handler per route; registering again
-    /// replaces it).
+    /// 注册推送: the server's pushes on route go to action too (each registration adds a handler to the
+    /// route's list).
     /// </summary>
     public static void On(string route, Action<Message> action)
     {

@@ -33,6 +33,7 @@ public class GoldGameView : AnimateView
 
     static Action onCreateBroadcaster;
     static Action onSitDown;
+    bool seatsListening;
 
     /// <summary>
     /// Entering hides the home page and OnExit reopens it, so the two must stay paired.
@@ -152,7 +153,12 @@ public class GoldGameView : AnimateView
             try
             {
                 JsonData data = JsonMapper.ToObject(msg.rawString);
-                AuthRequest.On("GroupGameRankEvent", delegate (Message m) { SidDown(m.rawString); });
+                // The seats' handler is registered once: each registration adds one.
+                if (!seatsListening)
+                {
+                    seatsListening = true;
+                    AuthRequest.On("GroupGameRankEvent", delegate (Message m) { SidDown(m.rawString); });
+                }
                 StartCoroutine(EnterRoom());
             }
             catch (Exception e)

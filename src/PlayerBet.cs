@@ -45,9 +45,7 @@ public class PlayerBet : MonoBehaviour
         // total; otherwise the top three and pot animation are updated.
         if (LocalSave.IsWatch)
         {
-            // Reading player_value for the log throws if watched is null, before the null check
-            // below runs.
-            Debug.Log("betInfo.watched_____" + betInfo.scene.watched + "Deck" + betInfo.scene.watched.player_value + "   openWatch =" + RoomManager.Instance().betUI.openWatch);
+            Debug.Log("betInfo.watched_____" + betInfo.scene.watched + "   openWatch =" + RoomManager.Instance().betUI.openWatch);
             if (betInfo.scene.watched != null
                 && betInfo.scene.watched.player_value != null
                 && RoomManager.Instance().betUI.openWatch)

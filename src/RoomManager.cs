@@ -12,6 +12,7 @@ using UIFrame;
 public class RoomManager : MonoBehaviour
 {
     private static RoomManager instance;
+    private bool listening;
 
     public BetUI betUI;
     public GroupBetUI groupBetUI;
@@ -193,10 +194,15 @@ public class RoomManager : MonoBehaviour
     }
 
     /// <summary>
-    /// 注册推送. Registering again replaces the handlers, so entering twice adds nothing.
+    /// 注册推送, once for the room channel's connection (this scene's): each registration adds a handler.
     /// </summary>
     private void AddListener()
     {
+        if (listening)
+        {
+            return;
+        }
+        listening = true;
         AuthRequest.On("DanmuEvent", delegate (Message m) { BarrageCtr.instance.BarrageQueue(m); });
         AuthRequest.On("BetEvent", delegate (Message m) { playerBet.UpdateBetInfo(m.rawString); });
         AuthRequest.On("GroupBetEvent", GameRequest.Instance.groupBetEvent);

@@ -183,6 +183,11 @@ public class managerConnect : MonoBehaviour
 		ump_sphere.SetActive (false);
 		roomManager.gameObject.SetActive (false);
 		
+		// As Back does, the room's page and those opened on it leave the view stack; the room is closed
+		// by now, so RoomView.OnExit sends no second leave.
+		while (UIFrame.ContextManager.Instance.Contains (UIFrame.UIType.RoomView)) {
+			HomeManager.instance.Pop ();
+		}
 	}
 
 	#region Method

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UIFrame
 {
@@ -79,6 +80,14 @@ namespace UIFrame
             {
                 UniWebViewControl.Instance().Destroy();
             }
+        }
+
+        /// <summary>
+        /// Whether a page of this view is on the stack, in front or under others.
+        /// </summary>
+        public bool Contains(UIType viewType)
+        {
+            return _contextStack.Any(c => c.ViewType == viewType);
         }
 
         public BaseView PeekView()

@@ -68,11 +68,15 @@ namespace Pomelo.DotNetClient
             Send(new JsonObject { { "id", id }, { "route", route }, { "body", msg } });
         }
 
-        /// <summary>One handler per route: a second on() for the same route replaces the first.</summary>
+        /// <summary>Adds a handler to the route's list: each on() for a route adds one more, called in turn.</summary>
         public void on(string eventName, Action<Message> action)
         {
             lock (pushHandlers)
-                pushHandlers[eventName] = action;
+            {
+                Action<Message> handlers;
+                pushHandlers.TryGetValue(eventName, out handlers);
+                pushHandlers[eventName] = handlers + action;
+            }
         }
 
         public void disconnect()

@@ -73,20 +73,26 @@ namespace Server
             {
                 foreach (Connection c in connections)
                 {
-                    ManualResetEventSlim done = new ManualResetEventSlim();
-                    long seq = Interlocked.Increment(ref pushSeq);
-                    lock (acks)
-                        acks[seq] = done;
-                    waits.Add(done);
                     // Each room the push goes to keeps what it tells, once.
                     if (rooms.Add(c.Room ?? ""))
                         lock (State)
                             Pushed(c.Room, route, JsonNode.Parse(json));
-                    c.Send(new JsonObject { ["route"] = route, ["body"] = JsonNode.Parse(json), ["seq"] = seq });
+                    waits.Add(Push(c, route, JsonNode.Parse(json)));
                 }
             }
             foreach (ManualResetEventSlim w in waits)
                 w.Wait(2000);
+        }
+
+        /// <summary>Sends a push to one app; the wait is set once the app has queued it.</summary>
+        ManualResetEventSlim Push(Connection c, string route, JsonNode body)
+        {
+            ManualResetEventSlim done = new ManualResetEventSlim();
+            long seq = Interlocked.Increment(ref pushSeq);
+            lock (acks)
+                acks[seq] = done;
+            c.Send(new JsonObject { ["route"] = route, ["body"] = body, ["seq"] = seq });
+            return done;
         }
 
         /// <summary>The payment provider's side: marks an order paid (for a test); OrderQuery then credits it once.</summary>

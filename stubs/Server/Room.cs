@@ -174,6 +174,12 @@ namespace Server
                         if (string.IsNullOrWhiteSpace(content))
                             return Fail(400, "内容不能为空");
                         ((JsonArray)State["danmu"]).Add(new JsonObject { ["room"] = c.Room, ["type"] = Copy(body["type"]), ["content"] = content, ["group"] = Copy(body["group"]) });
+                        // The line goes to the room's channel, the sender included, as BarrageCtr reads it.
+                        JsonObject sender = new JsonObject { ["level"] = Level() };
+                        foreach (string key in new[] { "id", "headimgurl", "username", "lucky_stage" })
+                            sender[key] = Copy(p[key]);
+                        foreach (Connection to in connections.Where(x => x.Room == c.Room))
+                            Push(to, "DanmuEvent", new JsonObject { ["content"] = content, ["type"] = Copy(body["type"]), ["player"] = Copy(sender) });
                         return Ok("", null);
                     }
                 case "room.roomHandler.follow":
@@ -227,7 +233,8 @@ namespace Server
             JsonNode next = all[Math.Min(Int(p["lucky_stage"]), all.Count - 1)];
             player["lucky_config"] = new JsonObject { ["lucky"] = Num(next["lucky"]), ["wealth"] = Num(next["wealth"]) };
             JsonObject broadcaster = (JsonObject)BroadcasterRow(b);
-            broadcaster["wealth"] = Copy(b["wealth"]);
+            foreach (string key in new[] { "wealth", "water", "lucky_count" })
+                broadcaster[key] = Copy(b[key]);
             return new JsonObject
             {
                 ["room"] = new JsonObject
@@ -240,6 +247,7 @@ namespace Server
                     ["status_time"] = (long)(b["status_time"] == null ? now : Num(b["status_time"])),
                     ["status_end_time"] = (long)(b["status_end_time"] == null ? now : Num(b["status_end_time"])),
                     ["viewer_count"] = Copy(b["viewer_count"]),
+                    ["awards"] = Copy(b["awards"]),
                     ["config"] = new JsonObject { ["timeremain"] = 0, ["timestamp"] = now },
                 },
                 ["player"] = player,

@@ -88,6 +88,17 @@ public class BetJobsTests
     }
 
     [Fact]
+    public void AWatchersFeedWithoutAWatchedPlayerSetsTheWatchTotals()
+    {
+        using (AppHost app = Betting(true))
+        {
+            app.Run("push BetEvent {\"scene\":{\"broadcaster_bet\":160,\"bet_watch\":{\"broadcaster\":30,\"tie\":20,\"player\":50}}}");
+            app.Run("wait 0.1");
+            Assert.Contains("watch_betAllNum[0] \"30\"\n  watch_betAllNum[1] \"20\"\n  watch_betAllNum[2] \"50\"", app.Run("show " + Bets));
+        }
+    }
+
+    [Fact]
     public void APushedRoundRunsFromTheBetToTheRankingAndItsShare()
     {
         using (AppHost app = Betting())
@@ -101,6 +112,7 @@ public class BetJobsTests
             int[] hand = Card.Instance.player_value.platform;
             Assert.Equal(2, hand.Length);
             Assert.Equal(hand.Select(c => Tool.numberMapping(c * 5)), Cards(Table + "/playerCardGroup"));
+            Assert.Equal((Card.Instance.getPDValue().ToString()[0] - '0') / 9f, LuckyJobsTests.Reel(Table + "/playerPower", 0), 2);
             app.Run("call " + Table + " Toy105UI ClickFinishBtn");
             Assert.Contains("btnUserFinish (inactive)", app.Run("show " + Table));
 

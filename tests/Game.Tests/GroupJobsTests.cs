@@ -27,7 +27,7 @@ public class GroupJobsTests
     static string Ranks(int count)
     {
         string[] names = { "小鹿", "阿哲", "木子", "小雨", "琪琪", "小美", "安娜" };
-        return "{\"game_rank\":[" + string.Join(",", names.Take(count).Select((n, i) => "{\"id\":" + (i + 1) + ",\"username\":\"" + n + "\",\"headimgurl\":\"\",\"player_point\":" + (20 - i) + "}")) + "]}";
+        return "{\"game_rank\":[" + string.Join(",", names.Take(count).Select((n, i) => "{\"id\":" + (i + 1) + ",\"username\":\"" + n + "\",\"headimgurl\":\"/avatar/" + (i + 1) + ".png\",\"player_point\":" + (20 - i) + "}")) + "]}";
     }
 
     static JsonNode GroupRoom(AppHost app)
@@ -87,7 +87,9 @@ public class GroupJobsTests
         using (AppHost app = new AppHost())
         {
             app.Run("call managerConnect managerConnect OpenRoom /live/1003,normalLive,1003");
-            Assert.Contains(" UI[3]\n", app.Run("show " + Banner));
+            string banner = app.Run("show " + Banner);
+            Assert.Contains(" UI[3]\n", banner);
+            Assert.Contains("packet4 (inactive)\n    bonus \"¥2000\"", banner);
 
             app.Run(BetJobsTests.Status("GroupBetStartEvent", "betting", 10));
             Assert.Contains(" UI[0]\n", app.Run("show " + Banner));
@@ -101,13 +103,16 @@ public class GroupJobsTests
             app.Run("call Room/GroupBottomPourCtrl GroupBottomPourCtrl RequestDraw");
             app.Run("wait 3");
             Assert.Equal(2, AppHost.Find("Room/Canvas_Main/GroupToy105/playerCardGroup").transform.childCount);
+            Assert.Equal((Card.Instance.getPDValue().ToString()[0] - '0') / 9f, LuckyJobsTests.Reel("Room/Canvas_Main/GroupToy105/playerPower", 0), 2);
+            app.Run("push GroupGameRankEvent " + Ranks(2));
+            Assert.Contains("pointRank[1]\n    bet \"19\"", app.Run("show Room/Canvas_Main/GroupToy105"));
 
             app.Run(BetJobsTests.Status("GroupPlayerFinishEvent", "broadcaster_turn", 20));
             app.Run("push GroupGameEndEvent " + End(1));
             app.Run("wait 5");
             Assert.Contains("group_bg\n", app.Run("show Room/Canvas_Main/RankingUI3"));
             // Out, with two tickets and none used: ten seconds to revive.
-            string banner = app.Run("show " + Banner);
+            banner = app.Run("show " + Banner);
             Assert.Contains(" UI[2]\n", banner);
             Assert.Contains("revive_num \"x 2\"", banner);
 

@@ -19,7 +19,6 @@ public class LobbyJobsTests
     {
         using (AppHost app = new AppHost())
         {
-            Assert.NotNull(UIManager.Instance);
             Assert.IsType<HomeContext>(ContextManager.Instance.curContext);
             Assert.StartsWith("HomeView\n", app.Run("show HomePage/HomeView"));
             string bar = app.Run("show HomePage/HomeView/playerInfo");

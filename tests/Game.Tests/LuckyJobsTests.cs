@@ -31,7 +31,7 @@ public class LuckyJobsTests
     }
 
     /// <summary>Where a roll's reel has stopped: digit d of 0-9 at d / 9.</summary>
-    static float Reel(string roll, int reel)
+    internal static float Reel(string roll, int reel)
     {
         return AppHost.Find(roll + "/slots[" + reel + "]/rect").GetComponent<ScrollRect>().horizontalNormalizedPosition;
     }

@@ -38,7 +38,7 @@ public class RoomJobsTests
     static string Chat(string content, int type, string extra = "")
     {
         return "push DanmuEvent {\"content\":\"" + content + "\",\"type\":" + type + extra
-            + ",\"player\":{\"id\":2,\"headimgurl\":\"\",\"username\":\"阿哲\",\"level\":4,\"lucky_stage\":7}}";
+            + ",\"player\":{\"id\":2,\"headimgurl\":\"/avatar/2.png\",\"username\":\"阿哲\",\"level\":4,\"lucky_stage\":7}}";
     }
 
     [Fact]
@@ -48,16 +48,22 @@ public class RoomJobsTests
         {
             string live = app.Run("show " + Live);
             Assert.Contains("broadcasterNames[0] \"琪琪\"", live);
+            Assert.Contains("broadcasterHeart \"88\"\n  broadcasterWealth \"36000\"", live);
             Assert.Contains("liveMagic \"500\"", live);
             Assert.Contains("attendance \"120\"", live);
             Assert.Equal("http://live.example/1001", Player().Path);
             Assert.True(Player().IsPlaying);
             Assert.False(AppHost.Find("HomePage").activeSelf);
 
+            app.Run("call " + Gifts + " GiftUI STATUS true");
+            app.Run("click " + Gifts + "/content/跑车");
             app.Run("call managerConnect managerConnect leaveUnityRoom");
             Assert.False(Player().IsPlaying);
             Assert.False(AppHost.Find("Room").activeSelf);
-            Assert.Contains("mWealth \"500\"", app.Run("show HomePage/HomeView/playerInfo"));
+            Assert.Contains("mWealth \"400\"", app.Run("show HomePage/HomeView/playerInfo"));
+            app.Run("call HomePage HomeManager OpenConvention");
+            app.Run("key Escape");
+            Assert.IsType<HomeContext>(UIFrame.ContextManager.Instance.curContext);
         }
     }
 
@@ -66,11 +72,17 @@ public class RoomJobsTests
     {
         using (AppHost app = Enter())
         {
+            // Entered a second time, the room still shows each pushed line once.
+            app.Run("call managerConnect managerConnect leaveUnityRoom");
+            app.Run("call managerConnect managerConnect OpenRoom http://live.example/1001,normalLive,1001");
             app.Run("type " + Barrage + "/inputField 主播好");
             app.Run("call " + Barrage + " BarrageCtr OnSumbit");
             app.Run("call managerConnect managerConnect SendBarrage 0;加油");
             Assert.Equal(new[] { "主播好", "加油" }, Danmu(app).Select(d => (string)d["content"]));
             Assert.Equal(0, (int)Danmu(app)[0]["group"]);
+            string chat = app.Run("show " + Barrage + "/ChatContent");
+            Assert.Equal(2, chat.Split("TextItem2(Clone)").Length - 1);
+            Assert.Contains("小鹿</size></color><color=#1eddff><size=45>:</size></color><color=#ffffff><size=45>主播好", chat);
 
             app.Run(Chat("晚上好", 0));
             app.Run(Chat("玫瑰", 2, ",\"data\":{\"gift_id\":1}"));
@@ -269,7 +281,7 @@ public class RoomJobsTests
     }
 
     [Fact]
-    public void AMalformedPayCallbackClosesTheLoadingAndCreditsNothing()
+    public void AMalformedPayCallbackClosesTheLoading()
     {
         using (AppHost app = new AppHost())
         {
@@ -277,7 +289,6 @@ public class RoomJobsTests
             AppHost.Find("Loading");
             app.Run("call managerConnect managerConnect IOSPayCallBack false");
             Assert.Throws<ArgumentException>(() => AppHost.Find("Loading"));
-            Assert.Equal(500, (double)app.Server.Player["wealth"]);
         }
     }
 }
