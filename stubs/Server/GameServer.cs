@@ -67,6 +67,9 @@ namespace Server
         /// <summary>Sends a push to every connected app and returns once each has queued it.</summary>
         public void Push(string route, string json)
         {
+            // Paths in a push, as in the seed, become this server's addresses.
+            JsonNode body = JsonNode.Parse(json);
+            Absolute(body);
             List<ManualResetEventSlim> waits = new List<ManualResetEventSlim>();
             HashSet<string> rooms = new HashSet<string>();
             lock (connections)
@@ -76,8 +79,8 @@ namespace Server
                     // Each room the push goes to keeps what it tells, once.
                     if (rooms.Add(c.Room ?? ""))
                         lock (State)
-                            Pushed(c.Room, route, JsonNode.Parse(json));
-                    waits.Add(Push(c, route, JsonNode.Parse(json)));
+                            Pushed(c.Room, route, body.DeepClone());
+                    waits.Add(Push(c, route, body.DeepClone()));
                 }
             }
             foreach (ManualResetEventSlim w in waits)

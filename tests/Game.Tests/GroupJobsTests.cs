@@ -87,7 +87,7 @@ public class GroupJobsTests
 
             app.Run("push GroupGameRankEvent " + Ranks(3));
             string seats = app.Run("show HomePage/UIView/GoldGameEnter");
-            Assert.Contains("playerList[1]\n    head\n    mName \"阿哲\"\n    mPoint \"19\"", seats);
+            Assert.Contains("playerList[1]\n    head sprite=http://127.0.0.1:" + app.Server.HttpPort + "/avatar/2.png?&imageView2/1/w/128/h/128/\n    mName \"阿哲\"\n    mPoint \"19\"", seats);
             Assert.Contains("playerList[3]\n    head\n    mName\n    mPoint\n    waiting\n", seats);
 
             string log = ShopJobsTests.WithWeChat(app, "call HomePage/UIView/GoldGameEnter GoldGameView Share");
@@ -168,13 +168,13 @@ public class GroupJobsTests
 
             app.Run("push GroupGameRankEvent " + Ranks(7));
             string seats = app.Run("show HomePage/UIView/GoldGameEnter");
-            Assert.Contains("playerList[4]\n    head\n    mName \"琪琪\"", seats);
+            Assert.Contains("playerList[4]\n    head sprite=http://127.0.0.1:" + app.Server.HttpPort + "/avatar/5.png?&imageView2/1/w/128/h/128/\n    mName \"琪琪\"", seats);
             Assert.Contains("playerList[5] (inactive)", seats);
             Assert.DoesNotContain("    waiting\n", seats);
 
             app.Run("push GroupGameRankEvent " + Ranks(1));
             seats = app.Run("show HomePage/UIView/GoldGameEnter");
-            Assert.Contains("playerList[1]\n    head\n    mName\n    mPoint\n    waiting\n", seats);
+            Assert.Matches("playerList\\[1\\]\n    head[^\n]*\n    mName\n    mPoint\n    waiting\n", seats);
             Assert.Contains("playerList[2] (inactive)", seats);
         }
     }
