@@ -155,7 +155,11 @@ public class BarrageCtr : MonoBehaviour
     /// <param name="item"></param>
     public void AddOverItem(TextItem item)
     {
-        textItemList.Add(item);
+        // A new item is already listed from its creation; a reused one left the list when taken.
+        if (!textItemList.Contains(item))
+        {
+            textItemList.Add(item);
+        }
         movingNum--;
 
         if (barrageNoticeList.Count > 0)

@@ -10,7 +10,7 @@ public class BroadcasterSpell : MonoBehaviour
     private GameObject spellObject;
     private GameObject spellObjectShow;
     private GameObject shouJiShow;
-    private GameObject shouJiShowPo;
+    private GameObject[] shouJiShowPo = new GameObject[5];
     private GameObject shouJiChixu;
     /// <summary>
     /// Counts completed reveals; the effect spawners stop creating objects once it reaches 5.
@@ -72,9 +72,9 @@ public class BroadcasterSpell : MonoBehaviour
             Transform currentTransform = transform.GetChild(0).transform;
             // The camera position is scaled by 0.9 before subtracting, so the direction is not a
             // pure child-to-camera vector and depends on where the camera sits in world space.
-            Vector3 cameraNecklaceDir = currentTransform.position - Camera.main.transform.position * 0.9f;
+            Vector3 cameraNecklaceDir = Camera.main.transform.position * 0.9f - currentTransform.position;
             tem -= Time.deltaTime;
-            transform.GetChild(0).transform.Translate(cameraNecklaceDir * Time.deltaTime * speed);
+            transform.GetChild(0).transform.position += cameraNecklaceDir * Time.deltaTime * speed;
             yield return 0;
         }
 
@@ -88,8 +88,8 @@ public class BroadcasterSpell : MonoBehaviour
             if (tem < -0.5f)
             {
                 Transform currentTransform = transform.GetChild(0).transform;
-                Vector3 cameraNecklaceDir = currentTransform.position - Camera.main.transform.position * 0.9f;
-                transform.GetChild(0).transform.Translate(-cameraNecklaceDir * Time.deltaTime * speed);
+                Vector3 cameraNecklaceDir = Camera.main.transform.position * 0.9f - currentTransform.position;
+                transform.GetChild(0).transform.position -= cameraNecklaceDir * Time.deltaTime * speed;
             }
             yield return 0;
         }
@@ -161,18 +161,18 @@ public class BroadcasterSpell : MonoBehaviour
 
     /// <summary>
     /// Spawns a shatter effect on each of the first five children, so there must be at least five;
-    /// only the last is kept in shouJiShowPo, so clearObject destroys only that one.
+    /// each is kept in shouJiShowPo, so clearObject destroys all five.
     /// </summary>
     public void gameResult()
     {
         string path = "ShouJi/FX_Shoujidun_posui";
         for (int i = 0; i < 5; i++)
         {
-            shouJiShowPo = Instantiate(Resources.Load(path)) as GameObject;
-            shouJiShowPo.transform.SetParent(gameObject.transform.GetChild(i));
-            shouJiShowPo.transform.localPosition = new Vector3(0f, 0.05f, 0f);
-            shouJiShowPo.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-            shouJiShowPo.transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);
+            shouJiShowPo[i] = Instantiate(Resources.Load(path)) as GameObject;
+            shouJiShowPo[i].transform.SetParent(gameObject.transform.GetChild(i));
+            shouJiShowPo[i].transform.localPosition = new Vector3(0f, 0.05f, 0f);
+            shouJiShowPo[i].transform.localEulerAngles = new Vector3(0f, 0f, 0f);
+            shouJiShowPo[i].transform.localScale = new Vector3(0.05f, 0.05f, 0.05f);
         }
     }
 
@@ -237,7 +237,10 @@ public class BroadcasterSpell : MonoBehaviour
         DestroyImmediate(spellObject);
         DestroyImmediate(spellObjectShow);
         DestroyImmediate(shouJiShow);
-        DestroyImmediate(shouJiShowPo);
+        for (int i = 0; i < shouJiShowPo.Length; i++)
+        {
+            DestroyImmediate(shouJiShowPo[i]);
+        }
         DestroyImmediate(shouJiChixu);
     }
 

@@ -13,8 +13,8 @@ public class PoolManager : MonoBehaviour
 	Vector3 away;
 	void Awake ()
 	{
-		initPool ();
 		away = new Vector3 (-1000, -1000, 0);
+		initPool ();
 	}
 
     public Sprite getFWIcon(int value) {

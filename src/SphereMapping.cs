@@ -13,6 +13,7 @@ public class SphereMapping : MonoBehaviour
     public FaceInfo faceInfo;
     private bool detectSuccess;
     private Queue<FaceInfo> detecQue;
+    private Coroutine moveCoroutine;
 
     // Use this for initialization
     void Start()
@@ -55,6 +56,7 @@ public class SphereMapping : MonoBehaviour
         faceInfo = LitJson.JsonMapper.ToObject<SphereMapping.FaceInfo>(result.ToJson());
 
         detecQue.Enqueue(faceInfo);
+        StartCoroutine(getInfoQueue());
         Debug.Log("testSphereTest + result: "+ result.ToString());
         try
         {
@@ -74,7 +76,11 @@ public class SphereMapping : MonoBehaviour
             // The z of 0.5 places the target half a unit in front of the main camera.
             Vector3 position = Camera.main.ScreenToWorldPoint(screenPosition);
 
-            StartCoroutine(moveToTarget(position));
+            if (moveCoroutine != null)
+            {
+                StopCoroutine(moveCoroutine);
+            }
+            moveCoroutine = StartCoroutine(moveToTarget(position));
 
             detectSuccess = true;
         }
@@ -89,8 +95,8 @@ public class SphereMapping : MonoBehaviour
 
     public IEnumerator moveToTarget(Vector3 target)
     {
-        // MoveTowards reaches the exact target, so the loop ends; a new call starts a second
-        // coroutine that runs alongside this one.
+        // MoveTowards reaches the exact target, so the loop ends; a new result stops this
+        // coroutine before it starts one toward its own target.
         while (transform.position != target)
         {
             transform.position = Vector3.MoveTowards(transform.position, target, 2.0f * Time.deltaTime);
@@ -110,9 +116,8 @@ public class SphereMapping : MonoBehaviour
 
         while (!detectSuccess)
         {
-            // 1 % timeSinceLevelLoad stays at 1 once more than one second has passed since the
-            // level loaded.
-            this.GetComponent<BroadcasterSpell>().baoShi.GetComponentInChildren<MeshRenderer>().material.color = new Color(colorTem.r,colorTem.g,colorTem.b, 1.0f % Time.timeSinceLevelLoad);
+            // The alpha climbs from 0 to 1 each second since the level loaded.
+            this.GetComponent<BroadcasterSpell>().baoShi.GetComponentInChildren<MeshRenderer>().material.color = new Color(colorTem.r,colorTem.g,colorTem.b, Time.timeSinceLevelLoad % 1.0f);
             yield return 0;
         }
         this.GetComponent<BroadcasterSpell>().baoShi.GetComponentInChildren<MeshRenderer>().material.color = new Color(colorTem.r, colorTem.g, colorTem.b, 1.0f);

@@ -26,7 +26,7 @@ public class Toy105Skill : MonoBehaviour {
 
         if (skill == null) {
 
-			AuthRequest.Instance.errorHandle ("SKILL_STATUS", skill.name);
+			AuthRequest.Instance.errorHandle ("SKILL_STATUS", "skill is null");
             return;
         }
 

@@ -14,8 +14,8 @@ public class UGUITextAnimation : MonoBehaviour
     // Animation FPS
     public float FPS = 15;
 
-    // Current frame
-    private int mCurFrame;
+    // Current frame (-1 until the first one is shown)
+    private int mCurFrame = -1;
 
     // Time delta tracking
     private float mDelta;

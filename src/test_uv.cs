@@ -15,8 +15,8 @@ public class test_uv : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        v1.x += Time.fixedDeltaTime * x1speed;
-        v1.y += Time.fixedDeltaTime * y1speed;
+        v1.x += Time.deltaTime * x1speed;
+        v1.y += Time.deltaTime * y1speed;
         // Renderer.materials gives this renderer its own material copy, so other objects sharing
         // the material do not scroll.
         GetComponent<Renderer>().materials[0].mainTextureOffset = v1;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -95,6 +96,25 @@ public class LuckyJobsTests
             Assert.Contains("slots[3] (inactive)", banner);
             Assert.Contains("multipleTexts[1] \"30倍\"", banner);
             Assert.Equal(5f / 9, Reel(Banner + "/slotRoll", 2), 2);
+        }
+    }
+
+    /// <summary>Once a win's multiple has shown, the roll plays each of its frames from the first.</summary>
+    [Fact]
+    public void AWinsMultipleRollPlaysFromItsFirstFrame()
+    {
+        using (AppHost app = Enter())
+        {
+            UGUITextAnimation roll = AppHost.Find(Banner + "/slotStar/multipleRoll").GetComponent<UGUITextAnimation>();
+            roll.TextFrames = new List<string> { "x1", "x2", "x3" };
+            app.Run(Win("2"));
+            List<string> shown = new List<string>();
+            for (int i = 0; i < 30; i++)
+            {
+                app.Run("wait 0.02");
+                shown.Add(roll.TextSource.text);
+            }
+            Assert.Equal(new[] { "2", "x1", "x2", "x3" }, shown.Distinct());
         }
     }
 
