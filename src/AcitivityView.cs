@@ -16,6 +16,9 @@ public class AcitivityView : AnimateView {
     public override void OnExit(UIFrame.BaseContext context)
     {
         base.OnExit(context);
+        // However the view is left, its handlers and its page go with it.
+        RemoveListener();
+        UniWebViewControl.Instance().Destroy();
     }
 
     public override void OnPause(UIFrame.BaseContext context)

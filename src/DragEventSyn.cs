@@ -31,9 +31,8 @@ public class DragEventSyn : MonoBehaviour, IBeginDragHandler, IDragHandler, IEnd
 		_beginValue = m_Scrollbar.value;
 		
 		if (!onMove) {
-			// When |x| equals |y|, as with a zero delta, neither branch starts and isSelf keeps
-			// its last value.
-			if(Mathf.Abs(eventData.delta.x) < Mathf.Abs(eventData.delta.y)) {
+			// When |x| equals |y|, as with a zero delta, the drag stays with this inner list.
+			if(Mathf.Abs(eventData.delta.x) <= Mathf.Abs(eventData.delta.y)) {
 				isSelf = true;
 				onMove = true;
 				for (int i=0; i<autoCenter.scrollRects.Length; i++) {

@@ -64,11 +64,17 @@ public class EditorBio : AnimateView {
     public void Save()
     {
 
+        // The old bio is only in the placeholder, so an untouched field is refused rather than
+        // sent as an empty bio.
+        if (input.text.Length == 0)
+        {
+            TipUtilty.ShowToast("签名不能为空");
+            return;
+        }
         JsonData data = new JsonData();
         data["bio"] = input.text;
 
-        // Sends the input text as is, so an untouched field sends an empty bio. Success closes the
-        // view and failure does nothing.
+        // Sends the input text as is. Success closes the view and failure does nothing.
         HttpControl.Instance.EditorBioInfo(data, BackCallBack, ()=> { });
 
 

@@ -64,12 +64,19 @@ public class EditorName : AnimateView
     public void Save()
     {
       
+        // The old name is only in the placeholder, so an untouched field is refused rather than
+        // sent as an empty name.
+        if (input.text.Length == 0)
+        {
+            TipUtilty.ShowToast("昵称不能为空");
+            return;
+        }
         JsonData data = new JsonData();
         // Uses the same EditorBioInfo request as the bio page, keyed "username" instead of "bio".
         data["username"] = input.text;
 
-        // Success closes the view and failure is dropped. An untouched field sends an empty name.
-        HttpControl.Instance.EditorBioInfo(data, BackCallBack, ()=> { });
+        // Success closes the view and failure goes to RequestFailuer.
+        HttpControl.Instance.EditorBioInfo(data, BackCallBack, RequestFailuer);
 
        
      }

@@ -15,7 +15,9 @@ public class ElementView : AnimateView
     public override void OnExit(UIFrame.BaseContext context)
     {
         base.OnExit(context);
-
+        // However the view is left, its handlers and its page go with it.
+        RemoveListener();
+        UniWebViewControl.Instance().Destroy();
     }
 
 

@@ -51,11 +51,13 @@ public class ExchangeView : AnimateView {
 
     void Update()
     {
-        // An empty field skips the update, leaving the last preview shown.
-        if(exchange.text.Length !=0)
+        // An empty field, a lone minus sign or a number beyond int skips the update, leaving the
+        // last preview shown.
+        int quota;
+        if(int.TryParse(exchange.text, out quota))
         {
             // Preview at 110 stones per unit of balance. For example, input 5 shows 550.
-            magic.text = (110 * int.Parse(exchange.text)).ToString();
+            magic.text = (110 * quota).ToString();
         }
 
     }
@@ -63,18 +65,20 @@ public class ExchangeView : AnimateView {
 
     public void OnClick()
     {
-        // isClick blocks repeat submissions until BackCallBack or the next entry clears it.
+        // isClick blocks repeat submissions until BackCallBack, a failed request or the next entry
+        // clears it.
         if(!isClick)
         {
-            // Empty input or exactly "0" does nothing.
-            if (exchange.text.Length == 0 || exchange.text == "0")
+            // Empty input, exactly "0" or text that is no int does nothing.
+            int quota;
+            if (exchange.text.Length == 0 || exchange.text == "0" || !int.TryParse(exchange.text, out quota))
             {
                 return;
             }
             else
             {
                 // Checked against the locally held award balance before any request is made.
-                if (int.Parse(exchange.text) > DorteviaResultInfo.Instance().playerInfo.award)
+                if (quota > DorteviaResultInfo.Instance().playerInfo.award)
                 {
                     Debug.Log("我的余额 :" + DorteviaResultInfo.Instance().playerInfo.award);
                     TipUtilty.ShowToast("余额不足，无法兑换魔法石");
@@ -117,6 +121,7 @@ public class ExchangeView : AnimateView {
 
     private void RequesstFailure()
     {
+        isClick = false;
     }
 
 }

@@ -40,13 +40,13 @@ public class HomeManager : MonoBehaviour
         this.gameObject.SetActive(true);
     }
     /// <summary>
-    /// Blocks repeat taps for 2 seconds. The re-enable runs as a coroutine on this object, so it
-    /// only fires if this object stays active for the whole wait.
+    /// Blocks repeat taps for 2 seconds. The re-enable runs as a coroutine on managerconnect, which
+    /// stays active while the home page is closed (a room opened by the tap), so it always fires.
     /// </summary>
     public void OnClick(Transform btn)
 	{
         btn.GetComponent<Button>().interactable = false;
-        StartCoroutine(CloseLoading(btn.GetComponent<Button>()));
+        managerconnect.StartCoroutine(CloseLoading(btn.GetComponent<Button>()));
     }
 
     static IEnumerator CloseLoading(Button btn)

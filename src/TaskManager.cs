@@ -32,7 +32,7 @@ public class TaskManager : MonoBehaviour {
         // Assigning with = replaces any earlier handlers, so after each call rewardEvent holds
         // only rewardPrintInfo.
         rewardEvent = rewardPrintInfo;
-        HttpControl.Instance.GetTasks(ShowDailyTask, () => { });
+        HttpControl.Instance.GetTasks(ShowDailyTask, Fail);
     }
 
     private void ShowDailyTask()

@@ -55,8 +55,8 @@ public class TaskView : AnimateView {
         // An empty task list returns early: existing items stay as they are and nothing animates.
         if (DorteviaResultInfo.Instance().dailyTaskList.Count == 0) return;
 
-        // With the same count, the existing items are reused with the new data. Otherwise a new
-        // item is created for every task and appended to objs.
+        // With the same count, the existing items are reused with the new data. Otherwise the old
+        // items are destroyed and a new item is created for every task.
         if (objs.Count == DorteviaResultInfo.Instance().dailyTaskList.Count)
         {
             for (var i = 0; i < objs.Count; i++)
@@ -66,6 +66,11 @@ public class TaskView : AnimateView {
         }
         else 
         {
+            for (var i = 0; i < objs.Count; i++)
+            {
+                Destroy(objs[i]);
+            }
+            objs.Clear();
             for (var i = 0; i < DorteviaResultInfo.Instance().dailyTaskList.Count; i++)
             {
                 GameObject obj = Instantiate(item) as GameObject;

@@ -34,7 +34,7 @@ public class UI_DropDownRefresh : MonoBehaviour {
         Vector3 pos = transform.localPosition;
         // Keeps the header pinned just above the content at its starting offset, and does so even
         // while a refresh is running.
-        pos.y = scrollView.transform.localPosition.y - offsetY + refreshHeight;
+        pos.y = scrollView.transform.localPosition.y + offsetY;
         transform.localPosition = pos;
         if (isRefresh) {
             return;

@@ -27,11 +27,12 @@ public class UI_Exchange : MonoBehaviour {
     }
     void Update()
     {
-        if (exchange.text.Length!=0)
+        int quota;
+        if (int.TryParse(exchange.text, out quota))
         {
-            // For example, input 3 shows 330. int.Parse throws on text that is not an integer, or
-            // on a value out of int range.
-            magic.text = (110 * int.Parse(exchange.text)).ToString();
+            // For example, input 3 shows 330. Text that is not an integer, or a value out of int
+            // range, clears the preview as an empty field does.
+            magic.text = (110 * quota).ToString();
         }
         else
         {
@@ -42,13 +43,14 @@ public class UI_Exchange : MonoBehaviour {
     {
         if (!isClick)
         {
-            if (exchange.text.Length == 0 || exchange.text == "0")
+            int quota;
+            if (exchange.text.Length == 0 || exchange.text == "0" || !int.TryParse(exchange.text, out quota))
             {
                 return;
             }
             // The balance is checked here, but the server still decides; isClick stays set until
             // the player info refresh or a failure comes back.
-            if (int.Parse(exchange.text) > DorteviaResultInfo.Instance().playerInfo.award)
+            if (quota > DorteviaResultInfo.Instance().playerInfo.award)
             {
                 Debug.Log("我的余额 :" + DorteviaResultInfo.Instance().playerInfo.award);
                 TipUtilty.ShowToast("余额不足，无法兑换魔法石");

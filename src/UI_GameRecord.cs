@@ -39,7 +39,7 @@ public class UI_GameRecord : MonoBehaviour
                        pullToLoad.mLoadMoreCount = (DorteviaResultInfo.Instance().recordGameList.Count - pullToLoad.number);
                        pullToLoad.number = DorteviaResultInfo.Instance().recordGameList.Count;                     
                    };
-            HttpControl.Instance.RequestRecord(v, () => { },jd);
+            HttpControl.Instance.RequestRecord(v, () => { TipUtilty.ShowToast("获取记录失败"); },jd);
         };
     }
     public void Init()
@@ -55,7 +55,7 @@ public class UI_GameRecord : MonoBehaviour
             pullToLoad.mLoadMoreCount = pullToLoad.number;
             pullToLoad.OnStart();
         };
-        HttpControl.Instance.RequestRecord(v, () => { }, jd);
+        HttpControl.Instance.RequestRecord(v, () => { TipUtilty.ShowToast("获取记录失败"); }, jd);
     }
     public void Close()
     {

@@ -37,7 +37,7 @@ public class UI_GiftRecord :MonoBehaviour
                 pullToLoad.number = DorteviaResultInfo.Instance().recordGiftList.Count;
             };
 
-            HttpControl.Instance.RequestRecord(v, () => { }, jd);
+            HttpControl.Instance.RequestRecord(v, FailedRequest, jd);
         };
     }
     public void Init()
@@ -53,7 +53,7 @@ public class UI_GiftRecord :MonoBehaviour
             pullToLoad.mLoadMoreCount = pullToLoad.number;
             pullToLoad.OnStart();
         };
-        HttpControl.Instance.RequestRecord(v, () => { }, jd);
+        HttpControl.Instance.RequestRecord(v, FailedRequest, jd);
     }
     protected void FailedRequest()
     {

@@ -79,9 +79,15 @@ public class UI_Me : MonoBehaviour {
     }
     public void OnEndEditor()
     {
-        // int.Parse throws on an empty or non-numeric entry; onEndEdit also fires when the field
-        // loses focus.
-        uid = int.Parse( mInvite.GetComponent<InputField>().text);
+        // onEndEdit also fires when the field loses focus; an empty or non-numeric entry is cleared
+        // and nothing is looked up.
+        int code;
+        if (!int.TryParse(mInvite.GetComponent<InputField>().text, out code))
+        {
+            Failure();
+            return;
+        }
+        uid = code;
         JsonData jd = new JsonData();
         jd["uid"] = uid;
         HttpControl.Instance.GetOtherUserInfo(Succ,Failure,jd);

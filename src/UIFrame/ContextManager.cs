@@ -71,7 +71,7 @@ namespace UIFrame
 
         /// <summary>
         /// Closing an H5 page: its view exits like any other, and the web view that shows the page is
-        /// closed too, since the page's view leaves it open (AcitivityView).
+        /// closed too, as the page's view (AcitivityView) also does when it exits.
         /// </summary>
         public void Pop(bool isH5)
         {

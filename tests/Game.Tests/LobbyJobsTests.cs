@@ -137,10 +137,13 @@ public class LobbyJobsTests
         using (AppHost app = new AppHost())
         {
             app.Run("click HomePage/HomeView/playerInfo/player");
-            // Nobody has this code: the field is cleared and nothing is asked.
-            app.Run("type " + Player + "/Me/mInvite 999");
-            Assert.Contains("mInvite input=\"\"", app.Run("show " + Player + "/Me"));
-            Assert.Throws<ArgumentException>(() => app.Run("show NewTips"));
+            // Nobody has this code, or it is no number (the field left empty): the field is cleared and nothing is asked.
+            foreach (string code in new[] { "999", "abc", "" })
+            {
+                app.Run("type " + Player + "/Me/mInvite " + code);
+                Assert.Contains("mInvite input=\"\"", app.Run("show " + Player + "/Me"));
+                Assert.Throws<ArgumentException>(() => app.Run("show NewTips"));
+            }
 
             app.Run("type " + Player + "/Me/mInvite 100004");
             Assert.Contains("Info \"我的推荐人: 小雨\"", app.Run("show NewTips"));

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UIFrame;
 using UnityEngine;
 using Xunit;
@@ -66,6 +68,38 @@ public class LobbyRulesTests
     }
 
     [Fact]
+    public void AButtonHeldAfterATapIsFreeAgainWhenTheRoomItOpenedIsLeft()
+    {
+        using (AppHost app = new AppHost())
+        {
+            string head = "HomePage/HomeView/label/m_AllObj/pullToRefresh/mLoopListView/Viewport/Content/AllBroadCaster(Clone)/left/mButton";
+            app.Run("call HomePage HomeManager OnClick " + head);
+            app.Run("call managerConnect managerConnect OpenRoom url,normalLive,1001");
+            app.Run("wait 2.1");
+            app.Run("call managerConnect managerConnect leaveUnityRoom");
+            Assert.StartsWith("mButton\n", app.Run("show " + head));
+        }
+    }
+
+    [Fact]
+    public void APullDownHeaderKeepsItsOffsetFromTheList()
+    {
+        using (AppHost app = new AppHost())
+        {
+            UI_DropDownRefresh header = new GameObject("header").AddComponent<UI_DropDownRefresh>();
+            header.scrollView = new GameObject("content").transform;
+            header.scrollView.localPosition = new Vector3(0, 20, 0);
+            header.transform.localPosition = new Vector3(0, 100, 0);
+            app.Run("wait 0.1");
+            header.DropDown();
+            Assert.Equal(100, header.transform.localPosition.y);
+            header.scrollView.localPosition = new Vector3(0, -30, 0);
+            header.DropDown();
+            Assert.Equal(50, header.transform.localPosition.y);
+        }
+    }
+
+    [Fact]
     public void AnExchangeOfNothingSendsNothingAndLeavesTheNextOneFree()
     {
         using (AppHost app = new AppHost())
@@ -74,11 +108,20 @@ public class LobbyRulesTests
             app.Run("click HomePage/HomeView/playerInfo/player");
             app.Run("call " + Player + " PlayerView OpenRedPacket");
             app.Run("call " + RedPacket + " RedPacketView OpenExchange");
-            foreach (string amount in new[] { "", "0" })
+            // Nothing, zero, a lone minus sign or a number beyond int sends nothing; the preview takes each without an error.
+            StringWriter log = new StringWriter();
+            TextWriter error = Console.Error;
+            Console.SetError(log);
+            try
             {
-                app.Run("type " + exchange + "/exchange " + amount);
-                app.Run("call " + exchange + " ExchangeView OnClick");
+                foreach (string amount in new[] { "", "0", "-", "99999999999" })
+                {
+                    app.Run("type " + exchange + "/exchange " + amount);
+                    app.Run("call " + exchange + " ExchangeView OnClick");
+                }
             }
+            finally { Console.SetError(error); }
+            Assert.DoesNotContain("Exception", log.ToString());
             Assert.Equal(20, (double)app.Server.Player["award"]);
             Assert.StartsWith("ExchangeView\n", app.Run("show " + exchange));
 

@@ -212,6 +212,17 @@ public class ShopJobsTests
             app.Run("call " + WebView + " HostSend uniwebview://pridetia.example?action=back");
             Assert.IsType<PlayerContext>(ContextManager.Instance.curContext);
             Assert.Null(UniWebViewControl.Instance().webView);
+
+            // Left by the native back instead, a page closes with its view, and the next visit's back pops once.
+            foreach (string open in new[] { "click HomePage/HomeView/title/acitivity", "call HomePage/HomeView/bananer UI_Bananer OnClick2" })
+            {
+                app.Run(open);
+                app.Run("call GameRoot GameRoot CallBack");
+                Assert.Null(UniWebViewControl.Instance().webView);
+                app.Run(open);
+                app.Run("call " + WebView + " HostSend uniwebview://pridetia.example?action=back");
+                Assert.IsType<PlayerContext>(ContextManager.Instance.curContext);
+            }
         }
     }
 }
