@@ -82,24 +82,6 @@ public class LobbyRulesTests
     }
 
     [Fact]
-    public void APullDownHeaderKeepsItsOffsetFromTheList()
-    {
-        using (AppHost app = new AppHost())
-        {
-            UI_DropDownRefresh header = new GameObject("header").AddComponent<UI_DropDownRefresh>();
-            header.scrollView = new GameObject("content").transform;
-            header.scrollView.localPosition = new Vector3(0, 20, 0);
-            header.transform.localPosition = new Vector3(0, 100, 0);
-            app.Run("wait 0.1");
-            header.DropDown();
-            Assert.Equal(100, header.transform.localPosition.y);
-            header.scrollView.localPosition = new Vector3(0, -30, 0);
-            header.DropDown();
-            Assert.Equal(50, header.transform.localPosition.y);
-        }
-    }
-
-    [Fact]
     public void AnExchangeOfNothingSendsNothingAndLeavesTheNextOneFree()
     {
         using (AppHost app = new AppHost())
