@@ -580,7 +580,7 @@ public class DorteviaResultInfo
 				try {
 						JsonData temp = ResponseData (msg);
 
-						if (!string.IsNullOrEmpty (temp.ToJson ())) {
+						if (temp.IsArray) {
 								// 每次获取之前做一次清除操作
 								dailyTaskList.Clear ();
 								// The task body is read as a top-level array, so temp.Count is the
@@ -622,8 +622,8 @@ public class DorteviaResultInfo
 		{
 				try {
 						JsonData temp = ResponseData (msg);
-						// This mapping runs before the empty check, so a failed reply throws here,
-						// and the rethrow below means the callback is not called on that path.
+						// This mapping runs before the empty check, so a failed reply throws here
+						// and reaches the callback as a failure.
 						recommendInfo = JsonMapper.ToObject<RecommendInfo> (temp.ToJson ());
 						if (!string.IsNullOrEmpty (temp.ToJson ())) {
 								// The recommend list is appended to without clearing, so a
@@ -635,9 +635,9 @@ public class DorteviaResultInfo
 								Debug.Log (recommendList.Count);
 								msg.SetResult (true);
 						}
-				} catch (Exception) {
+				} catch (Exception e) {
 						msg.SetResult (false);
-						throw;
+						Debug.Log (e.Message);
 				}
 				action (msg);
 		}
@@ -680,12 +680,10 @@ public class DorteviaResultInfo
 		public void Withdraw (HttpMessage msg, Action<HttpMessage> action)
 		{
 				try {
-						// A rethrown exception here skips the callback, unlike most handlers in
-						// this class.
 						Instance ().message = ResponseMessage (msg);
-				} catch (Exception) {
+				} catch (Exception e) {
 						msg.SetResult (false);
-						throw;
+						Debug.Log (e.Message);
 				}
 				action (msg);
 		}
@@ -1008,15 +1006,15 @@ public class DorteviaResultInfo
 								}
 						}
 						if (temp.Keys.Contains ("rank") && temp ["rank"].ToJson () != "{}") {
-								// ToJson on a string node keeps its surrounding quotes, so these
-								// URL fields hold quoted text.
-								config.rank = temp ["rank"] ["url"].ToJson ();
+								// ToString on a string node gives its text, without the quotes
+								// that ToJson would keep.
+								config.rank = temp ["rank"] ["url"].ToString ();
 						}
 						if (temp.Keys.Contains ("activity") && temp ["activity"].ToJson () != "{}") {
-								config.activity = temp ["activity"] ["url"].ToJson ();
+								config.activity = temp ["activity"] ["url"].ToString ();
 						}
 						if (temp.Keys.Contains ("share") && temp ["share"].ToJson () != "{}") {
-								config.share = temp ["share"] ["url"].ToJson ();
+								config.share = temp ["share"] ["url"].ToString ();
 						}
 						if (temp.Keys.Contains ("rule") && temp ["rule"].ToJson () != "{}") {
 								// Unescape turns the JSON escape sequences into real characters;
@@ -1038,7 +1036,7 @@ public class DorteviaResultInfo
 								}
 						}
 						if (temp.Keys.Contains ("game_share") && temp ["game_share"].ToJson () != "{}") {
-								config.game_share = temp ["game_share"] ["url"].ToJson ();
+								config.game_share = temp ["game_share"] ["url"].ToString ();
 						}
 						if (temp.Keys.Contains ("group") && temp ["group"].ToJson () != "{}") {
 								config.groupStatus = int.Parse (temp ["group"] ["status"].ToJson ());

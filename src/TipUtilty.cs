@@ -95,6 +95,7 @@ public class TipUtilty{
             newTips = (ContextManager.Instance.PeekView() as TipBaseView).gameObject;
         }
         _newTips = newTips;
+        _input = newTips;
 
         UI_TipsData tip_input = newTips.GetComponent<UI_TipsData>();
         if (tip_input == null)
@@ -140,8 +141,11 @@ public class TipUtilty{
     {
         if (SceneManager.GetActiveScene().name == ScenesModel.LoginScene)
         {
-            newTips = LoadSceneAsync.instance.LoadAsset("Prefab/NewTips");
-
+            // Here the tip shown last is a prefab of its own: it is hidden.
+            if (newTips != null)
+            {
+                newTips.SetActive(false);
+            }
         }
         else
         {

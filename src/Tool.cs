@@ -242,9 +242,13 @@ public class Tool : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log(www.error);
+            string failed = url;
             url = "http://images.example/img/broadcaster_picture.jpg";
             url = PictureSplice(url, 512, 512);
-            yield return LoadImage(url, image);
+            if (failed != url)
+            {
+                yield return LoadImage(url, image);
+            }
         }
         if (www.error == null)
         {
@@ -268,8 +272,12 @@ public class Tool : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log(www.error);
+            string failed = path;
             path = "http://avatars.example/default_avatar?&imageView2/1/w/256/h/256/";
-            yield return LoadImage(string.Empty, path, image);
+            if (failed != path)
+            {
+                yield return LoadImage(string.Empty, path, image);
+            }
         }
         if (www.error == null)
         {
@@ -336,7 +344,7 @@ public class Tool : MonoBehaviour
         if (!string.IsNullOrEmpty(www.error))
         {
             Debug.Log(www.error);
-            yield  return null;
+            yield  break;
         }
         Texture2D texture = www.texture;
         DestroyImmediate(image.sprite.texture, false);
@@ -352,10 +360,10 @@ public class Tool : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log("!!!!!!www.error" + www.error);
-            yield return null;
+            yield break;
         }
 
-        texture2D = www.texture;
+        www.LoadImageIntoTexture(texture2D);
     }
 
     public static IEnumerator LoadCachTexture(string url, Material mat)
@@ -372,7 +380,7 @@ public class Tool : MonoBehaviour
         {
             Debug.Log(www.error);
 
-            yield return null;
+            yield break;
         }
         Texture2D tempType = www.texture;
         mat.mainTexture = tempType;
@@ -397,13 +405,14 @@ public class Tool : MonoBehaviour
         showObject.position = toHolog;
     }
 
-    public static IEnumerator scaleFrom(Vector3 ori, Vector3 target)
+    public static IEnumerator scaleFrom(Transform obj, Vector3 ori, Vector3 target)
     {
         Debug.Log("scaleFromBegin"+ori);
         while (ori != target)
         {
             Debug.Log("scaleFromLooping" + ori);
             ori = Vector3.MoveTowards(ori, target, 0.1f * Time.deltaTime);
+            obj.localScale = ori;
             yield return 0;
         }
     }
@@ -442,7 +451,7 @@ public class Tool : MonoBehaviour
 
     public static Color RandomColor()
     {
-        int xc = UnityEngine.Random.Range(0, 1 * UnityEngine.Random.Range(0, 79) / 10);
+        int xc = UnityEngine.Random.Range(0, 8);
 
         Color color;
 
@@ -537,7 +546,7 @@ public class Tool : MonoBehaviour
         s = n / 10000L;
         if (s != 0)
         {
-            s = n / 10000L;
+            s = n / 10000d;
             return s + "万";
         }
         return n.ToString();
@@ -592,11 +601,14 @@ public class Tool : MonoBehaviour
 
     public static void CopyToClipboard(string input, System.Action succeed)
     {
-        AndroidJavaObject jo = new AndroidJavaObject("dortevia.braverix.com.luluastools.dorteviaASTool");
-        AndroidJavaObject currentActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
-        if (currentActivity == null)
-            return;
-        jo.Call("copyTextToClipboard", currentActivity, input);
+        using (AndroidJavaObject jo = new AndroidJavaObject("dortevia.braverix.com.luluastools.dorteviaASTool"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+        {
+            if (currentActivity == null)
+                return;
+            jo.Call("copyTextToClipboard", currentActivity, input);
+        }
 
         succeed();
     }

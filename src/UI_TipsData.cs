@@ -314,8 +314,13 @@ public class UI_TipsData : MonoBehaviour {
                 }
             });
 
-            // Auto-close is only started outside the login scene; any routine already running is
-            // not stopped before a new one starts.
+            // Auto-close is only started outside the login scene; a routine still running for an
+            // earlier tip is stopped first, so it can't press this tip's button.
+            if (closeTipRoutine != null)
+            {
+                StopCoroutine(closeTipRoutine);
+                closeTipRoutine = null;
+            }
             if (tip.autoClose)
             {
                 closeTipRoutine = StartCoroutine(IE_CloseTip());

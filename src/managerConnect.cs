@@ -425,8 +425,8 @@ public class managerConnect : MonoBehaviour
 	//头像更新
 	public void SetAllHeads() {
 		// The two loads run independently; either may finish first.
-		StartCoroutine(LoadHeadImage(true));
-		StartCoroutine(LoadHeadImage(false));
+		StartCoroutine("LoadHeadImage", true);
+		StartCoroutine("LoadHeadImage", false);
 		
 		if(BarrageCtr.instance)
 		{
@@ -435,8 +435,8 @@ public class managerConnect : MonoBehaviour
 	}
 	
 	public void CancelHeads() {
-		StopCoroutine (LoadHeadImage (true));
-		StopCoroutine (LoadHeadImage (false));
+		// Stops both loads that SetAllHeads started by this name.
+		StopCoroutine ("LoadHeadImage");
 	}
 	
 	public void StartGiftHeads(Image headImage, string headUrl) {
@@ -463,6 +463,11 @@ public class managerConnect : MonoBehaviour
 		}
 		
 		yield return www;
+		
+		// The row may have been destroyed while the download ran.
+		if(!headImage) {
+			yield break;
+		}
 		
 		if(www.error != null) {
 			// Textures named "default" or "holder" are never destroyed here. Any other texture on

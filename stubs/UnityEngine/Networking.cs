@@ -64,6 +64,8 @@ namespace UnityEngine
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         // No image decoding here: a blank texture named after the address.
         public Texture2D texture { get { return new Texture2D(0, 0) { name = url, data = bytes }; } }
+        // The downloaded bytes replace what the given texture held.
+        public void LoadImageIntoTexture(Texture2D texture) { texture.data = bytes; }
         public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
         public override bool keepWaiting { get { return !isDone; } }
         public void Dispose() { }

@@ -27,6 +27,10 @@ public class LobbyJobsTests
             Assert.Contains("mWealth \"500\"", bar);
             Assert.StartsWith("Bottom\n", app.Run("show HomePage/UIView/Bottom"));
             Assert.StartsWith("title\n", app.Run("show HomePage/HomeView/title"));
+            // The config's page addresses are kept as plain text, without JSON quotes.
+            Config config = DorteviaResultInfo.Instance().config;
+            string page = "http://127.0.0.1:" + app.Server.HttpPort + "/page/";
+            Assert.Equal(new[] { page + "rank", page + "activity", page + "share", page + "group" }, new[] { config.rank, config.activity, config.share, config.game_share });
         }
     }
 
@@ -397,6 +401,12 @@ public class LobbyJobsTests
             Assert.Null(DorteviaResultInfo.Instance().token);
             Assert.Null(DorteviaResultInfo.Instance().rBetMultiple);
             Assert.Throws<ArgumentException>(() => app.Run("show HomePage"));
+
+            // On the login scene a tip shown is closed again, and no other is opened.
+            TipUtilty.ShowSingTip(new TipsInfo("网络连接失败", "确定", false, null));
+            Assert.Contains("Info \"网络连接失败\"", app.Run("show NewTips"));
+            TipUtilty.CloseTips();
+            Assert.DoesNotContain(Host.Roots(), r => r.name == "NewTips" && r.activeSelf);
         }
     }
 

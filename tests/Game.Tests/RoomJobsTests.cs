@@ -54,6 +54,14 @@ public class RoomJobsTests
             Assert.Equal("http://live.example/1001", Player().Path);
             Assert.True(Player().IsPlaying);
             Assert.False(AppHost.Find("HomePage").activeSelf);
+            Assert.Contains("/avatar/1.png", app.Run("show " + Live + "/playerHeads[0]"));
+
+            // The head loads, cancelled while under way, set no head.
+            managerConnect connect = AppHost.Find("managerConnect").GetComponent<managerConnect>();
+            connect.SetAllHeads();
+            connect.CancelHeads();
+            app.Settle();
+            Assert.DoesNotContain("/avatar/", app.Run("show " + Live + "/playerHeads[0]") + app.Run("show " + Live + "/broadcasterHeads[0]"));
 
             app.Run("call " + Gifts + " GiftUI STATUS true");
             app.Run("click " + Gifts + "/content/跑车");
