@@ -83,7 +83,7 @@ public class AcitivityView : AnimateView {
 
    void Share()
     {
-        HttpControl.Instance.OnShareClick(DorteviaResultInfo.Instance().config.share.Replace("\"", string.Empty), 0, "噜噜VR——和美女一起玩的线上游乐场", "我正在噜噜看美女直播，赢现金奖励，快来和我一起吧。", HttpControl.ShareEnum.outRoom);
+        HttpControl.Instance.OnShareClick(DorteviaResultInfo.Instance().config.share, 0, "噜噜VR——和美女一起玩的线上游乐场", "我正在噜噜看美女直播，赢现金奖励，快来和我一起吧。", HttpControl.ShareEnum.outRoom);
     }
 
 

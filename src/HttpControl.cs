@@ -386,7 +386,7 @@ public class HttpControl : MonoBehaviour
     /// </summary>
     public void OnShareClick(int type, string text, ShareEnum shareEnum)
     {
-        OnShareClick(DorteviaResultInfo.Instance().config.share.Replace("\"", string.Empty), type, text, text, shareEnum);
+        OnShareClick(DorteviaResultInfo.Instance().config.share, type, text, text, shareEnum);
     }
 
     public void OnShareClick(int type, string title, string text, string imageUrl, string url)

@@ -53,7 +53,7 @@ public class ShareView : AnimateView
 
         // The second argument picks the target: 0 for a friend, 1 for the circle, as in
         // shareToCircle.
-        HttpControl.Instance.OnShareClick(DorteviaResultInfo.Instance().config.share.Replace("\"", string.Empty), 0, "噜噜VR——和美女一起玩的线上游乐场",
+        HttpControl.Instance.OnShareClick(DorteviaResultInfo.Instance().config.share, 0, "噜噜VR——和美女一起玩的线上游乐场",
                                "我正在噜噜看美女直播，赢现金奖励，快来和我一起吧。", HttpControl.ShareEnum.outRoom);
     }
 

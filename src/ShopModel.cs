@@ -1,5 +1,5 @@
 /// <summary>
-/// 配置. The url and text fields keep the quotes that GetConfig's ToJson leaves on them.
+/// 配置. The text fields keep the quotes that GetConfig's ToJson leaves on them; the urls don't.
 /// </summary>
 public class Config
 {
