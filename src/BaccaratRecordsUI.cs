@@ -84,11 +84,15 @@ public class BaccaratRecordsUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Only tops the pool up to _need; a larger pool is left as is. Open calls SetData on every
-    /// pooled item, so the pool must not exceed the record count.
+    /// Brings the pool to _need items: tops it up, or drops the last ones of a larger pool. Open
+    /// calls SetData on every pooled item, so the pool must not exceed the record count.
     /// </summary>
     public void CreateItem(GameObject _item, Transform _parent, int _need, CacheBase cb)
     {
+        while (cb.Pool.Count > _need)
+        {
+            cb.RemoveLast();
+        }
         int count = _need - cb.Pool.Count;
         Debug.Log("CreateItem " + count + " pool.Count " + cb.Pool.Count);
         for (int i = 0; i < count; i++)

@@ -502,7 +502,7 @@ public class BetUI : MonoBehaviour
             SetBetChoose(i, false, true);
         }
         //新人确定下注
-        if (ProfileInfo.Instance().player.config.free_bet_times > 1)
+        if (ProfileInfo.Instance().player.config.free_bet_times > 0)
         {
             if (GameStepsCtrl.getGameStepsCtrl().betTime <= 7)
             {

@@ -115,6 +115,17 @@ public class GMDrawCard : MonoBehaviour {
                 }
             }
         }
+        // A selection left past the end steps back to the last option, and the caption shows the
+        // option that DrawCard will send.
+        if (dropDown.options.Count > 0)
+        {
+            if (dropDown.value >= dropDown.options.Count)
+            {
+                dropDown.value = dropDown.options.Count - 1;
+            }
+            dropDown.captionText.text = dropDown.options[dropDown.value].text;
+            dropDown.captionImage.sprite = dropDown.options[dropDown.value].image;
+        }
     }
 
     public void ReSetCard()

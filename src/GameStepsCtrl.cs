@@ -115,7 +115,7 @@ public class GameStepsCtrl : MonoBehaviour
         else
         {
             // The same condition under which BetUI.Init_Join shows the free-stake prompt.
-            tipNovice = betTime > 7 && ProfileInfo.Instance().player.config.free_bet_times > 1;
+            tipNovice = betTime > 7 && ProfileInfo.Instance().player.config.free_bet_times > 0;
             RoomManager.Instance().betUI.GetBetsList();
         }
         StartCoroutine("bettingTimeCount");

@@ -132,8 +132,8 @@ public class LuckyGiftUI : MonoBehaviour {
             VIEW_SATUS(false);
         }
         // The button stays disabled while a panel is up. Only a valid phone submission turns it
-        // back on.
-        BTN_STATUS(false);
+        // back on; with no panel up it stays enabled.
+        BTN_STATUS(!lucky_view.activeSelf && !lucky_rechange.activeSelf);
 
         // The wealth from the response overwrites the profile value before the room UI syncs.
         ProfileInfo.Instance().player.wealth = luckyGiftModel.wealth;

@@ -5,7 +5,6 @@ using UnityEngine;
 
 public class SlotRequst
 {
-    private int giftQuantity;
     /// <summary>
     /// 发送拉霸数据
     /// </summary>
@@ -14,16 +13,15 @@ public class SlotRequst
     /// <param name="user_slot">本地所有总个数</param>
     public void Send(int quantity, int multiple, int user_slot)
     {
-        // Stored for Back, which runs later and uses it only to roll back on failure. A second
-        // Send before Back overwrites it.
-        giftQuantity = quantity * multiple;
+        // Handed to this send's Back, which runs later and uses it only to roll back on failure.
+        int giftQuantity = quantity * multiple;
         JsonObject json = new JsonObject();
         json["multiple"] = multiple;
         json["quantity"] = quantity;
         json["user_slot"] = user_slot;
-        AuthRequest.Request(HttpConfig.room_SendSlot, json, Back);
+        AuthRequest.Request(HttpConfig.room_SendSlot, json, result => Back(result, giftQuantity));
     }
-    private void Back(Pomelo.DotNetClient.Message result)
+    private void Back(Pomelo.DotNetClient.Message result, int giftQuantity)
     {
         try
         {
@@ -32,7 +30,6 @@ public class SlotRequst
             // failure. A missing or non-numeric code throws and is handled by the catch.
             if (int.Parse(jd["code"].ToString()) == 200)
             {
-                RoomManager.Instance().slotUI.number = 0;
                 ProfileInfo.Instance().player.wealth = double.Parse(jd["data"]["wealth"].ToString());
                 RoomManager.Instance().roomUI.SyncUserProperty();
             }
@@ -43,7 +40,6 @@ public class SlotRequst
             }
             else
             {
-                RoomManager.Instance().slotUI.number = 0;
                 // Rolls back the local running total by quantity times multiple, the amount this
                 // send added. For example, 3 plays at multiple 20 remove 60.
                 RoomManager.Instance().slotUI.user_slot -= giftQuantity;

@@ -171,6 +171,7 @@ public class SlotUI : MonoBehaviour {
                 // 3 taps at 9 then 2 at 99 gives 27 + 198 = 225.
                 user_slot += number * multiple;
                 _requst.Send(number, multiple, user_slot);
+                number = 0;
             }
 
             // Only names 1, 9, 99 and 999 change the multiple; any other name keeps the previous
@@ -231,6 +232,12 @@ public class SlotUI : MonoBehaviour {
     // 开启一场摇奖比赛
     private void SlotGameOpen()
     {
+        // A close still waiting from the last round must not hide this one.
+        if (closeRoutine != null)
+        {
+            StopCoroutine(closeRoutine);
+            closeRoutine = null;
+        }
         InitTimeLine();
         InitDuration();
         number = 0;
@@ -251,6 +258,11 @@ public class SlotUI : MonoBehaviour {
     // 开启一场摇奖比赛
     private void SlotGameOpenBanner()
     {
+        if (closeRoutine != null)
+        {
+            StopCoroutine(closeRoutine);
+            closeRoutine = null;
+        }
         InitTimeLine();
         InitDuration();
         number = 0;
@@ -292,8 +304,8 @@ public class SlotUI : MonoBehaviour {
         if (ongoing)
         {
             duration -= Time.deltaTime;
-            // The batch is sent about one second after the first tap of a batch; number is not
-            // reset here, so later sends include earlier taps again.
+            // The batch is sent about one second after the first tap of a batch; number is reset
+            // as it is sent, so taps made before the reply go in the next batch.
             if (duration <= 0 && number > 0)
             {
                 ongoing = false;
@@ -302,6 +314,7 @@ public class SlotUI : MonoBehaviour {
                 {
                     user_slot += number * multiple;
                     _requst.Send(number, multiple, user_slot);
+                    number = 0;
                 }
             }
         }
@@ -327,6 +340,7 @@ public class SlotUI : MonoBehaviour {
             // Uses the field this.multiple, the value before switching, to settle pending taps.
             user_slot += number * this.multiple;
             _requst.Send(number, this.multiple, user_slot);
+            number = 0;
         }
         this.multiple = multiple;
         ShowConsume();

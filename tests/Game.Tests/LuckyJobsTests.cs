@@ -165,6 +165,21 @@ public class LuckyJobsTests
             app.Run("wait 1.1");
             Assert.Equal(300, (double)app.Server.Player["wealth"]);
             Assert.Equal(20, slot.user_slot);
+
+            // A slow server: taps made while a batch's reply is on its way go in the next batch, each once.
+            app.Run("toggle " + Slot + "/slotObj/1 on");
+            lock (app.Server.State)
+            {
+                slot.SlotUnderway();
+                slot.SlotUnderway();
+                for (int i = 0; i < 55; i++) Host.Frame();
+                slot.SlotUnderway();
+                for (int i = 0; i < 55; i++) Host.Frame();
+            }
+            app.Run("call " + Slot + " SlotUI SlotUnderway");
+            app.Run("wait 1.1");
+            Assert.Equal(260, (double)app.Server.Player["wealth"]);
+            Assert.Equal(24, slot.user_slot);
         }
     }
 

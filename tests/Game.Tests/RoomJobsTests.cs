@@ -145,8 +145,12 @@ public class RoomJobsTests
     [Fact]
     public void RoomPanelsShowTheServersDataForThisRoom()
     {
-        using (AppHost app = Enter("1002"))
+        using (AppHost app = Enter())
         {
+            // The records of a room with more rounds, left open when the player moves on.
+            app.Run("call Room/Canvas_Main/BaccaratRecordsUI BaccaratRecordsUI GetBaccaratRecord");
+            app.Run("call managerConnect managerConnect leaveUnityRoom");
+            app.Run("call managerConnect managerConnect OpenRoom http://live.example/1002,normalLive,1002");
             app.Run("call Room/Canvas_Main RoomUI showBroadcasterInfo");
             string info = app.Run("show Room/Canvas_Main/BroadcasterView");
             Assert.Contains("dealerName \"小美\"\n  fans \"120\"", info);
@@ -181,13 +185,18 @@ public class RoomJobsTests
             app.Run("call Room/Canvas_Main/BetUI BetUI click_Bet 1");
             app.Run("call Room/Canvas_Main/BetUI BetUI click_queRen 0");
             app.Run(BetJobsTests.Status("GameStartEvent", "player_turn", 60, ",\"broadcaster_value\":" + BetJobsTests.Hand(10, 0, 10)));
+            // The last card picked before the card on the table leaves the list: the last one left is shown and drawn.
+            app.Run("call Room/Canvas_Main/GMDrawCard Dropdown set_value 12");
             app.Run("wait 1.1");
             int first = Card.Instance.getPOIndex(0);
-            // The card on the table is no longer offered; the fourth left is picked.
             int[] offered = Enumerable.Range(2, 13).Where(v => v != first).ToArray();
+            Assert.Contains("Label \"" + offered[11] + "\"", app.Run("show Room/Canvas_Main/GMDrawCard"));
+            app.Run("call Room/Canvas_Main/GMDrawCard GMDrawCard DrawCard");
+            Assert.Equal(offered[11], Card.Instance.getPOIndex(1));
+            // The card on the table is no longer offered; the fourth left is picked.
             app.Run("call Room/Canvas_Main/GMDrawCard Dropdown set_value 3");
             app.Run("call Room/Canvas_Main/GMDrawCard GMDrawCard DrawCard");
-            Assert.Equal(offered[3], Card.Instance.getPOIndex(1));
+            Assert.Equal(offered[3], Card.Instance.getPOIndex(2));
             Assert.Contains("Label \"" + offered[4] + "\"", app.Run("show Room/Canvas_Main/GMDrawCard"));
         }
         // The next start tells the server the phone's registration id.
