@@ -233,11 +233,7 @@ public class SlotUI : MonoBehaviour {
     private void SlotGameOpen()
     {
         // A close still waiting from the last round must not hide this one.
-        if (closeRoutine != null)
-        {
-            StopCoroutine(closeRoutine);
-            closeRoutine = null;
-        }
+        StopClose();
         InitTimeLine();
         InitDuration();
         number = 0;
@@ -258,11 +254,7 @@ public class SlotUI : MonoBehaviour {
     // 开启一场摇奖比赛
     private void SlotGameOpenBanner()
     {
-        if (closeRoutine != null)
-        {
-            StopCoroutine(closeRoutine);
-            closeRoutine = null;
-        }
+        StopClose();
         InitTimeLine();
         InitDuration();
         number = 0;
@@ -360,14 +352,19 @@ public class SlotUI : MonoBehaviour {
     {
         // Stopping the close coroutine keeps it from re-hiding slotObj or showing the hint after a
         // new round starts.
+        StopClose();
+        number = 0;
+        runSlot = false;
+        ongoing = false;
+        SlotObjStatus(false);
+    }
+
+    void StopClose()
+    {
         if (closeRoutine != null)
         {
             StopCoroutine(closeRoutine);
             closeRoutine = null;
         }
-        number = 0;
-        runSlot = false;
-        ongoing = false;
-        SlotObjStatus(false);
     }
 }
