@@ -21,64 +21,64 @@ public class Tool : MonoBehaviour
     /// <returns></returns>
     public static string numberMapping(int s)
     {
-        int _s = s;
-        if (_s == 50)
+        int mapped = s;
+        if (mapped == 50)
         {
-            _s = 501;
+            mapped = 501;
         }
-        else if (_s == 55)
+        else if (mapped == 55)
         {
-            _s = 502;
+            mapped = 502;
         }
-        else if (_s == 60)
+        else if (mapped == 60)
         {
-            _s = 503;
+            mapped = 503;
         }
-        else if (_s == 65)
+        else if (mapped == 65)
         {
-            _s = 504;
+            mapped = 504;
         }
-        else if (_s == 70)
+        else if (mapped == 70)
         {
-            _s = 55;
+            mapped = 55;
         }
-        return _s.ToString();
+        return mapped.ToString();
     }
 
     public static string numberValueMapping(int s)
     {
-        string _s = string.Empty;
+        string mapped = string.Empty;
         if (s >= 50 && s < 70)
         {
-            _s = "50";
+            mapped = "50";
         }
         else if (s == 70)
         {
-            _s = "5/55";
+            mapped = "5/55";
         }
         else
         {
-            _s = s.ToString();
+            mapped = s.ToString();
         }
-        return _s;
+        return mapped;
     }
 
     public static string normalValueMapping(int s)
     {
-        string _s = string.Empty;
+        string mapped = string.Empty;
         if (s >= 10 && s < 14)
         {
-            _s = "10";
+            mapped = "10";
         }
         else if (s == 14)
         {
-            _s = "1/11";
+            mapped = "1/11";
         }
         else
         {
-            _s = s.ToString();
+            mapped = s.ToString();
         }
-        return _s;
+        return mapped;
     }
 
     /// <summary>
@@ -228,10 +228,8 @@ public class Tool : MonoBehaviour
             {
                 DestroyImmediate(image.sprite.texture, false);
             }
-            byte[] pngData = texture.EncodeToPNG();
-            File.WriteAllBytes(path + url.GetHashCode(), pngData);
+            File.WriteAllBytes(path + url.GetHashCode(), texture.EncodeToPNG());
             image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
-            texture = null;
         }
     }
 
@@ -254,14 +252,12 @@ public class Tool : MonoBehaviour
         {
             Texture2D texture = www.texture;
             yield return 0;
-            Sprite m_sprite;
-            m_sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+            Sprite m_sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
             image.sprite = m_sprite;
             if (!DorteviaResultInfo.Instance().mBCAvatarDic.ContainsKey(url.GetHashCode()))
             {
                 DorteviaResultInfo.Instance().mBCAvatarDic.Add(url.GetHashCode(), m_sprite);
             }
-            texture = null;
         }
     }
 
@@ -282,15 +278,13 @@ public class Tool : MonoBehaviour
         if (www.error == null)
         {
             Texture2D texture = www.texture;
-            Sprite m_sprite;
-            m_sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
+            Sprite m_sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
             yield return new WaitForEndOfFrame();
             image.sprite = m_sprite;
             if (!DorteviaResultInfo.Instance().mBCAvatarDic.ContainsKey(url.GetHashCode()))
             {
                 DorteviaResultInfo.Instance().mBCAvatarDic.Add(url.GetHashCode(), m_sprite);
             }
-            texture = null;
         }
     }
 
@@ -327,7 +321,6 @@ public class Tool : MonoBehaviour
                 DestroyImmediate(image.sprite.texture, false);
             }
             image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
-            texture = null;
         }
     }
 
@@ -349,7 +342,6 @@ public class Tool : MonoBehaviour
         Texture2D texture = www.texture;
         DestroyImmediate(image.sprite.texture, false);
         image.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero);
-        texture = null;
 
     }
 
@@ -382,8 +374,7 @@ public class Tool : MonoBehaviour
 
             yield break;
         }
-        Texture2D tempType = www.texture;
-        mat.mainTexture = tempType;
+        mat.mainTexture = www.texture;
     }
 
     /// <summary>
@@ -489,8 +480,7 @@ public class Tool : MonoBehaviour
         {
             Debug.LogError("还没有当前等级，请确认级数是否正确");
         }
-        Color colo;
-        colo = new Color();
+        Color colo = new Color();
         if (1 <= level && 9 >= level)
         {
             colo = new Color(155f / 255, 189f / 255, 177f / 255);
@@ -542,8 +532,7 @@ public class Tool : MonoBehaviour
     /// <returns></returns>
     public static string toPointMiriade(long n, bool high)
     {
-        double s;
-        s = n / 10000L;
+        double s = n / 10000L;
         if (s != 0)
         {
             s = n / 10000d;
@@ -554,8 +543,7 @@ public class Tool : MonoBehaviour
 
     public static string toPointMiriade(long n)
     {
-        double s;
-        s = n / 10000000L;
+        double s = n / 10000000L;
         if (s != 0)
         {
             s = n / 10000L;
@@ -711,9 +699,7 @@ public class Tool : MonoBehaviour
     {
         DateTime time1 = DateTime.Parse(time);
         DateTime time2 = new DateTime(1970, 1, 1, 8, 0, 0);
-        double t = (time1 - time2).TotalMilliseconds;
-
-        return t;
+        return (time1 - time2).TotalMilliseconds;
     }
 
     public static void ShowImage(Image image, string value)
@@ -736,8 +722,6 @@ public class Tool : MonoBehaviour
 
             dic[value] = temp;
             image.sprite = temp;
-
-            temp = null;
         }
         else
         {
