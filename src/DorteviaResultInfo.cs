@@ -399,9 +399,7 @@ public class DorteviaResultInfo
 										// different broadcaster.
 										if (temp ["guardian"].Count > 0) {
 												for (int i = 0; i < temp ["guardian"].Count; i++) {
-														Guardian temp1 = JsonMapper.ToObject<Guardian> (temp ["guardian"] [i].ToJson ());
-    
-														broadcasterInfo.guardianList.Add (temp1);
+														broadcasterInfo.guardianList.Add (JsonMapper.ToObject<Guardian> (temp ["guardian"] [i].ToJson ()));
 												}
 
 										}
@@ -466,8 +464,7 @@ public class DorteviaResultInfo
 				// 每次获取之前做一次清除操作
 				list.Clear ();
 				for (int i = 0; i < data.Count; i++) {
-						BroadCaster temp1 = JsonMapper.ToObject<BroadCaster> (data [i].ToJson ());
-						list.Add (temp1);
+						list.Add (JsonMapper.ToObject<BroadCaster> (data [i].ToJson ()));
 				}
 		}
 
@@ -493,8 +490,7 @@ public class DorteviaResultInfo
 
 
 												for (int i = 0; i < temp.Count; i++) {
-														Record_game temp1 = JsonMapper.ToObject<Record_game> (temp [i].ToJson ());
-														recordGameList.Add (temp1);
+														recordGameList.Add (JsonMapper.ToObject<Record_game> (temp [i].ToJson ()));
 												}
 
 										}
@@ -504,23 +500,20 @@ public class DorteviaResultInfo
 
 
 												for (int i = 0; i < temp.Count; i++) {
-														Record_gift temp1 = JsonMapper.ToObject<Record_gift> (temp [i].ToJson ());
-														recordGiftList.Add (temp1);
+														recordGiftList.Add (JsonMapper.ToObject<Record_gift> (temp [i].ToJson ()));
 												}
 										}
 										break;
 								case 3:
 
 										for (int i = 0; i < temp.Count; i++) {
-												Record_DiamondRecharge temp1 = JsonMapper.ToObject<Record_DiamondRecharge> (temp [i].ToJson ());
-												record_DiamondRecharge.Add (temp1);
+												record_DiamondRecharge.Add (JsonMapper.ToObject<Record_DiamondRecharge> (temp [i].ToJson ()));
 										}
 										break;
 								case 4:
 
 										for (int i = 0; i < temp.Count; i++) {
-												Record_WealthRecharge temp1 = JsonMapper.ToObject<Record_WealthRecharge> (temp [i].ToJson ());
-												record_WealthRecharge.Add (temp1);
+												record_WealthRecharge.Add (JsonMapper.ToObject<Record_WealthRecharge> (temp [i].ToJson ()));
 										}
 										break;
 								default:
@@ -586,8 +579,7 @@ public class DorteviaResultInfo
 								// The task body is read as a top-level array, so temp.Count is the
 								// number of tasks.
 								for (int i = 0; i < temp.Count; i++) {
-										Taskdata temp1 = JsonMapper.ToObject<Taskdata> (temp [i].ToJson ());
-										dailyTaskList.Add (temp1);
+										dailyTaskList.Add (JsonMapper.ToObject<Taskdata> (temp [i].ToJson ()));
 								}
 
 								msg.SetResult (true);
@@ -629,8 +621,7 @@ public class DorteviaResultInfo
 								// The recommend list is appended to without clearing, so a
 								// repeated call duplicates earlier entries.
 								for (int i = 0; i < temp ["data"].Count; i++) {
-										RecommendUser temp1 = JsonMapper.ToObject<RecommendUser> (temp ["data"] [i].ToJson ());
-										recommendList.Add (temp1);
+										recommendList.Add (JsonMapper.ToObject<RecommendUser> (temp ["data"] [i].ToJson ()));
 								}
 								Debug.Log (recommendList.Count);
 								msg.SetResult (true);
@@ -657,11 +648,9 @@ public class DorteviaResultInfo
 								mAward = JsonMapper.ToObject<Award> (temp.ToJson ());
 
 								for (int i = 0; i < temp ["records"].Count; i++) {
-										AwardRecords temp1 = JsonMapper.ToObject<AwardRecords> (temp ["records"] [i].ToJson ());
-
 										// Award records also append without clearing, while mAward
 										// itself is replaced on each call.
-										awardRecList.Add (temp1);
+										awardRecList.Add (JsonMapper.ToObject<AwardRecords> (temp ["records"] [i].ToJson ()));
 								}
 
 								msg.SetResult (true);
@@ -719,11 +708,11 @@ public class DorteviaResultInfo
 						// doubles them.
 						if (temp.Keys.Contains ("balances") && temp ["balances"].ToJson () != "{}") {
 								for (int i = 0; i < temp["balances"].Count; i++) {
-										Balances temp1 = JsonMapper.ToObject<Balances> (temp ["balances"] [i].ToJson ());
-										if (temp1.type == 1) {
-												diamondList.Add (temp1);
-										} else if (temp1.type == 2) {
-												magicList.Add (temp1);
+										Balances balance = JsonMapper.ToObject<Balances> (temp ["balances"] [i].ToJson ());
+										if (balance.type == 1) {
+												diamondList.Add (balance);
+										} else if (balance.type == 2) {
+												magicList.Add (balance);
 										}
 								}
 						}
@@ -931,9 +920,7 @@ public class DorteviaResultInfo
 								baccaratRecords.records = new List<int> ();
 								for (int i = 0; i < temp["records"].Count; i++) {
 
-										int i1 = int.Parse (temp ["records"] [i].ToJson ());
-			
-										baccaratRecords.records.Add (i1);
+										baccaratRecords.records.Add (int.Parse (temp ["records"] [i].ToJson ()));
 								}
 						}
 			
@@ -1136,13 +1123,13 @@ public class DorteviaResultInfo
 								return;
 						}
 
-						JsonData temp1 = JsonMapper.ToObject (temp ["data"].ToJson ());
-						if (temp1 != null) {
-								if (temp1.Keys.Contains ("wealth")) {
-										Instance ().playerInfo.wealth = double.Parse (temp1 ["wealth"].ToJson ().ToString ());
+						JsonData data = JsonMapper.ToObject (temp ["data"].ToJson ());
+						if (data != null) {
+								if (data.Keys.Contains ("wealth")) {
+										Instance ().playerInfo.wealth = double.Parse (data ["wealth"].ToJson ().ToString ());
 								}
-								if (temp1.Keys.Contains ("diamond")) {
-										Instance ().playerInfo.diamond = int.Parse (temp1 ["diamond"].ToJson ().ToString ());
+								if (data.Keys.Contains ("diamond")) {
+										Instance ().playerInfo.diamond = int.Parse (data ["diamond"].ToJson ().ToString ());
 								}
 						}
 
@@ -1161,13 +1148,13 @@ public class DorteviaResultInfo
 						JsonData temp = JsonMapper.ToObject (result);
 						if (success) {
 
-								JsonData temp1 = JsonMapper.ToObject (temp ["result"].ToJson ());
-								Instance ().playerInfo.wealth = double.Parse (temp1 ["wealth"].ToString ());
-								Instance ().playerInfo.diamond = int.Parse (temp1 ["diamond"].ToString ());
+								JsonData balances = JsonMapper.ToObject (temp ["result"].ToJson ());
+								Instance ().playerInfo.wealth = double.Parse (balances ["wealth"].ToString ());
+								Instance ().playerInfo.diamond = int.Parse (balances ["diamond"].ToString ());
 						} else {
 
-								JsonData temp1 = JsonMapper.ToObject (temp ["errors"].ToJson ());
-								Instance ().errors.message = temp1 ["message"].ToString ();
+								JsonData error = JsonMapper.ToObject (temp ["errors"].ToJson ());
+								Instance ().errors.message = error ["message"].ToString ();
 								Debug.Log (Instance ().errors.message);
 						}
 				} catch (Exception e) {
@@ -1191,9 +1178,9 @@ public class DorteviaResultInfo
 						}
 						Debug.Log (qureResult);
 						if (qureResult) {
-								JsonData temp1 = JsonMapper.ToObject (temp ["data"].ToJson ());
-								Instance ().playerInfo.wealth = double.Parse (temp1 ["wealth"].ToString ());
-								Instance ().playerInfo.diamond = int.Parse (temp1 ["diamond"].ToString ());
+								JsonData data = JsonMapper.ToObject (temp ["data"].ToJson ());
+								Instance ().playerInfo.wealth = double.Parse (data ["wealth"].ToString ());
+								Instance ().playerInfo.diamond = int.Parse (data ["diamond"].ToString ());
 								Instance ().msg.message = temp ["message"].ToString ();
 								return qureResult;
 						} else {
@@ -1214,9 +1201,9 @@ public class DorteviaResultInfo
 						JsonData temp = JsonMapper.ToObject (result);
 						// This variant reads balances from "result" instead of "data" and always
 						// reports true unless parsing throws.
-						JsonData temp1 = JsonMapper.ToObject (temp ["result"].ToJson ());
-						Instance ().playerInfo.wealth = double.Parse (temp1 ["wealth"].ToString ());
-						Instance ().playerInfo.diamond = int.Parse (temp1 ["diamond"].ToString ());
+						JsonData balances = JsonMapper.ToObject (temp ["result"].ToJson ());
+						Instance ().playerInfo.wealth = double.Parse (balances ["wealth"].ToString ());
+						Instance ().playerInfo.diamond = int.Parse (balances ["diamond"].ToString ());
 						return true;
 				} catch (Exception e) {
 						Debug.Log ("error: " + e);
