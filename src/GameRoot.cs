@@ -55,8 +55,8 @@ public class GameRoot : MonoBehaviour
                 {
                     Debug.Log("Ended");
                     Vector2 tempPos = Input.touches[0].position;    //获取当前屏幕接触点的位置
-                    gDefine.Direction done = HandDirection(m_screenPos, tempPos);   //获取滑动的方向                       
-                    Debug.Log("mDirection: " + done.ToString());             //返回方向
+                    gDefine.Direction direction = HandDirection(m_screenPos, tempPos);   //获取滑动的方向                       
+                    Debug.Log("mDirection: " + direction.ToString());             //返回方向
                 }
             }
             else if (Input.touchCount > 1)  //触摸点大于1个时

@@ -111,8 +111,7 @@ public class LocalSave : MonoBehaviour
 	}
 	
 	public static int getPlayerBetType(){
-		int bettype = PlayerPrefs.GetInt("PlayerBetType");
-		return bettype;
+		return PlayerPrefs.GetInt("PlayerBetType");
 	}
 
     public static void setGiftStatus(bool b) {

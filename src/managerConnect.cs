@@ -70,8 +70,7 @@ public class managerConnect : MonoBehaviour
 	
 	
 	void Start () {
-		string path = "waiting";
-		waiting = (Texture)Resources.Load (path);
+		waiting = (Texture)Resources.Load ("waiting");
 		
 	}
 
@@ -416,8 +415,6 @@ public class managerConnect : MonoBehaviour
 				RoomManager.Instance().liveUI.SetPlayerImages(Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero));
 			else
 				RoomManager.Instance().liveUI.SetBroadcasterImages(Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.zero));
-			avatar = null;
-			texture = null;
 		}
 	} 
 	
@@ -486,8 +483,6 @@ public class managerConnect : MonoBehaviour
 		}
 		// Pivot Vector2.zero puts the sprite origin at its bottom-left.
 		headImage.sprite = Sprite.Create(headImg, new Rect(0,0,headImg.width,headImg.height),Vector2.zero);
-		
-		headImg = null;
 	}
 
 	#endregion
