@@ -56,9 +56,9 @@ public class iTween : MonoBehaviour
             tween.Capture();
             if (type == "fade")
             {
-                Dictionary<Graphic, float> given2 = tween.endAlpha;
-                tween.endAlpha = given2.ToDictionary(g => g.Key, g => g.Key.color.a);
-                SetAlpha(given2);
+                Dictionary<Graphic, float> startAlpha = tween.endAlpha;
+                tween.endAlpha = startAlpha.ToDictionary(g => g.Key, g => g.Key.color.a);
+                SetAlpha(startAlpha);
             }
             else
             {
