@@ -1078,13 +1078,13 @@ public class DorteviaResultInfo
 						JsonData temp = JsonMapper.ToObject (data);
 
 						JsonData jsondata = JsonMapper.ToObject (temp ["game_rank"].ToJson ());
-						int index = 0;
+						int count = 0;
 						RoomManager.Instance ().toy105UI.game_rank = JsonMapper.ToObject<RoomModel.Game_rank[]> (jsondata.ToJson ());
 						gameRankList = new List<RoomModel.Game_rank> ();
 						// Only the first five ranks are kept; for example, 8 entries give 5 and 3
 						// entries give 3. The full array stays on the UI.
-						index = RoomManager.Instance ().toy105UI.game_rank.Length > 5 ? 5 : RoomManager.Instance ().toy105UI.game_rank.Length;
-						for (int i = 0; i < index; i++) {
+						count = RoomManager.Instance ().toy105UI.game_rank.Length > 5 ? 5 : RoomManager.Instance ().toy105UI.game_rank.Length;
+						for (int i = 0; i < count; i++) {
 								gameRankList.Add (RoomManager.Instance ().toy105UI.game_rank [i]);
 						}
 						action ();
