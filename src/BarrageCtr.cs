@@ -183,24 +183,24 @@ public class BarrageCtr : MonoBehaviour
 
     public TextItem CreateItem(BarrageNotice bn)
     {
-        TextItem temp = null;
+        TextItem textItem = null;
         foreach (TextItem i in textItemList)
         {
             if (!i.gameObject.activeSelf)
             {
-                temp = i;
+                textItem = i;
                 textItemList.Remove(i);
                 break;
             }
         }
 
-        if (temp == null)
+        if (textItem == null)
         {
-            temp = Instantiate(item) as TextItem;
-            textItemList.Add(temp);
+            textItem = Instantiate(item) as TextItem;
+            textItemList.Add(textItem);
         }
-        temp.SetVipInit( parent, bn.type, bn.nickName, bn.headUrl, currIndex);
-        temp.SetText(bn.nickName + bn.text, this, speed);
+        textItem.SetVipInit( parent, bn.type, bn.nickName, bn.headUrl, currIndex);
+        textItem.SetText(bn.nickName + bn.text, this, speed);
         movingNum++;
         if (currIndex < 3)
         {
@@ -210,7 +210,7 @@ public class BarrageCtr : MonoBehaviour
         {
             currIndex = 0;
         }
-        return temp;
+        return textItem;
     }
 
     public void DestroyItems()
@@ -382,39 +382,39 @@ public class BarrageCtr : MonoBehaviour
 
         if (bn != null)
         {
-            string name = bn.text;
+            string content = bn.text;
             if (bn.type==BarrageType.SystemMessage)
             {
-                name = "<color=#63EBFFFF><size=45>" + bn.nickName +":"+ bn.text + "</size></color>";
+                content = "<color=#63EBFFFF><size=45>" + bn.nickName +":"+ bn.text + "</size></color>";
             }
             else if (bn.type == BarrageType.WinGame || bn.type == BarrageType.SpecialCard || bn.type == BarrageType.Follow || bn.type == BarrageType.RequestGame)
             {
-                name = "<color=#63EBFFFF><size=45>" + bn.nickName + bn.text + "</size></color>";
+                content = "<color=#63EBFFFF><size=45>" + bn.nickName + bn.text + "</size></color>";
             }
             else if (bn.type == BarrageType.NomarlChat)
             {
-                name = "<color=#63EBFFFF><size=45>" + bn.nickName + "</size></color>" + "<color=#1eddff><size=45>:</size></color>" +"<color=#ffffff><size=45>" + bn.text + "</size></color>";
+                content = "<color=#63EBFFFF><size=45>" + bn.nickName + "</size></color>" + "<color=#1eddff><size=45>:</size></color>" +"<color=#ffffff><size=45>" + bn.text + "</size></color>";
             }
             else if (bn.type == BarrageType.Slot)
             {
-                name = "<color=#63EBFFFF><size=45>" + bn.nickName + bn.text + "</size></color>";
+                content = "<color=#63EBFFFF><size=45>" + bn.nickName + bn.text + "</size></color>";
             }
             else if (bn.type == BarrageType.GetIntoRoom)
             {
-                name = "<color=#00f6ff><size=45>" + bn.nickName + "</size></color>" + "<color=#ffffff><size=45>进入了直播间</size></color>";
+                content = "<color=#00f6ff><size=45>" + bn.nickName + "</size></color>" + "<color=#ffffff><size=45>进入了直播间</size></color>";
             }
             t.m_LvImage.gameObject.SetActive(true);
             t.m_LuckyLv.text = bn.lucky_gift_stage.ToString();
-            t.currentText.text = "<color=#ffd20000><size=45>....</size></color>" + name;
+            t.currentText.text = "<color=#ffd20000><size=45>....</size></color>" + content;
         }
 
-        float w = t.currentText.preferredHeight;
+        float textHeight = t.currentText.preferredHeight;
 
         int byteNumber = Encoding.Default.GetBytes(bn.nickName + bn.text).Length;
 
-        float h = t.transform.Find("bg").gameObject.GetComponent<RectTransform>().sizeDelta.x;
-        t.transform.Find("bg").gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(h, w + 8);
-        itemIns.GetComponent<RectTransform>().sizeDelta = new Vector2(itemIns.GetComponent<RectTransform>().sizeDelta.x, w + 12);
+        float bgWidth = t.transform.Find("bg").gameObject.GetComponent<RectTransform>().sizeDelta.x;
+        t.transform.Find("bg").gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(bgWidth, textHeight + 8);
+        itemIns.GetComponent<RectTransform>().sizeDelta = new Vector2(itemIns.GetComponent<RectTransform>().sizeDelta.x, textHeight + 12);
         itemIns.transform.SetParent(ChatContent.transform);
         itemIns.transform.localPosition = new Vector3(0, 0, 0);
         itemIns.transform.localScale = new Vector3(1, 1, 1);
@@ -602,12 +602,12 @@ public class BarrageCtr : MonoBehaviour
     {
         if (bn.type == BarrageType.GetIntoRoom)
         {
-            string name = string.Empty;
+            string content = string.Empty;
             if (bn.lucky_gift_stage > 2)
             {
-                name = "<color=#00f6ff><size=45>" + bn.nickName + "</size></color>" + "<color=#ffffff><size=45>进入房间</size></color>";
+                content = "<color=#00f6ff><size=45>" + bn.nickName + "</size></color>" + "<color=#ffffff><size=45>进入房间</size></color>";
                 LowHeartTip.SetActive(true);
-                LowHeartTip.transform.GetComponent<TextItem>().SetHeartBarrage(name,bn.headUrl);
+                LowHeartTip.transform.GetComponent<TextItem>().SetHeartBarrage(content,bn.headUrl);
                 if (bn.lucky_gift_stage >= 5 && bn.lucky_gift_stage < 10)
                 {
                     for (int i = 0; i < LowCarHighEff.Length; i++)
