@@ -101,7 +101,6 @@ public class BarrageCtr : MonoBehaviour
         {
             Message message = barrageList.Dequeue();
             updateBarrage(message.rawString);
-            message = null;
         }
     }
     
@@ -196,7 +195,7 @@ public class BarrageCtr : MonoBehaviour
 
         if (textItem == null)
         {
-            textItem = Instantiate(item) as TextItem;
+            textItem = Instantiate(item);
             textItemList.Add(textItem);
         }
         textItem.SetVipInit( parent, bn.type, bn.nickName, bn.headUrl, currIndex);
@@ -699,6 +698,6 @@ public class BarrageCtr : MonoBehaviour
 
     public void ShareFriendBarrage(string msg)
     {
-        sendMessage(msg, 5);
+        sendMessage(msg, (int)BarrageType.SystemMessage);
      }
 }
