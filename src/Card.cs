@@ -104,8 +104,7 @@ public class Card
             return -1;
         }
         // Last card times 5, so {1,3,2,9} gives 45; an empty array gives -1.
-        int index = player_value.platform[player_value.platform.Length - 1] * 5;
-        return index;
+        return player_value.platform[player_value.platform.Length - 1] * 5;
     }
     /// <summary>
     /// 获取平台牌Index
@@ -118,8 +117,7 @@ public class Card
             return -1;
         }
         // Same as getPCValue without the factor: {1,3,2,9} gives 9.
-        int index = player_value.platform[player_value.platform.Length - 1];
-        return index;
+        return player_value.platform[player_value.platform.Length - 1];
     }
 
     public int getPOValue(int index)
@@ -130,8 +128,7 @@ public class Card
             return -1;
         }
         // Index 1 of {1,3,2,9} gives 15.
-        int pvalue = player_value.platform[index] * 5;
-        return pvalue;
+        return player_value.platform[index] * 5;
     }
 
     public int getPOIndex(int index)
@@ -142,8 +139,7 @@ public class Card
             return -1;
         }
         // Raw entry: index 1 of {1,3,2,9} gives 3.
-        int pvalue = player_value.platform[index];
-        return pvalue;
+        return player_value.platform[index];
     }
 
     #endregion
@@ -194,8 +190,7 @@ public class Card
             return -1;
         }
         // Broadcaster version of getPCValue: -1 when empty, otherwise the last card times 5.
-        int index = broadcaster_value.platform[broadcaster_value.platform.Length - 1] * 5;
-        return index;
+        return broadcaster_value.platform[broadcaster_value.platform.Length - 1] * 5;
     }
     /// <summary>
     /// 获取平台牌Index
@@ -207,8 +202,7 @@ public class Card
         {
             return -1;
         }
-        int index = broadcaster_value.platform[broadcaster_value.platform.Length - 1];
-        return index;
+        return broadcaster_value.platform[broadcaster_value.platform.Length - 1];
     }
 
     public int getBOValue(int index)
@@ -218,8 +212,7 @@ public class Card
         {
             return -1;
         }
-        int pvalue = broadcaster_value.platform[index] * 5;
-        return pvalue;
+        return broadcaster_value.platform[index] * 5;
     }
     #endregion
 
