@@ -64,8 +64,7 @@ public class GroupBottomPourCtrl: BottomPourCtrl
 
 				int player_bet = int.Parse(result["player_bet"].ToString());
 
-				JsonData _player_value = result["player_value"];
-				Card.Instance.player_value = JsonMapper.ToObject<Deck>(_player_value.ToJson());
+				Card.Instance.player_value = JsonMapper.ToObject<Deck>(result["player_value"].ToJson());
 
 				GameStepsCtrl.getGameStepsCtrl().updataBetStatus(player_bet);
 			} catch (Exception  e) {
@@ -78,8 +77,7 @@ public class GroupBottomPourCtrl: BottomPourCtrl
 			try {
 				JsonData result = JsonMapper.ToObject (data);
 
-				JsonData _player_value = result ["player_value"];
-				Card.Instance.player_value = JsonMapper.ToObject<Deck> (_player_value.ToJson ());
+				Card.Instance.player_value = JsonMapper.ToObject<Deck> (result ["player_value"].ToJson ());
 				RoomManager.Instance ().toy105UI.PlayerDraw (Card.Instance.getPCValue ());
 				RoomManager.Instance ().toy105UI.specialCardsEff (Card.Instance.player_value.special, true);
 				// Bust is judged on getPDValue over 21, and the bust view opens two seconds later
@@ -97,8 +95,7 @@ public class GroupBottomPourCtrl: BottomPourCtrl
 		{
 			try{
 				JsonData result = JsonMapper.ToObject(data);
-				JsonData _game_rank = result["game_rank"];
-				RoomManager.Instance().toy105UI.game_rank = JsonMapper.ToObject<RoomModel.Game_rank[]>(_game_rank.ToJson());
+				RoomManager.Instance().toy105UI.game_rank = JsonMapper.ToObject<RoomModel.Game_rank[]>(result["game_rank"].ToJson());
 				RoomManager.Instance().toy105UI.GameRank();
 
 				//同步nameplate分数

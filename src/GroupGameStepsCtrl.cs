@@ -160,8 +160,7 @@ public class GroupGameStepsCtrl : GameStepsCtrl {
 				//玩家回合
 				playerTime = (RoomModel.Instance.roomData.status_end_time - GetTimeStamp() + RoomModel.difftime)/1000f-3f;
 				playerTime = RoomManager.Instance().GetInt(playerTime);
-				JsonData _banker_value = result["broadcaster_value"];
-				RoomManager.Instance().bottomPourCtrl.BFirstCardHandle(_banker_value);
+				RoomManager.Instance().bottomPourCtrl.BFirstCardHandle(result["broadcaster_value"]);
 				if (ProfileInfo.Instance ().player.outed == 0) {
 					//未被踢出去
 					RoomManager.Instance().liveUI.PlayerStatus(false);
@@ -190,8 +189,7 @@ public class GroupGameStepsCtrl : GameStepsCtrl {
 		try
 		{
 			ShowHint.Instance.showTips (-1, 0);
-			JsonData _dealer_value = _result["broadcaster_value"];
-			RoomManager.Instance().rankingUI3.dealer_value = JsonMapper.ToObject<Deck>(_dealer_value.ToJson());
+			RoomManager.Instance().rankingUI3.dealer_value = JsonMapper.ToObject<Deck>(_result["broadcaster_value"].ToJson());
 
 			JsonData rankArray = _result["player_rank"];
 
