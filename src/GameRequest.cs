@@ -344,9 +344,9 @@ public class GameRequest
             // session only shows the message.
             if (Convert.ToInt32(result.jsonObj["code"]) == 200)
             {
-                JsonData temp = LitJson.JsonMapper.ToObject(result.rawString)["data"];
-                ProfileInfo.Instance().player.wealth = double.Parse(temp["wealth"].ToString());
-                ProfileInfo.Instance().player.diamond = double.Parse(temp["diamond"].ToString());
+                JsonData data = LitJson.JsonMapper.ToObject(result.rawString)["data"];
+                ProfileInfo.Instance().player.wealth = double.Parse(data["wealth"].ToString());
+                ProfileInfo.Instance().player.diamond = double.Parse(data["diamond"].ToString());
                 // Clamped before BustProtectShow and SyncUserProperty, so a negative wealth from
                 // the server is never shown.
                 if (ProfileInfo.Instance().player.wealth < 0)
@@ -375,13 +375,13 @@ public class GameRequest
 
             if (Convert.ToInt32(result.jsonObj["code"]) == 200)
             {
-                JsonData temp = LitJson.JsonMapper.ToObject(result.rawString)["data"];
-                ProfileInfo.Instance().player.wealth = double.Parse(temp["wealth"].ToString());
-                ProfileInfo.Instance().player.diamond = double.Parse(temp["diamond"].ToString());
-                ProfileInfo.Instance().player.lucky = double.Parse(temp["lucky"].ToString());
-                ProfileInfo.Instance().player.lucky_stage = int.Parse(temp["lucky_stage"].ToString());
-                ProfileInfo.Instance().player.lucky_config.lucky =double.Parse(temp["lucky_config"]["lucky"].ToString());
-                ProfileInfo.Instance().player.lucky_config.wealth = double.Parse(temp["lucky_config"]["wealth"].ToString());
+                JsonData data = LitJson.JsonMapper.ToObject(result.rawString)["data"];
+                ProfileInfo.Instance().player.wealth = double.Parse(data["wealth"].ToString());
+                ProfileInfo.Instance().player.diamond = double.Parse(data["diamond"].ToString());
+                ProfileInfo.Instance().player.lucky = double.Parse(data["lucky"].ToString());
+                ProfileInfo.Instance().player.lucky_stage = int.Parse(data["lucky_stage"].ToString());
+                ProfileInfo.Instance().player.lucky_config.lucky =double.Parse(data["lucky_config"]["lucky"].ToString());
+                ProfileInfo.Instance().player.lucky_config.wealth = double.Parse(data["lucky_config"]["wealth"].ToString());
 
                 // Same clamp as giftCallBack, done before the bet list and room UI are refreshed.
                 if (ProfileInfo.Instance().player.wealth < 0)
