@@ -51,7 +51,7 @@ public class GameRequest
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
             // A missing or non-numeric code makes int.Parse throw, which goes to errorHandle and
             // not to the failure branch.
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 RoomManager.Instance().bottomPourCtrl.PFirstCardHandle(r["data"].ToJson());
                 RoomManager.Instance().betUI.betSureSucceed();
@@ -107,7 +107,7 @@ public class GameRequest
         try
         {
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 RoomManager.Instance().bottomPourCtrl.PFirstCardHandle(r["data"].ToJson());
                 RoomManager.Instance().groupBetUI.BetSureSucceed();
@@ -161,7 +161,7 @@ public class GameRequest
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
             // Only a 200 reply updates outed and player_point and resets the revive hint. Other
             // codes leave the player state unchanged.
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 //更新下注状态
                 ProfileInfo.Instance().player.outed = int.Parse(r["data"]["outed"].ToString());
@@ -224,7 +224,7 @@ public class GameRequest
         try
         {
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 // Parsing again from JSON gives a separate JsonData, so the copies passed on below
                 // do not share r.
@@ -276,7 +276,7 @@ public class GameRequest
         try
         {
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 JsonData data = LitJson.JsonMapper.ToObject(r["data"].ToJson());
                 RoomManager.Instance().bottomPourCtrl.PlayerCardHandle(data.ToJson());
@@ -342,7 +342,7 @@ public class GameRequest
 
             // Code is read from jsonObj, not rawString. There is no 401 branch here, so an expired
             // session only shows the message.
-            if (Convert.ToInt32(result.jsonObj["code"]) == 200)
+            if (Convert.ToInt32(result.jsonObj["code"]) == RoomModel.SUCCESS)
             {
                 JsonData data = LitJson.JsonMapper.ToObject(result.rawString)["data"];
                 ProfileInfo.Instance().player.wealth = double.Parse(data["wealth"].ToString());
@@ -373,7 +373,7 @@ public class GameRequest
         try
         {
 
-            if (Convert.ToInt32(result.jsonObj["code"]) == 200)
+            if (Convert.ToInt32(result.jsonObj["code"]) == RoomModel.SUCCESS)
             {
                 JsonData data = LitJson.JsonMapper.ToObject(result.rawString)["data"];
                 ProfileInfo.Instance().player.wealth = double.Parse(data["wealth"].ToString());
@@ -433,7 +433,7 @@ public class GameRequest
         JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
         // Only a non-200 reply has a visible effect. Parsing happens outside any try, so a
         // malformed reply is not sent to errorHandle.
-        if (Convert.ToInt32(result.jsonObj["code"]) == 200)
+        if (Convert.ToInt32(result.jsonObj["code"]) == RoomModel.SUCCESS)
         {
         }
         else
