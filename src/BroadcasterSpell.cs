@@ -60,32 +60,32 @@ public class BroadcasterSpell : MonoBehaviour
     /// Moves child 0 toward the camera offset for 0.5s, plays the effect, then waits until the
     /// timer reaches -1 and moves it back only during the last 0.5s of that wait.
     /// </summary>
-    IEnumerator spellMoveForward(Transform position, int value)
+    IEnumerator spellMoveForward(Transform child, int value)
     {
         moveProcess = true;
-        Vector3 target = position.forward;
-        Vector3 oriPosition = position.localPosition;
+        Vector3 target = child.forward;
+        Vector3 oriPosition = child.localPosition;
         float speed = 0.8f;
-        float tem = 0.5f;
-        while (tem > 0)
+        float timer = 0.5f;
+        while (timer > 0)
         {
             Transform currentTransform = transform.GetChild(0).transform;
             // The camera position is scaled by 0.9 before subtracting, so the direction is not a
             // pure child-to-camera vector and depends on where the camera sits in world space.
             Vector3 cameraNecklaceDir = Camera.main.transform.position * 0.9f - currentTransform.position;
-            tem -= Time.deltaTime;
+            timer -= Time.deltaTime;
             transform.GetChild(0).transform.position += cameraNecklaceDir * Time.deltaTime * speed;
             yield return 0;
         }
 
-        // tem is slightly below zero here, so the second loop spends about 0.5s idle and then
+        // timer is slightly below zero here, so the second loop spends about 0.5s idle and then
         // about 0.5s moving back.
         yield return StartCoroutine(spellShow(value));
 
-        while (tem > -1)
+        while (timer > -1)
         {
-            tem -= Time.deltaTime;
-            if (tem < -0.5f)
+            timer -= Time.deltaTime;
+            if (timer < -0.5f)
             {
                 Transform currentTransform = transform.GetChild(0).transform;
                 Vector3 cameraNecklaceDir = Camera.main.transform.position * 0.9f - currentTransform.position;
@@ -95,7 +95,7 @@ public class BroadcasterSpell : MonoBehaviour
         }
         // Snaps back to the stored local position, because the frame-rate dependent moves out and
         // back do not cancel exactly.
-        position.localPosition = oriPosition;
+        child.localPosition = oriPosition;
 
         moveProcess = false;
         // Incremented only after a complete move, so a reveal stopped by StopAllCoroutines does
