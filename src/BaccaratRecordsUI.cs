@@ -78,9 +78,9 @@ public class BaccaratRecordsUI : MonoBehaviour
     IEnumerator SetPos()
     {
         yield return new WaitForEndOfFrame();
-        float width = 372 - trs.GetComponent<RectTransform>().rect.width;
-        Vector3 v1 = new Vector3(width, trs.localPosition.y, trs.localPosition.z);
-        iTween.MoveTo(trs.gameObject, iTween.Hash("position", v1, "islocal", true, "time", 0.5f));
+        float endX = 372 - trs.GetComponent<RectTransform>().rect.width;
+        Vector3 endPos = new Vector3(endX, trs.localPosition.y, trs.localPosition.z);
+        iTween.MoveTo(trs.gameObject, iTween.Hash("position", endPos, "islocal", true, "time", 0.5f));
     }
 
     /// <summary>

@@ -21,10 +21,10 @@ public class DigitalScollCtrl : MonoBehaviour {
     /// </summary>
     public void Roll(string number)
     {
-        int ll = number.Length;
+        int digitCount = number.Length;
         for (int i = 0; i < slots.Count; i++)
         {
-            if (i < ll)
+            if (i < digitCount)
             {
                 slots[i].gameObject.SetActive(true);
                 slots[i].RollBegin(number[i].ToString());
