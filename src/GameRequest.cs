@@ -51,7 +51,7 @@ public class GameRequest
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
             // A missing or non-numeric code makes int.Parse throw, which goes to errorHandle and
             // not to the failure branch.
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 RoomManager.Instance().bottomPourCtrl.PFirstCardHandle(r["data"].ToJson());
                 RoomManager.Instance().betUI.betSureSucceed();
@@ -107,7 +107,7 @@ public class GameRequest
         try
         {
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 RoomManager.Instance().bottomPourCtrl.PFirstCardHandle(r["data"].ToJson());
                 RoomManager.Instance().groupBetUI.BetSureSucceed();
@@ -161,7 +161,7 @@ public class GameRequest
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
             // Only a 200 reply updates outed and player_point and resets the revive hint. Other
             // codes leave the player state unchanged.
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 //更新下注状态
                 ProfileInfo.Instance().player.outed = int.Parse(r["data"]["outed"].ToString());
@@ -224,7 +224,7 @@ public class GameRequest
         try
         {
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 // Parsing again from JSON gives a separate JsonData, so the copies passed on below
                 // do not share r.
@@ -276,7 +276,7 @@ public class GameRequest
         try
         {
             JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 JsonData data = LitJson.JsonMapper.ToObject(r["data"].ToJson());
                 RoomManager.Instance().bottomPourCtrl.PlayerCardHandle(data.ToJson());
@@ -342,11 +342,11 @@ public class GameRequest
 
             // Code is read from jsonObj, not rawString. There is no 401 branch here, so an expired
             // session only shows the message.
-            if (Convert.ToInt32(result.jsonObj["code"]) == 200)
+            if (Convert.ToInt32(result.jsonObj["code"]) == RoomModel.SUCCESS)
             {
-                JsonData temp = LitJson.JsonMapper.ToObject(result.rawString)["data"];
-                ProfileInfo.Instance().player.wealth = double.Parse(temp["wealth"].ToString());
-                ProfileInfo.Instance().player.diamond = double.Parse(temp["diamond"].ToString());
+                JsonData data = LitJson.JsonMapper.ToObject(result.rawString)["data"];
+                ProfileInfo.Instance().player.wealth = double.Parse(data["wealth"].ToString());
+                ProfileInfo.Instance().player.diamond = double.Parse(data["diamond"].ToString());
                 // Clamped before BustProtectShow and SyncUserProperty, so a negative wealth from
                 // the server is never shown.
                 if (ProfileInfo.Instance().player.wealth < 0)
@@ -373,15 +373,15 @@ public class GameRequest
         try
         {
 
-            if (Convert.ToInt32(result.jsonObj["code"]) == 200)
+            if (Convert.ToInt32(result.jsonObj["code"]) == RoomModel.SUCCESS)
             {
-                JsonData temp = LitJson.JsonMapper.ToObject(result.rawString)["data"];
-                ProfileInfo.Instance().player.wealth = double.Parse(temp["wealth"].ToString());
-                ProfileInfo.Instance().player.diamond = double.Parse(temp["diamond"].ToString());
-                ProfileInfo.Instance().player.lucky = double.Parse(temp["lucky"].ToString());
-                ProfileInfo.Instance().player.lucky_stage = int.Parse(temp["lucky_stage"].ToString());
-                ProfileInfo.Instance().player.lucky_config.lucky =double.Parse(temp["lucky_config"]["lucky"].ToString());
-                ProfileInfo.Instance().player.lucky_config.wealth = double.Parse(temp["lucky_config"]["wealth"].ToString());
+                JsonData data = LitJson.JsonMapper.ToObject(result.rawString)["data"];
+                ProfileInfo.Instance().player.wealth = double.Parse(data["wealth"].ToString());
+                ProfileInfo.Instance().player.diamond = double.Parse(data["diamond"].ToString());
+                ProfileInfo.Instance().player.lucky = double.Parse(data["lucky"].ToString());
+                ProfileInfo.Instance().player.lucky_stage = int.Parse(data["lucky_stage"].ToString());
+                ProfileInfo.Instance().player.lucky_config.lucky =double.Parse(data["lucky_config"]["lucky"].ToString());
+                ProfileInfo.Instance().player.lucky_config.wealth = double.Parse(data["lucky_config"]["wealth"].ToString());
 
                 // Same clamp as giftCallBack, done before the bet list and room UI are refreshed.
                 if (ProfileInfo.Instance().player.wealth < 0)
@@ -433,7 +433,7 @@ public class GameRequest
         JsonData r = LitJson.JsonMapper.ToObject(result.rawString);
         // Only a non-200 reply has a visible effect. Parsing happens outside any try, so a
         // malformed reply is not sent to errorHandle.
-        if (Convert.ToInt32(result.jsonObj["code"]) == 200)
+        if (Convert.ToInt32(result.jsonObj["code"]) == RoomModel.SUCCESS)
         {
         }
         else
