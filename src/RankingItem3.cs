@@ -15,15 +15,15 @@ public class RankingItem3 : MonoBehaviour
     public GameObject[] Miracle;
     public TextureNumber userRN;
 
-    public void ShowInfor(RoomModel.Player_rank rii, Transform parent)
+    public void ShowInfor(RoomModel.Player_rank playerRank, Transform parent)
     {
-        userName.text = rii.username;
-        userPower.text = rii.player_value.value.ToString();
-        userWinMFS.text = Tool.toPointMiriade((long)rii.cost_wealth);
+        userName.text = playerRank.username;
+        userPower.text = playerRank.player_value.value.ToString();
+        userWinMFS.text = Tool.toPointMiriade((long)playerRank.cost_wealth);
 
-        if (rii.skill != 0)
+        if (playerRank.skill != 0)
         {
-            userUsedSkill.text = "(" + Tool.skillName(rii.skill) + ")";
+            userUsedSkill.text = "(" + Tool.skillName(playerRank.skill) + ")";
         }
         else
         {
@@ -32,39 +32,39 @@ public class RankingItem3 : MonoBehaviour
 
         // Ranks 1–3 use medal images and skip the number. Icons are only ever activated, so a
         // reused row can keep an old medal.
-        if (rii.rank == 1)
+        if (playerRank.rank == 1)
         {
             images[0].gameObject.SetActive(true);
         }
-        else if (rii.rank == 2)
+        else if (playerRank.rank == 2)
         {
             images[1].gameObject.SetActive(true);
         }
-        else if (rii.rank == 3)
+        else if (playerRank.rank == 3)
         {
             images[2].gameObject.SetActive(true);
         }
         else
         {
-            userRN.setValue(rii.rank);
+            userRN.setValue(playerRank.rank);
         }
 
         // A special value other than 0, 1 or 2 leaves the icons unchanged.
-        if (rii.player_value.special == 0)
+        if (playerRank.player_value.special == 0)
         {
             LuckStar[0].SetActive(false);
             LuckStar[1].SetActive(false);
             Miracle[0].SetActive(false);
             Miracle[1].SetActive(false);
         }
-        else if (rii.player_value.special == 1)
+        else if (playerRank.player_value.special == 1)
         {
             LuckStar[0].SetActive(false);
             LuckStar[1].SetActive(false);
             Miracle[0].SetActive(true);
             Miracle[1].SetActive(true);
         }
-        else if (rii.player_value.special == 2)
+        else if (playerRank.player_value.special == 2)
         {
             LuckStar[0].SetActive(true);
             LuckStar[1].SetActive(true);
@@ -79,28 +79,28 @@ public class RankingItem3 : MonoBehaviour
     /// The team variant shows damage points and award instead of hand value and winnings, and
     /// always hides the special icons.
     /// </summary>
-    public void ShowGroupInfor(RoomModel.Player_rank rii, Transform parent)
+    public void ShowGroupInfor(RoomModel.Player_rank playerRank, Transform parent)
     {
-        userName.text = rii.username;
-        userPower.text = rii.player_point.ToString();
-        userWinMFS.text = Tool.toPointMiriade((long)rii.cost_award);
+        userName.text = playerRank.username;
+        userPower.text = playerRank.player_point.ToString();
+        userWinMFS.text = Tool.toPointMiriade((long)playerRank.cost_award);
         userUsedSkill.text = string.Empty;
 
-        if (rii.rank == 1)
+        if (playerRank.rank == 1)
         {
             images[0].gameObject.SetActive(true);
         }
-        else if (rii.rank == 2)
+        else if (playerRank.rank == 2)
         {
             images[1].gameObject.SetActive(true);
         }
-        else if (rii.rank == 3)
+        else if (playerRank.rank == 3)
         {
             images[2].gameObject.SetActive(true);
         }
         else
         {
-            userRN.setValue(rii.rank);
+            userRN.setValue(playerRank.rank);
         }
         LuckStar[0].SetActive(false);
         LuckStar[1].SetActive(false);

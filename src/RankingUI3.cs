@@ -100,22 +100,22 @@ public class RankingUI3 : MonoBehaviour
 	/// <summary>
 	/// 铁腕3正常
 	/// </summary>
-	/// <param name="lRII3"></param>
-	public void SetRankList(List<RoomModel.Player_rank> lRII3)
+	/// <param name="ranks"></param>
+	public void SetRankList(List<RoomModel.Player_rank> ranks)
 	{
 		//排行榜中只取前50的数据
-		if (lRII3.Count < count)
+		if (ranks.Count < count)
 		{
-			for (int i = 0; i < lRII3.Count; i++)
+			for (int i = 0; i < ranks.Count; i++)
 			{
-				rankList.Add(lRII3[i]);
+				rankList.Add(ranks[i]);
 			}
 		}
 		else
 		{
 			for (int i = 0; i < count; i++)
 			{
-				rankList.Add(lRII3[i]);
+				rankList.Add(ranks[i]);
 			}
 		}
 		// Builds one row per kept entry and then fills the player's own summary from the
@@ -131,14 +131,14 @@ public class RankingUI3 : MonoBehaviour
 	{
 		try
 		{
-			foreach (RoomModel.Player_rank rii in list)
+			foreach (RoomModel.Player_rank playerRank in list)
 			{
 				// Each row is a fresh clone of the user template; ShowInfor reparents it, and
 				// localScale is reset afterwards because reparenting under a scaled scroll content
 				// can change its scale.
-				RankingItem3 ri_temp = Instantiate(user);
-				ri_temp.ShowInfor(rii, contentScroll.transform);
-				ri_temp.transform.localScale = Vector3.one;
+				RankingItem3 item = Instantiate(user);
+				item.ShowInfor(playerRank, contentScroll.transform);
+				item.transform.localScale = Vector3.one;
 			}
 			userName.text = ProfileInfo.Instance().player.username;
 			dealer_Name.text = ProfileInfo.Instance().broadcaster.name;
@@ -149,10 +149,10 @@ public class RankingUI3 : MonoBehaviour
 			// animation starts.
 			if (GameStepsCtrl.getGameStepsCtrl().currSelfRank != null)
 			{
-				RoomModel.Player_rank si = GameStepsCtrl.getGameStepsCtrl().currSelfRank;
-				userTN.setValue(si.rank);
+				RoomModel.Player_rank selfRank = GameStepsCtrl.getGameStepsCtrl().currSelfRank;
+				userTN.setValue(selfRank.rank);
 				resultImage.gameObject.SetActive(true);
-				switch (si.victory)
+				switch (selfRank.victory)
 				{
 					case "win":
 
@@ -173,8 +173,8 @@ public class RankingUI3 : MonoBehaviour
 						// in SetWatchResult and GroupRank.
 						resultImage.sprite = resultSprites[0];
 						mofashi.color = Color.yellow;
-						mofashi.text = "+" + Tool.toPointMiriade((long)si.cost_wealth);
-						IEnumManager.Instance.StartGemIEnum(WHO.PLAYER, si.cost_wealth);
+						mofashi.text = "+" + Tool.toPointMiriade((long)selfRank.cost_wealth);
+						IEnumManager.Instance.StartGemIEnum(WHO.PLAYER, selfRank.cost_wealth);
 						break;
 					case "tie":
 						// The tie and lose branches play a sound only when music is enabled; Stop
@@ -188,7 +188,7 @@ public class RankingUI3 : MonoBehaviour
 						}
 						resultImage.sprite = resultSprites[1];
 						mofashi.color = Color.white;
-						mofashi.text = Tool.toPointMiriade((long)si.cost_wealth);
+						mofashi.text = Tool.toPointMiriade((long)selfRank.cost_wealth);
 						break;
 					case "lose":
 
@@ -201,7 +201,7 @@ public class RankingUI3 : MonoBehaviour
 						{
 							fewPoint.text = "主播获得幸运星";
 						}
-						else if (si.skill == 4)
+						else if (selfRank.skill == 4)
 						{
 							if (Card.Instance.getPDValue() > 22)
 							{
@@ -218,7 +218,7 @@ public class RankingUI3 : MonoBehaviour
 								fewPoint.text = "比主播小 " + (dealer_value.value - Card.Instance.getPDValue());
 							}
 						}
-						else if (si.skill == 3)
+						else if (selfRank.skill == 3)
 						{
 							fewPoint.text = "您使用了投降特权";
 						}
@@ -241,8 +241,8 @@ public class RankingUI3 : MonoBehaviour
 						resultImage.sprite = resultSprites[2];
 
 						mofashi.color = Color.red;
-						mofashi.text = Tool.toPointMiriade((long)si.cost_wealth);
-						IEnumManager.Instance.StartGemIEnum(WHO.BROADCASTER, si.cost_wealth);
+						mofashi.text = Tool.toPointMiriade((long)selfRank.cost_wealth);
+						IEnumManager.Instance.StartGemIEnum(WHO.BROADCASTER, selfRank.cost_wealth);
 						break;
 					default:
 						resultImage.gameObject.SetActive(false);
