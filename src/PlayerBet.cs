@@ -77,17 +77,17 @@ public class PlayerBet : MonoBehaviour
         {
             isDown = true;
             //创建一个收筹币的图片
-            GameObject tempGO = PoolManager.instance.creatObj("BetSendIn/", "UserSend", true);
+            GameObject chip = PoolManager.instance.creatObj("BetSendIn/", "UserSend", true);
             // A pooled object may keep an old iTween, which would fight the new tween.
-            DestroyImmediate(tempGO.GetComponent<iTween>());
-            tempGO.transform.SetParent(transform);
-            tempGO.transform.Find("bg/text").GetComponent<Text>().text = Tool.toPointMiriade(betInfo.player.player_bet);
+            DestroyImmediate(chip.GetComponent<iTween>());
+            chip.transform.SetParent(transform);
+            chip.transform.Find("bg/text").GetComponent<Text>().text = Tool.toPointMiriade(betInfo.player.player_bet);
             UpdateAllBet(betInfo.scene.broadcaster_bet.ToString());
             //显示下注用户的头像
-            yield return StartCoroutine(Tool.LoadLocalImage(betInfo.player.headimgurl, tempGO.transform.Find("head/mask/headimage").GetComponent<Image>()));
-            betInfoList.Add(tempGO);
+            yield return StartCoroutine(Tool.LoadLocalImage(betInfo.player.headimgurl, chip.transform.Find("head/mask/headimage").GetComponent<Image>()));
+            betInfoList.Add(chip);
 
-            yield return StartCoroutine(PlayerBetAnim(tempGO));
+            yield return StartCoroutine(PlayerBetAnim(chip));
             isDown = false;
         }
 
