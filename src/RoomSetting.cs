@@ -65,24 +65,24 @@ public class RoomSetting : MonoBehaviour
     /// </summary>
     public void Click_OnOffJoin()
     {
-        // flag holds the old value: true means the player was accepting games, which is now
-        // switched off. The UI and local save then get !flag, the new state.
-        bool flag = false;
+        // wasOn holds the old value: true means the player was accepting games, which is now
+        // switched off. The UI and local save then get !wasOn, the new state.
+        bool wasOn = false;
         if (ProfileInfo.Instance().player.accept_game == 1)
         {
-            flag = true;
+            wasOn = true;
             ProfileInfo.Instance().player.accept_game = 0;
         }
         else
         {
-            flag = false;
+            wasOn = false;
             ProfileInfo.Instance().player.accept_game = 1;
         }
         
-        SetOnOff(JoinOnOff, !flag);
+        SetOnOff(JoinOnOff, !wasOn);
         // The UI and local save change before the server answers. A non-200 reply only shows a
         // tip.
-        LocalSave.setAcceptGameStatus(!flag);
+        LocalSave.setAcceptGameStatus(!wasOn);
         JsonObject obj = new JsonObject();
         obj["accept_game"] = ProfileInfo.Instance().player.accept_game;
         AuthRequest.Request(HttpConfig.room_AcceptGame, obj, AcceptGameCallback);
@@ -109,9 +109,9 @@ public class RoomSetting : MonoBehaviour
     /// </summary>
     public void Click_OnOffWatch()
     {
-        bool flag = LocalSave.IsWatch;
-        SetOnOff(WatchOnOff, !flag);
-        LocalSave.setAcceptWatchStatus(!flag);
+        bool wasOn = LocalSave.IsWatch;
+        SetOnOff(WatchOnOff, !wasOn);
+        LocalSave.setAcceptWatchStatus(!wasOn);
         // Watch mode also decides which free-bet counter cancelGame in RoomUI refunds.
         RoomManager.Instance().betUI.MultipleReset();
     }
@@ -121,9 +121,9 @@ public class RoomSetting : MonoBehaviour
     /// </summary>
     public void Click_OnOffGift()
     {
-        bool flag = LocalSave.acceptGiftStatus();
-        SetOnOff(GiftOnOff, !flag);
-        LocalSave.setGiftStatus(!flag);
+        bool wasOn = LocalSave.acceptGiftStatus();
+        SetOnOff(GiftOnOff, !wasOn);
+        LocalSave.setGiftStatus(!wasOn);
     }
 
     /// <summary>
@@ -131,9 +131,9 @@ public class RoomSetting : MonoBehaviour
     /// </summary>
     public void Click_OnOffMusic()
     {
-        bool flag = LocalSave.acceptMusicStatus();
-        SetOnOff(MusicOnOff, !flag);
-        LocalSave.setMusicStatus(!flag);
+        bool wasOn = LocalSave.acceptMusicStatus();
+        SetOnOff(MusicOnOff, !wasOn);
+        LocalSave.setMusicStatus(!wasOn);
         // Reads the value back from LocalSave and enables or disables every listed AudioSource to
         // match. An empty array does nothing.
         if (LocalSave.acceptMusicStatus())
@@ -188,9 +188,9 @@ public class RoomSetting : MonoBehaviour
     /// </summary>
     public void Click_OnOffGyro()
     {
-        bool flag = LocalSave.acceptGyroStatus();
-        SetOnOff(GyroOnOff, !flag);
-        LocalSave.setGyroStatus(!flag);
+        bool wasOn = LocalSave.acceptGyroStatus();
+        SetOnOff(GyroOnOff, !wasOn);
+        LocalSave.setGyroStatus(!wasOn);
         if (LocalSave.acceptGyroStatus())
         {
             CameraControl.Instance().gyinfo = true;
@@ -204,10 +204,10 @@ public class RoomSetting : MonoBehaviour
     /// <summary>
     /// 统一设置UI状态
     /// </summary>
-    void SetOnOff(GameObject gb, bool b)
+    void SetOnOff(GameObject gb, bool isOn)
     {
-        gb.transform.Find("off").gameObject.SetActive(!b);
-        gb.transform.Find("on").gameObject.SetActive(b);
+        gb.transform.Find("off").gameObject.SetActive(!isOn);
+        gb.transform.Find("on").gameObject.SetActive(isOn);
     }
 
     /// <summary>
