@@ -149,10 +149,10 @@ public class SlotUI : MonoBehaviour {
     {
         for (int i = 0; i < multiples.Length; i++)
         {
-            int temp = i;
-            // temp captures this iteration's index; capturing i would bind every listener to the
+            int index = i;
+            // index captures this iteration's index; capturing i would bind every listener to the
             // final value.
-            multiples[i].GetComponent<Toggle>().onValueChanged.AddListener((bool isOn) => { OnValueChanged(isOn, multiples[temp]); });
+            multiples[i].GetComponent<Toggle>().onValueChanged.AddListener((bool isOn) => { OnValueChanged(isOn, multiples[index]); });
         }
     }
 
