@@ -37,14 +37,14 @@ public class Toy105PointRank : MonoBehaviour
             headimgurl = value;
         }
     }
-    private string tempimgurl;
+    private string lastImgUrl;
     /// <summary>
     /// 押注
     /// </summary>
-    /// <param name="isBet"></param>
-    private void SetBet(double isBet)
+    /// <param name="amount"></param>
+    private void SetBet(double amount)
     {
-        bet.text = Tool.toPointMiriade((long)isBet);
+        bet.text = Tool.toPointMiriade((long)amount);
     }
 
     /// <summary>
@@ -121,9 +121,9 @@ public class Toy105PointRank : MonoBehaviour
         SetDamage(game_rank.player_point);
         HeadImgUrl = game_rank.headimgurl;
         // loadHeadimg is set only when the URL differs from the previous one, so an unchanged
-        // avatar is not fetched again; InitGroupRank clears tempimgurl so that the next non-empty
+        // avatar is not fetched again; InitGroupRank clears lastImgUrl so that the next non-empty
         // URL counts as changed.
-        if (HeadImgUrl == tempimgurl)
+        if (HeadImgUrl == lastImgUrl)
         {
             loadHeadimg = false;
         }
@@ -131,7 +131,7 @@ public class Toy105PointRank : MonoBehaviour
         {
             loadHeadimg = true;
         }
-        tempimgurl = headimgurl;
+        lastImgUrl = headimgurl;
         // player_value may be null in team mode; the point text then keeps its previous value.
         if (game_rank.player_value != null)
         {
@@ -143,7 +143,7 @@ public class Toy105PointRank : MonoBehaviour
         bet.text = "-";
         point.text = "-";
         HeadImgUrl = string.Empty;
-        tempimgurl = string.Empty;
+        lastImgUrl = string.Empty;
         head.sprite = RoomManager.Instance().liveUI.initHead;
         STATUS(false);
     }

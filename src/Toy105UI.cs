@@ -414,20 +414,20 @@ public class Toy105UI : MonoBehaviour
             case Round.USER:
                 {
                     //魔性的一箭 must 变阔
-                    int magic;
+                    int limit;
                     // When useSkill is 4, the player's limit rises from 21 to 22, so 22 still
                     // enlarges the head (12 * 0.0318 + 0.65 = 1.0316) instead of snapping back to
                     // the base scale.
                     if (RoomManager.Instance().bottomPourCtrl.useSkill == 4)
                     {
-                        magic = 22;
+                        limit = 22;
                     }
                     else {
-                        magic = 21;
+                        limit = 21;
                     }
                     // Scores of 10 or less, and scores over the limit, go back to initScale, so a
                     // bust shrinks the head again.
-                    if (point <= 10 || point > magic)
+                    if (point <= 10 || point > limit)
                         iTween.ScaleTo(playerHead.gameObject, iTween.Hash("scale", initScale, "easetype", iTween.EaseType.linear, "time",
                             0.2f));
                     else
@@ -654,14 +654,14 @@ public class Toy105UI : MonoBehaviour
     /// <summary>
     /// 改变卡片
     /// </summary>
-    /// <param name="name"></param>
-    private void SetCardSprite(int name)
+    /// <param name="value"></param>
+    private void SetCardSprite(int value)
     {
         //改为改变纸牌名称
-        string changed = Tool.numberMapping(name);
+        string cardName = Tool.numberMapping(value);
         for (int i = 0; i < cardAnim.SpriteFrames.Count; i++)
         {
-            if (cardAnim.SpriteFrames[i].name == changed)
+            if (cardAnim.SpriteFrames[i].name == cardName)
             {
                 cardAnim.ImageSource.sprite = cardAnim.SpriteFrames[i];
                 break;
