@@ -4,21 +4,21 @@ public class test_uv : MonoBehaviour
 {
     public float x1speed;
     public float y1speed;
-    private Vector2 v1;
+    private Vector2 offset;
 
     // Use this for initialization
     void Start()
     {
-        v1 = Vector2.zero;
+        offset = Vector2.zero;
     }
 
     // Update is called once per frame
     void Update()
     {
-        v1.x += Time.deltaTime * x1speed;
-        v1.y += Time.deltaTime * y1speed;
+        offset.x += Time.deltaTime * x1speed;
+        offset.y += Time.deltaTime * y1speed;
         // Renderer.materials gives this renderer its own material copy, so other objects sharing
         // the material do not scroll.
-        GetComponent<Renderer>().materials[0].mainTextureOffset = v1;
+        GetComponent<Renderer>().materials[0].mainTextureOffset = offset;
     }
 }
