@@ -166,8 +166,6 @@ public class LuckyGiftUI : MonoBehaviour {
         write_lucky.text = Tool.toPointMiriade((long)luckyGiftModel.lucky_limit) + "幸运值";
         write_magic.text = Tool.toPointMiriade((long)luckyGiftModel.lucky_wealth) + "魔法石";
         ShowLevel(luckyGiftModel);
-
-        luckyGiftModel = null;
     }
 
     private void FailHandle()

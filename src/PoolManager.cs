@@ -36,8 +36,7 @@ public class PoolManager : MonoBehaviour
     public Texture getBigCard(int value) {
         string number = Tool.numberMapping(value);
         string path = "Cards/big/" + number;
-        Texture obj = (Texture)Resources.Load(path);
-        return obj;
+        return (Texture)Resources.Load(path);
     }
     
 	public GameObject creatObj (string path, string name, bool visible = true)

@@ -343,8 +343,7 @@ public class RankingUI3 : MonoBehaviour
 
 		if (allCardGroup.Find(s) != null)
 		{
-			Transform tf = allCardGroup.Find(s);
-			return tf.gameObject;
+			return allCardGroup.Find(s).gameObject;
 		}
 		else
 		{

@@ -68,9 +68,8 @@ public class SphereMapping : MonoBehaviour
 
             double my = 0.5 * x3 / y1;
 
-            Vector3 screenPosition;
             //镜面，自拍
-            screenPosition = new Vector3((float)faceInfo.mpx,
+            Vector3 screenPosition = new Vector3((float)faceInfo.mpx,
                 (float)faceInfo.mpy, 0.5f);
 
             // The z of 0.5 places the target half a unit in front of the main camera.
@@ -111,8 +110,7 @@ public class SphereMapping : MonoBehaviour
     }
 
     IEnumerator gameObjectBling() {
-        Color colorTem = new Color();
-        colorTem = this.GetComponent<BroadcasterSpell>().baoShi.GetComponentInChildren<MeshRenderer>().material.color;
+        Color colorTem = this.GetComponent<BroadcasterSpell>().baoShi.GetComponentInChildren<MeshRenderer>().material.color;
 
         while (!detectSuccess)
         {

@@ -42,7 +42,7 @@ public class UserInfo : MonoBehaviour
         win_wealth.text = Tool.toPointMiriade((long)DorteviaResultInfo.Instance().rUserRecord.win_wealth);
         current_exp.text = Tool.toPointMiriade((long)DorteviaResultInfo.Instance().rUserRecord.level_config.experience_low);
         next_exp.text = Tool.toPointMiriade((long)DorteviaResultInfo.Instance().rUserRecord.level_config.experience_up);
-        exp_slider.value = (float)(DorteviaResultInfo.Instance().rUserRecord.level_config.experience_low / DorteviaResultInfo.Instance().rUserRecord.level_config.experience_up);
+        exp_slider.value = DorteviaResultInfo.Instance().rUserRecord.level_config.experience_low / DorteviaResultInfo.Instance().rUserRecord.level_config.experience_up;
 
     }
 
