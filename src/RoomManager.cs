@@ -122,7 +122,7 @@ public class RoomManager : MonoBehaviour
         {
             JsonData r = JsonMapper.ToObject(result.rawString);
             int code = int.Parse(r["code"].ToString());
-            if (code == 200)
+            if (code == RoomModel.SUCCESS)
             {
                 JsonData data = r["data"];
                 ReadRoomData(data);
@@ -307,7 +307,7 @@ public class RoomManager : MonoBehaviour
         {
             JsonData r = JsonMapper.ToObject(result.rawString);
             int code = int.Parse(r["code"].ToString());
-            if (code == 200)
+            if (code == RoomModel.SUCCESS)
             {
                 ReadRoomData(r["data"]);
                 roomUI.SyncUserProperty();

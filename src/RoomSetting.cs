@@ -93,7 +93,7 @@ public class RoomSetting : MonoBehaviour
     /// </summary>
     void AcceptGameCallback(Pomelo.DotNetClient.Message result)
     {
-        if (Convert.ToInt32(result.jsonObj["code"]) == 200)
+        if (Convert.ToInt32(result.jsonObj["code"]) == RoomModel.SUCCESS)
         {
             Debug.Log(result.rawString);
             JsonData data = JsonMapper.ToObject(result.rawString);

@@ -28,7 +28,7 @@ public class SlotRequst
             JsonData jd = JsonMapper.ToObject(result.rawString);           
             // Code 200 means success, 401 means an expired session, and any other code means
             // failure. A missing or non-numeric code throws and is handled by the catch.
-            if (int.Parse(jd["code"].ToString()) == 200)
+            if (int.Parse(jd["code"].ToString()) == RoomModel.SUCCESS)
             {
                 ProfileInfo.Instance().player.wealth = double.Parse(jd["data"]["wealth"].ToString());
                 RoomManager.Instance().roomUI.SyncUserProperty();

@@ -68,7 +68,7 @@ public class UI_DealerInfo : MonoBehaviour
         try
         {
             JsonData r = JsonMapper.ToObject(result.rawString);
-            if (int.Parse(r["code"].ToString()) == 200)
+            if (int.Parse(r["code"].ToString()) == RoomModel.SUCCESS)
             {
                 DorteviaResultInfo.Instance().broadcasterInfo.follow = 1;
                 ProfileInfo.Instance().broadcaster.follow = 1;
