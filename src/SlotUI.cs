@@ -123,7 +123,7 @@ public class SlotUI : MonoBehaviour {
         }
     }
     // 点位初始化
-    private void InitMulPos(bool start, float time = .3f)
+    private void InitMulPos(bool start, float time = iTime)
     {
         if (start)
         {
