@@ -62,8 +62,7 @@ public class TaskManager : MonoBehaviour {
         {
             if (!dictionary.ContainsKey(taskID))
             {
-                Task task = new Task(type, taskID);
-                dictionary.Add(taskID, task);
+                dictionary.Add(taskID, new Task(type, taskID));
                 TaskEventArgs e = new TaskEventArgs();
                 e.taskID = taskID;
                 e.type = type;
@@ -73,14 +72,11 @@ public class TaskManager : MonoBehaviour {
             }
             else
             {
-                Task task = new Task(type, taskID);
-                dictionary[taskID] = task;
+                dictionary[taskID] = new Task(type, taskID);
                 TaskEventArgs e = new TaskEventArgs();
                 e.taskID = taskID;
                 e.type = type;
-                GameObject obj = list[taskID - 1];
-                TaskItem taskItem = obj.GetComponent<TaskItem>();
-                taskItem.Init(e);
+                list[taskID - 1].GetComponent<TaskItem>().Init(e);
             }
         }
     }
@@ -105,9 +101,9 @@ public class TaskManager : MonoBehaviour {
     {
         if (dictionary.ContainsKey(e.taskID))
         {
-            TaskEventArgs ee = new TaskEventArgs();
-            ee.taskID = e.taskID;
-            rewardEvent(this, ee);
+            TaskEventArgs rewardArgs = new TaskEventArgs();
+            rewardArgs.taskID = e.taskID;
+            rewardEvent(this, rewardArgs);
             Debug.Log("任务完成");
         }
 
@@ -128,8 +124,7 @@ public class TaskManager : MonoBehaviour {
             if (taskPanel.dictionary.ContainsKey(e.taskID))
             {
                 Debug.Log("改变状态");
-                TaskItem item = taskPanel.dictionary[e.taskID];
-                item.Modify(e.taskID, 2);
+                taskPanel.dictionary[e.taskID].Modify(e.taskID, 2);
             }
     }
 

@@ -81,7 +81,6 @@ public class TaskPanel :MonoBehaviour
         // This only drops the mapping. The row stays in the scene and in TaskManager.list.
         if (dictionary.ContainsKey(e.taskID))
         {
-            TaskItem taskItem = dictionary[e.taskID];
             dictionary.Remove(e.taskID);
         }
     }

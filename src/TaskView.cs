@@ -73,12 +73,11 @@ public class TaskView : AnimateView {
             objs.Clear();
             for (var i = 0; i < DorteviaResultInfo.Instance().dailyTaskList.Count; i++)
             {
-                GameObject obj = Instantiate(item) as GameObject;
+                GameObject obj = Instantiate(item);
                 obj.transform.parent = content.transform;
                 obj.transform.localPosition = new Vector3(0, 0, 0);
                 obj.transform.localScale = new Vector3(1, 1, 1);
-                UI_Taskdata task = obj.GetComponent<UI_Taskdata>();
-                task.Init(i, DorteviaResultInfo.Instance().dailyTaskList[i]);
+                obj.GetComponent<UI_Taskdata>().Init(i, DorteviaResultInfo.Instance().dailyTaskList[i]);
                 objs.Add(obj);
             }
         }
