@@ -62,15 +62,13 @@ using UnityEngine.UI;
     }
     void LoadMore()
     {
-        int tempLoadMoreCount = pullToLoad.number;
         pullToLoad.mLoadMoreCount = (DorteviaResultInfo.Instance().record_DiamondRecharge.Count - pullToLoad.number);
         pullToLoad.number = DorteviaResultInfo.Instance().record_DiamondRecharge.Count;
     }
     LoopListViewItem2 LoadData(LoopListView2 listView, LoopListViewItem2 item,int index)
     {
         item = listView.NewListViewItem("Paydata");
-        UI_Paydata data = item.GetComponent<UI_Paydata>();
-        data.SetData(DorteviaResultInfo.Instance().record_DiamondRecharge, index);
+        item.GetComponent<UI_Paydata>().SetData(DorteviaResultInfo.Instance().record_DiamondRecharge, index);
         return item;
     }
     public void Close()

@@ -19,8 +19,7 @@ public class UI_GameRecord : MonoBehaviour
         pullToLoad.mLoadData = (listView, item, index) =>
          {
              item = listView.NewListViewItem("Gamedata");
-             UI_Gamedata data = item.GetComponent<UI_Gamedata>();
-             data.SetData(DorteviaResultInfo.Instance().recordGameList, index);
+             item.GetComponent<UI_Gamedata>().SetData(DorteviaResultInfo.Instance().recordGameList, index);
              return item;
          };      
         // Each callback recomputes mLoadMoreCount as only the newly appended rows, then moves
@@ -33,13 +32,12 @@ public class UI_GameRecord : MonoBehaviour
             JsonData jd = new JsonData();
             jd["type"] =type;
             jd["end_time"] = time;
-            Action v = () =>
+            Action onLoaded = () =>
                    {
-                       int tempLoadMoreCount = pullToLoad.number;
                        pullToLoad.mLoadMoreCount = (DorteviaResultInfo.Instance().recordGameList.Count - pullToLoad.number);
                        pullToLoad.number = DorteviaResultInfo.Instance().recordGameList.Count;                     
                    };
-            HttpControl.Instance.RequestRecord(v, () => { TipUtilty.ShowToast("获取记录失败"); },jd);
+            HttpControl.Instance.RequestRecord(onLoaded, () => { TipUtilty.ShowToast("获取记录失败"); },jd);
         };
     }
     public void Init()
@@ -49,13 +47,13 @@ public class UI_GameRecord : MonoBehaviour
         DorteviaResultInfo.Instance().recordGameList = new List<Record_game>();
         JsonData jd = new JsonData();
         jd["type"] = type;
-        Action v = () =>
+        Action onLoaded = () =>
         {
             pullToLoad.number = DorteviaResultInfo.Instance().recordGameList.Count;
             pullToLoad.mLoadMoreCount = pullToLoad.number;
             pullToLoad.OnStart();
         };
-        HttpControl.Instance.RequestRecord(v, () => { TipUtilty.ShowToast("获取记录失败"); }, jd);
+        HttpControl.Instance.RequestRecord(onLoaded, () => { TipUtilty.ShowToast("获取记录失败"); }, jd);
     }
     public void Close()
     {

@@ -17,8 +17,7 @@ public class UI_GiftRecord :MonoBehaviour
         pullToLoad.mLoadData = (listView, item, index) =>
         {
             item = listView.NewListViewItem("Giftdata");
-            UI_Giftdata data = item.GetComponent<UI_Giftdata>();
-            data.SetData(DorteviaResultInfo.Instance().recordGiftList, index);
+            item.GetComponent<UI_Giftdata>().SetData(DorteviaResultInfo.Instance().recordGiftList, index);
             return item;
         };      
 
@@ -31,13 +30,13 @@ public class UI_GiftRecord :MonoBehaviour
             jd["type"] = type;
             jd["end_time"] = time;
 
-            Action v = () =>
+            Action onLoaded = () =>
             {
                 pullToLoad.mLoadMoreCount = (DorteviaResultInfo.Instance().recordGiftList.Count - pullToLoad.number);
                 pullToLoad.number = DorteviaResultInfo.Instance().recordGiftList.Count;
             };
 
-            HttpControl.Instance.RequestRecord(v, FailedRequest, jd);
+            HttpControl.Instance.RequestRecord(onLoaded, FailedRequest, jd);
         };
     }
     public void Init()
@@ -47,13 +46,13 @@ public class UI_GiftRecord :MonoBehaviour
         AddListener();
         JsonData jd = new JsonData();
         jd["type"] = type;
-        Action v = () =>
+        Action onLoaded = () =>
         {
             pullToLoad.number = DorteviaResultInfo.Instance().recordGiftList.Count;
             pullToLoad.mLoadMoreCount = pullToLoad.number;
             pullToLoad.OnStart();
         };
-        HttpControl.Instance.RequestRecord(v, FailedRequest, jd);
+        HttpControl.Instance.RequestRecord(onLoaded, FailedRequest, jd);
     }
     protected void FailedRequest()
     {

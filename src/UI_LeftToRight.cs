@@ -39,8 +39,6 @@ public class UI_LeftToRight : MonoBehaviour {
         {
             return null;
         }
-        LoopListViewItem2 item = null;
-        item = mLoadData(listView, item, index);
-        return item;
+        return mLoadData(listView, null, index);
     }
 }

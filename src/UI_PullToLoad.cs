@@ -66,9 +66,7 @@ public class UI_PullToLoad : MonoBehaviour
         {
             return null;
         }
-        LoopListViewItem2 item = null;
-        item = mLoadData(listView, item, index);
-        return item;
+        return mLoadData(listView, null, index);
     }
 
     void OnEndDrag()

@@ -83,8 +83,7 @@ public class UI_WealthRecharge : MonoBehaviour
     {
         // The list view needs an item prefab named "Wealthdata".
         item = listView.NewListViewItem("Wealthdata");
-        UI_Paydata data = item.GetComponent<UI_Paydata>();
-        data.SetData(DorteviaResultInfo.Instance().record_WealthRecharge,index);
+        item.GetComponent<UI_Paydata>().SetData(DorteviaResultInfo.Instance().record_WealthRecharge,index);
         return item;
     }
 
