@@ -11,10 +11,10 @@ public class OrderNum : MonoBehaviour {
 	/// </summary>
 	public void ShowNumber(string number)
     {
-        int ll = number.Length;
+        int digitCount = number.Length;
         for (int i = 0; i < num.Length; i++)
         {
-            if (i < ll)
+            if (i < digitCount)
             {
                 num[i].gameObject.SetActive(true);
                 num[i].sprite = FindSprite(number[i].ToString());

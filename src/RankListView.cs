@@ -35,13 +35,13 @@ public class RankListView : AnimateView
     public void Initialize()
     {
         string baseUrl = DorteviaResultInfo.Instance().config.rank.Replace("\"", string.Empty);
-        string value = Tool.URLSplit(baseUrl,
+        string url = Tool.URLSplit(baseUrl,
                                      "token=" + DorteviaResultInfo.Instance().token);
         // Logs the URL as it was before the token was added.
         Debug.Log(">>>>>>>> URL:" + baseUrl);
         // The handlers added here are removed in OnShouldClose.
         AddListener();
-        UniWebViewControl.Instance().ShowUrl(value);
+        UniWebViewControl.Instance().ShowUrl(url);
     }
 
 

@@ -170,9 +170,9 @@ public class UI_Bottom : MonoBehaviour
     {
         DorteviaResultInfo.Instance().toy_type = TOY_TYPE.JOIN;
         string stream = DorteviaResultInfo.Instance().stream;
-        string mRoom = DorteviaResultInfo.Instance().room;
+        string roomId = DorteviaResultInfo.Instance().room;
         DorteviaResultInfo.Instance().gameType = 1;
-        HttpControl.Instance.EnterBroadcasterRoom(stream, mRoom, 0);
+        HttpControl.Instance.EnterBroadcasterRoom(stream, roomId, 0);
         InvokeClick();
     }
     public void QuickSlot()

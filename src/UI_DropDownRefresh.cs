@@ -12,7 +12,7 @@ public class UI_DropDownRefresh : MonoBehaviour {
     public delegate void RefreshBroadCaster();
     public RefreshBroadCaster refresh;
 
-    float v, y;
+    float progress, y;
     public float needOffsetY = 100;
     public Transform scrollView;
     public Text text;
@@ -39,10 +39,10 @@ public class UI_DropDownRefresh : MonoBehaviour {
         if (isRefresh) {
             return;
         }
-        // v is the fraction of needOffsetY dragged. For example, with needOffsetY 100 and a 50
-        // unit pull, v is 0.5 and the bar is half filled.
-        v = (y - scrollView.localPosition.y) / needOffsetY;
-        if (v <= 0) {
+        // progress is the fraction of needOffsetY dragged. For example, with needOffsetY 100 and a
+        // 50 unit pull, progress is 0.5 and the bar is half filled.
+        progress = (y - scrollView.localPosition.y) / needOffsetY;
+        if (progress <= 0) {
             progressImage.fillAmount = 0;
             text.text = "下拉即可刷新";
             text.enabled = false;
@@ -50,10 +50,10 @@ public class UI_DropDownRefresh : MonoBehaviour {
         else {
             text.text = "下拉即可刷新";
             text.enabled = true;
-            progressImage.fillAmount = v;
+            progressImage.fillAmount = progress;
         }
 
-        if (v >= 0.95f)
+        if (progress >= 0.95f)
         {
             text.text = "释放即可刷新";
         }
@@ -65,9 +65,9 @@ public class UI_DropDownRefresh : MonoBehaviour {
     /// </summary>
     public void RefreshList()
     {
-        if (v > 0.95f)//获取列表数据 开始刷新
+        if (progress > 0.95f)//获取列表数据 开始刷新
         {
-            v = 0;
+            progress = 0;
             progressImage.fillAmount = 0;
             OnRefresh.Invoke();
             text.enabled = false;

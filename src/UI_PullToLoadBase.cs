@@ -43,12 +43,12 @@ public class UI_PullToLoadBase : MonoBehaviour
     {        
         // List-view index 2 maps to data row 0. For example, index 3 is row 1 and shows items 2
         // and 3.
-        int index2 = index - 2;
+        int row = index - 2;
         item = listView.NewListViewItem(mType.ToString());
         Broadcaster child = item.GetComponent<Broadcaster>();
         for (int i = 0; i < mItemCountPerRow; ++i)
         {
-            int nIndex = index2 * mItemCountPerRow + i;
+            int nIndex = row * mItemCountPerRow + i;
             // On the last row of an odd-length list, the second slot is hidden.
             if (nIndex >= list.Count)
             {

@@ -104,10 +104,10 @@ public class WithdrawView : AnimateView {
     }
     void Failure()
     {
-        RoomTip.Instance.ShowTip(RoomTip.TipType.ALWAYS, DorteviaResultInfo.Instance().message, "我知道了", IsClick, 60);
+        RoomTip.Instance.ShowTip(RoomTip.TipType.ALWAYS, DorteviaResultInfo.Instance().message, "我知道了", ResetClick, 60);
     }
 
-    void IsClick()
+    void ResetClick()
     {
          isClick = false;
     }

@@ -100,11 +100,11 @@ public class newScroll : MonoBehaviour, IBeginDragHandler, IEndDragHandler
         //找到离拖动完成后最近的那个点 
         for (int i = 1; i < page.Count; i++)
         {
-            float offset1 = Mathf.Abs(page[i] - posX);
-            if (offset1 < offset)
+            float pageOffset = Mathf.Abs(page[i] - posX);
+            if (pageOffset < offset)
             {
                 index = i;
-                offset = offset1;
+                offset = pageOffset;
             }
         }
         // Turning the toggle on also fires OnToggleChanged with this same page value.
