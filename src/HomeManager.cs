@@ -170,8 +170,7 @@ public class HomeManager : MonoBehaviour
 	/// </summary>
 	public bool IsGroupRoom()
 	{
-		bool b = DorteviaResultInfo.Instance ().toy_type == TOY_TYPE.GROUP && (RoomModel.Instance.roomData.group_time-GameStepsCtrl.getGameStepsCtrl().GetTimeStamp()+RoomModel.difftime)/1000f < 0f && ProfileInfo.Instance().player.outed != 0;
-		return b;
+		return DorteviaResultInfo.Instance ().toy_type == TOY_TYPE.GROUP && (RoomModel.Instance.roomData.group_time-GameStepsCtrl.getGameStepsCtrl().GetTimeStamp()+RoomModel.difftime)/1000f < 0f && ProfileInfo.Instance().player.outed != 0;
 	}
 
 	public bool IsCanBackRoom()

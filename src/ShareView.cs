@@ -32,7 +32,7 @@ public class ShareView : AnimateView
     public override void OnExit(BaseContext context)
     {
         base.OnExit(context);
-        gameObject.SetActive(false); ;
+        gameObject.SetActive(false);
     }
     public override void OnPause(BaseContext context)
     {

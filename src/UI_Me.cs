@@ -117,8 +117,7 @@ public class UI_Me : MonoBehaviour {
     }
     public void Copy()
     {
-        string mUid = DorteviaResultInfo.Instance().playerInfo.uid.ToString();
-        Tool.CopyToClipboard(mUid, CopySuccess);
+        Tool.CopyToClipboard(DorteviaResultInfo.Instance().playerInfo.uid.ToString(), CopySuccess);
     }
     void CopySuccess()
     {
